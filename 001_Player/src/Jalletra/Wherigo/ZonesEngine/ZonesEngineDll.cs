@@ -860,11 +860,9 @@ namespace Jalletra.Wherigo.ZonesEngine
                 {
                     throw new ArgumentOutOfRangeException();
                 }
-                // The address is formed by casting aZonesPtr to a 32-bit int, so this arithmetic
-                // assumes pointers fit in 32 bits. Elements are taken to be packed at
-                // Marshal.SizeOf(ZoneInfo) intervals. For example, index 2 reads at aZonesPtr + 2
-                // * size.
-                IntPtr ptr = (IntPtr) ((int) aZonesPtr + index * (Marshal.SizeOf(typeof(ZoneInfo))));
+                // Elements are taken to be packed at Marshal.SizeOf(ZoneInfo) intervals. For
+                // example, index 2 reads at aZonesPtr + 2 * size.
+                IntPtr ptr = (IntPtr) ((long) aZonesPtr + index * (Marshal.SizeOf(typeof(ZoneInfo))));
                 return (ZoneInfo) Marshal.PtrToStructure(ptr, typeof(ZoneInfo));
             }
         }
