@@ -8,7 +8,7 @@ using System.Collections;
 using System.Text.RegularExpressions;
 
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesAuthor
 {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Jalletra.Wherigo.ZonesEngine;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesAuthor
 {
@@ -539,9 +539,9 @@ namespace ZonesAuthor
                     double p = ZonesEngineDll.LuaGetNumber("timer.Duration");
                     // The script holds seconds and the model holds whole milliseconds, truncated.
                     // For example, 2.5 s becomes 2500. Other timer types leave both fields unset.
-                    if (ztimer.TimerType == TimerTypes.OneShot)
+                    if (ztimer.TimerType == TimerTypes.Countdown)
                     {
-                        // for OneShot, it expects an int32 in ms
+                        // for Countdown, it expects an int32 in ms
                         ztimer.Duration = (int)(p*1000);
                     }
                     else if (ztimer.TimerType == TimerTypes.Interval)

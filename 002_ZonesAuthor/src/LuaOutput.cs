@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using Jalletra.Wherigo.ZonesEngine.ZonesEngineDll;
 using Jalletra.Wherigo.ZonesEngine.ZonesEngineDll.Util;
 using System.Collections.Generic;
@@ -140,7 +140,7 @@ namespace ZonesAuthor {
 						ZonesFramework.ZVariable zVar = (ZonesFramework.ZVariable)CartridgeData.Instance.Cartridge.Variables[zinput.InputVariableId];
 						if (zVar != null) {
 							string varName = TranslateToLuaName(zVar) + GetLuaName(zVar.Name);
-							if (zVar.Type == ZonesFramework.Enums.VariableTypes.Text)
+							if (zVar.Type == ZonesFramework.Enums.VariableTypes.String)
 								WriteLine(varName + " = input");
 							else if (zVar.Type == ZonesFramework.Enums.VariableTypes.Number)
 								WriteLine(varName + " = tonumber(input)");
@@ -229,7 +229,7 @@ namespace ZonesAuthor {
 							v1 = (ZonesFramework.ZVariable)CartridgeData.GetZObjectByLuaName(wigCondition.Parms[0].Value, CartridgeData.Instance.Cartridge);
 							v2 = (ZonesFramework.ZVariable)CartridgeData.GetZObjectByLuaName(wigCondition.Parms[2].Value, CartridgeData.Instance.Cartridge);
 							if (v2 == null) {
-								if (v1.Type == ZonesFramework.Enums.VariableTypes.Text) {
+								if (v1.Type == ZonesFramework.Enums.VariableTypes.String) {
 									//	case insensitive string compare
 									if (wigCondition.Parms[1].Value == "Equal") {
 										cond = "Wherigo.NoCaseEquals(" + wigCondition.Parms[0].Value + ",\"" + wigCondition.Parms[2].Value + "\")";
@@ -396,10 +396,10 @@ namespace ZonesAuthor {
 								ZonesFramework.ZObject zo = CartridgeData.GetZObjectByLuaName(wigAction.Parms[0].Value, CartridgeData.Instance.Cartridge);
 								switch(((ZonesFramework.ZVariable)zo).Type) {
 									case ZonesFramework.Enums.VariableTypes.Number:
-									case ZonesFramework.Enums.VariableTypes.Boolean:
+									case ZonesFramework.Enums.VariableTypes.Flag:
 										act += wigAction.Parms[1].Value;
 										break;
-									case ZonesFramework.Enums.VariableTypes.Text:
+									case ZonesFramework.Enums.VariableTypes.String:
 										act = act + "\"" + wigAction.Parms[1].Value.Trim() + "\"";
 										break;
 								}
@@ -803,7 +803,7 @@ namespace ZonesAuthor {
 				WriteZObjectAttributes(luaname, t);
 				durationSeconds = t.Duration * .001;
 				intervalSeconds = t.Interval * .001;
-				if (t.TimerType == TimerTypes.Repeating)
+				if (t.TimerType == TimerTypes.Interval)
 					durationSeconds = intervalSeconds;
 				WriteLine(luaname + ".Duration=" + Utils.FormatNumber(durationSeconds.ToString()));
 				WriteLine(luaname + ".Type=\"" + t.TimerType + "\"");
@@ -849,7 +849,7 @@ namespace ZonesAuthor {
 				if (tempval.ToLower() == "true" || tempval.ToLower() == "false") {
 					tempval = tempval.ToLower();
 				}
-				if (zv.Type == VariableTypes.Text) {
+				if (zv.Type == VariableTypes.String) {
 					zvar = zvar + "\"" + tempval + "\"";
 				} else {
 					zvar += tempval;
@@ -1503,7 +1503,7 @@ namespace ZonesAuthor {
 			else
 				ifOp = ifMainObj + " " + direciton + " ";
 
-			if ((o is ZonesFramework.ZVariable) && (((ZonesFramework.ZVariable)(o)).Type == VariableTypes.Text)) {
+			if ((o is ZonesFramework.ZVariable) && (((ZonesFramework.ZVariable)(o)).Type == VariableTypes.String)) {
 				wret = "\"";
 			}
 			if (o is ZonesFramework.Task) {
@@ -1511,7 +1511,7 @@ namespace ZonesAuthor {
 				if (words[1].ToLower() == "complete") words[1] = " true"; else words[1] = " false";
 			}
 			if (o is ZonesFramework.ZVariable) {
-				if (((ZonesFramework.ZVariable)(o)).Type == ZonesFramework.Enums.VariableTypes.Text) {
+				if (((ZonesFramework.ZVariable)(o)).Type == ZonesFramework.Enums.VariableTypes.String) {
 					if (ev.Op == ZonesFramework.Enums.Operators.Equal) {
 						ifOp = "NoCaseEquals(" + ifMainObj + ",\"" + GetLuaString(words[1]) + "\")";
 					} else if (ev.Op == ZonesFramework.Enums.Operators.NotEqual) {

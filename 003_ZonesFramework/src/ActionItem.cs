@@ -180,6 +180,7 @@ namespace ZonesFramework
         /// Entries of ParmVars are expected to be of this struct, though the list itself is
         /// untyped.
         /// </summary>
+        [Serializable]
         public struct ActionItemParmVar
         {
             public Guid id;

@@ -962,6 +962,7 @@ namespace ZonesFramework
   /// Plain holder with public fields for intro and credit content. Cartridge keeps one instance for
   /// each, and both are null until set.
   /// </summary>
+  [Serializable]
   public class IntroCreditData
   {
     public Guid objId;

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.IO;
 
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesFramework
 {

@@ -24,7 +24,9 @@ namespace ZonesFramework
             mp3,
             ogg,
             swf,
-            fdl
+            fdl,
+            Screen,
+            Character
         }
 
         #endregion
@@ -43,7 +45,8 @@ namespace ZonesFramework
         public enum CharacterTypes
         {
             NPC,
-            PC
+            PC,
+            None
         }
 
         #endregion
@@ -113,7 +116,8 @@ namespace ZonesFramework
         {
             Text,
             MultipleChoice,
-            TrueFalse
+            TrueFalse,
+            Number
         }
 
         #endregion
@@ -136,7 +140,8 @@ namespace ZonesFramework
             TourGuide,
             Puzzle,
             Fiction,
-            Geocache
+            Geocache,
+            auto
         }
 
         #endregion
@@ -218,7 +223,8 @@ namespace ZonesFramework
         public enum ItemRepresentation
         {
             [Description("Item exists in the real world.")] Physical,
-            [Description("Item does not exist in the real world.")] Virtual
+            [Description("Item does not exist in the real world.")] Virtual,
+            [Description("Item is held inside another item.")] Contained
         }
 
         #endregion
@@ -254,7 +260,8 @@ namespace ZonesFramework
         public enum ItemTypes
         {
             Static,
-            Dynamic
+            Dynamic,
+            None
         }
 
         #endregion

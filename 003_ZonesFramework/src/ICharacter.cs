@@ -1,4 +1,4 @@
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesFramework
 {

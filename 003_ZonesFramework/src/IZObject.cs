@@ -1,5 +1,5 @@
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesFramework
 {

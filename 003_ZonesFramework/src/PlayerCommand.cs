@@ -1,6 +1,6 @@
 using System;
 
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesFramework
 {

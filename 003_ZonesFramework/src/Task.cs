@@ -72,8 +72,17 @@ namespace ZonesFramework
         public Task(string name) : base(name) { }
         public Task(string name, string description) : base(name, description) { }
 
-        public void SetState(ZObject obj, Enums.TaskState state, QueueEntry qe) { }
-        public void Status(ZObject obj, Enums.TaskStatus status, QueueEntry qe) { }
+        public void SetState(ZObject obj, Enums.TaskState state, QueueEntry qe)
+        {
+            this.Active = state == Enums.TaskState.Active;
+            this.ProcessEvent("OnStateChanged", qe);
+        }
+
+        public void Status(ZObject obj, Enums.TaskStatus status, QueueEntry qe)
+        {
+            this.Complete = status == Enums.TaskStatus.Complete;
+            this.ProcessEvent("OnStatusChanged", qe);
+        }
 
         public void Correct(ZObject obj, Enums.CorrectStates correctState, QueueEntry qe)
         {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesFramework
 {

@@ -80,6 +80,19 @@ namespace ZonesFramework
 
 		#endregion
 
+		#region Nested type: Properties
+
+		/// <summary>
+		/// Names of public properties a script may set; AltText stands in for the media where it
+		/// cannot be shown.
+		/// </summary>
+		public enum Properties
+		{
+			AltText
+		}
+
+		#endregion
+
 		#region Nested type: Events
 
 		public enum Events

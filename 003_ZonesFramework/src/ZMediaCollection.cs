@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesFramework
 {

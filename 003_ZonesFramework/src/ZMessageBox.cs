@@ -5,6 +5,7 @@ namespace ZonesFramework
 	/// <summary>
 	/// Zone message box, used to show player information
 	/// </summary>
+	[Serializable]
 	public class ZMessageBox : ZObject
 	{
 		#region Property Fields

@@ -5,6 +5,7 @@ namespace ZonesFramework
     /// <summary>
     /// This object is used to build the node tree for the condition.  
     /// </summary>
+    [Serializable]
     public class ZNode
     {
         private Object m_nodeObject;

@@ -607,17 +607,15 @@ namespace ZonesFramework
 		}
 
 		/// <summary>
-		/// Gets the item from the inventory of an ZObject based on the Id of the item.
+		/// Gets the item from the inventory of an ZObject based on the Id of the item. The
+		/// inventory holds ids, so the object is looked up in the cartridge's object table.
 		/// </summary>
 		/// <param name="id"></param>
 		/// <returns></returns>
-		public ZObject GetInventoryItem(Guid id)
+		public ZObject GetInventoryItem(Cartridge cartridge, Guid id)
 		{
-			foreach (ZObject zo in this.inventory)
-			{
-				if (zo.id == id) return zo;
-			}
-			return null;
+			if (!this.inventory.Contains(id)) return null;
+			return cartridge.LookupZObject(id);
 		}
 		#endregion
 
@@ -727,6 +725,20 @@ namespace ZonesFramework
 			[Description("Remove this object from another object's inventory or from the player's inventory.")] RemoveInventory,
 			[Description("Hide or show this object.")] Visible,
 			[Description("Set a property of this object.")] SetProperty
+		}
+
+		#endregion
+
+		#region Nested type: ZUserActions
+
+		/// <summary>
+		/// The commands a player is offered on a new Item or Character, one per name.
+		/// </summary>
+		public enum ZUserActions
+		{
+			Give,
+			Take,
+			Use
 		}
 
 		#endregion

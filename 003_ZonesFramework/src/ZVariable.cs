@@ -193,6 +193,12 @@ namespace ZonesFramework
 			return allProperties;
 		}
 
+		public enum Properties
+		{
+			Type,
+			Data
+		}
+
         #region " Actions "
 
 		public enum Actions

@@ -383,8 +383,8 @@ namespace ZonesFramework
         /// </summary>
         public void ZoneStateChanged(ZObject obj, Enums.ZoneState zoneState, QueueEntry qe)
         {
-            // Only the Enter state makes the zone active; every other state sets it inactive.
-            if (zoneState == Enums.ZoneState.Enter)
+            // Only the Active state makes the zone active; every other state sets it inactive.
+            if (zoneState == Enums.ZoneState.Active)
             {
                 active = true;
             }

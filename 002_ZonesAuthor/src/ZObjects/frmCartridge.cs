@@ -4,7 +4,7 @@ using ZonesFramework;
 using ZonesAuthor.CEObjects;
 using System.Reflection;
 using System.Collections;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using System.Collections.Generic;
 using System.IO;
 
@@ -103,7 +103,7 @@ namespace ZonesAuthor.ZObjects
             // Coordinate display format is read before any binding, since BindStartingLocation
             // depends on it.
             InitRegValues();
-			uEnumListActivities.SetList(Enum.GetValues(typeof(Activities)), Activities.normal);
+			uEnumListActivities.SetList(Enum.GetValues(typeof(Activities)), Activities.TourGuide);
 			uBaseAttributes1.SetOverrides(new bool[]{false, false, false, false});
 			uBaseAttributes1.SetTabOverrides(new bool[]{false, true});
 			uBaseAttributes1.SetVisibleOverride(false);

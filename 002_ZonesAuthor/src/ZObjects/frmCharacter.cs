@@ -11,7 +11,7 @@ using ZonesFramework.Events;
 using ZonesFramework.Conditions;
 using ZonesFramework.Actions;
 using ZonesFramework.Exceptions;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using ZonesAuthor.template20;
 
 namespace ZonesAuthor.ZObjects
@@ -76,7 +76,7 @@ namespace ZonesAuthor.ZObjects
 
 			uBaseAttributes1.SetOverrides(new bool[] {false, false, false, false});
 			uEnumGender.SetList(Enum.GetValues(typeof(Gender)), Gender.Male);
-			uEnumType.SetList(Enum.GetValues(typeof(CharacterTypes)), CharacterTypes.NonPlayer);
+			uEnumType.SetList(Enum.GetValues(typeof(CharacterTypes)), CharacterTypes.NPC);
 			BindZones();
 			adding = true;
 			zObject = new Character();

@@ -7,7 +7,7 @@ namespace ZonesAuthor.ZObjects
     using System.Windows.Forms;
     using ZonesAuthor.usercontrols;
     using ZonesFramework;
-    using ZonesFramework.Enums;
+    using static ZonesFramework.Enums;
 
     public class frmTask : Form
     {
@@ -28,7 +28,7 @@ namespace ZonesAuthor.ZObjects
         {
             InitializeComponent();
             uBaseAttributes1.SetOverrides(new bool[] { false, false, false, false });
-            uEnumCorrect.SetList(Enum.GetValues(typeof(CorrectStates)), CorrectStates.Yes);
+            uEnumCorrect.SetList(Enum.GetValues(typeof(CorrectStates)), CorrectStates.Correct);
             // Makes btnOk_Click add the object to the cartridge instead of only updating it.
             adding=true;
 

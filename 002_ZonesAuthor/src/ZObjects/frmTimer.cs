@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesAuthor.ZObjects
 {
@@ -225,7 +225,7 @@ namespace ZonesAuthor.ZObjects
 					// remainder, so 2500 shows as 2.
 					txtSeconds.Text = Convert.ToString(((ZonesFramework.ZTimer)zObject).Interval / 1000);
 					break;
-				case TimerTypes.Duration:
+				case TimerTypes.Countdown:
 					rbDuration.Checked = true;
 					txtSeconds.Text = Convert.ToString(((ZonesFramework.ZTimer)zObject).Duration / 1000);
 					break;
@@ -268,7 +268,7 @@ namespace ZonesAuthor.ZObjects
 
 			if (rbDuration.Checked)
 			{
-				((ZonesFramework.ZTimer)zObject).TimerType = TimerTypes.Duration;
+				((ZonesFramework.ZTimer)zObject).TimerType = TimerTypes.Countdown;
 				((ZonesFramework.ZTimer)zObject).Duration = Convert.ToInt32(txtSeconds.Text) * 1000;
 				((ZonesFramework.ZTimer)zObject).Interval = 0;
 			}

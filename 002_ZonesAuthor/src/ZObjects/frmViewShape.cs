@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using StormSource.Gps;
 using ZonesAuthor.map;
 
@@ -235,7 +235,7 @@ namespace ZonesAuthor.ZObjects
 						{
 							buf = posCol.TotalDistance.ToMeters().ToString();
 						}
-						else if(distUom==DistanceUom.StatuteMiles) 
+						else if(distUom==DistanceUom.Miles) 
 						{
 							buf = posCol.TotalDistance.ToStatuteMiles().ToString();
 						}

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ZonesAuthor.usercontrols;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesAuthor.conditionbuilder
 {

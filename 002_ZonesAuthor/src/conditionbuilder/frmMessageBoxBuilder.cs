@@ -3,7 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using ZonesAuthor.templatebuilder;
 using ZonesAuthor.usercontrols.RichTextBoxLinks;
 
@@ -77,7 +77,7 @@ namespace ZonesAuthor.conditionbuilder
 				{
 					// A media entry is dropped if any of its objects is a sound or character, even
 					// when it also holds images.
-					if ((mo.MediaType == MediaTypes.Sound) || (mo.MediaType == MediaTypes.Character) )
+					if ((mo.MediaType is MediaTypes.wav or MediaTypes.mp3 or MediaTypes.ogg or MediaTypes.fdl) || (mo.MediaType == MediaTypes.Character) )
 					{CorrectMedia = false;break;}
 					
 				}    
@@ -101,7 +101,7 @@ namespace ZonesAuthor.conditionbuilder
 				bool CorrectMedia = true;
 				foreach (ZonesFramework.ZMediaObject mo in oMedia.ZMediaObjects)
 				{
-					if ((mo.MediaType == MediaTypes.Sound) || (mo.MediaType == MediaTypes.Character))
+					if ((mo.MediaType is MediaTypes.wav or MediaTypes.mp3 or MediaTypes.ogg or MediaTypes.fdl) || (mo.MediaType == MediaTypes.Character))
 					{CorrectMedia = false; break;}
 				}
 				if (CorrectMedia)

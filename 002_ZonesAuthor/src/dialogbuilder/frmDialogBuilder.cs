@@ -9,7 +9,7 @@ using ZonesAuthor.conditionbuilder;
 using ZonesAuthor.usercontrols;
 
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesAuthor.dialogbuilder
 {

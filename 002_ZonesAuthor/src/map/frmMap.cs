@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using StormSource.Gps;
 using ZonesAuthor.TerraServer;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 namespace ZonesAuthor.map
 {
@@ -1923,7 +1923,7 @@ namespace ZonesAuthor.map
 			
 			zonesName = frm.NameVar;
 			
-			Zone zone = new Zone(zonesName, "<Auto Created>", new ZoneShape(ZoneTypes.Circle, DimensionTypes.Points));
+			Zone zone = new Zone(zonesName, "<Auto Created>", new ZoneShape(ZoneTypes.Radial, DimensionTypes.TwoD));
 			zone.OriginalPoint = new ZonePoint(((ZoneMark)zoneMarks[0]).point.Latitude, ((ZoneMark)zoneMarks[0]).point.Longitude, 0);
 			
 			PositionCollection posColl = new PositionCollection();

@@ -382,7 +382,7 @@ namespace ZonesAuthor.template20
                             {
                                 if (zObj is ZVariable)
                                 {
-                                    if (((ZVariable)zObj).Type == Enums.VariableTypes.Boolean)
+                                    if (((ZVariable)zObj).Type == Enums.VariableTypes.Flag)
                                     {
                                         cboTrueFalseValue.Visible = true;
                                     }
@@ -392,7 +392,7 @@ namespace ZonesAuthor.template20
                                             numericUpDownValue.Visible = true;
                                         }
                                         else
-                                            if (((ZVariable)zObj).Type == Enums.VariableTypes.Text)
+                                            if (((ZVariable)zObj).Type == Enums.VariableTypes.String)
                                             {
                                                 txtValue.Visible = true;
                                             }
@@ -792,7 +792,7 @@ namespace ZonesAuthor.template20
                     {
                         if (zObj is ZVariable)
                         {
-                            if (((ZVariable)zObj).Type == Enums.VariableTypes.Boolean)
+                            if (((ZVariable)zObj).Type == Enums.VariableTypes.Flag)
                             {
                                 wigAction.Parms[parmidx - 1].Value = cboTrueFalseValue.SelectedItem.ToString();
                             }
@@ -802,7 +802,7 @@ namespace ZonesAuthor.template20
                                     wigAction.Parms[parmidx - 1].Value = numericUpDownValue.Value.ToString();
                                 }
                                 else
-                                    if (((ZVariable)zObj).Type == Enums.VariableTypes.Text)
+                                    if (((ZVariable)zObj).Type == Enums.VariableTypes.String)
                                     {
                                         wigAction.Parms[parmidx - 1].Value = txtValue.Text;
                                     }

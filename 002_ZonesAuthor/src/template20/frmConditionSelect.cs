@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using ZonesAuthor.templatebuilder;
 
 namespace ZonesAuthor.template20
@@ -363,17 +363,17 @@ namespace ZonesAuthor.template20
                         {
                             if (luaName is ZVariable)
                             {
-                                if (((ZVariable)luaName).Type == VariableTypes.BOOLEAN)
+                                if (((ZVariable)luaName).Type == VariableTypes.Flag)
                                 {
                                     this.cboTrueFalseValue.Visible = true;
                                     return;
                                 }
-                                else if (((ZVariable)luaName).Type == VariableTypes.INTEGER)
+                                else if (((ZVariable)luaName).Type == VariableTypes.Number)
                                 {
                                     this.numericUpDownValue.Visible = true;
                                     return;
                                 }
-                                else if (((ZVariable)luaName).Type == VariableTypes.STRING)
+                                else if (((ZVariable)luaName).Type == VariableTypes.String)
                                 {
                                     this.txtValue.Visible = true;
                                     return;
@@ -574,11 +574,11 @@ namespace ZonesAuthor.template20
                 {
                     if (luaName is ZVariable)
                     {
-                        if (((ZVariable)luaName).Type == VariableTypes.BOOLEAN)
+                        if (((ZVariable)luaName).Type == VariableTypes.Flag)
                             this.wigCondition.Parms[int32 - 1].Value = this.cboTrueFalseValue.SelectedItem.ToString();
-                        else if (((ZVariable)luaName).Type == VariableTypes.INTEGER)
+                        else if (((ZVariable)luaName).Type == VariableTypes.Number)
                             this.wigCondition.Parms[int32 - 1].Value = this.numericUpDownValue.Value.ToString();
-                        else if (((ZVariable)luaName).Type == VariableTypes.STRING)
+                        else if (((ZVariable)luaName).Type == VariableTypes.String)
                             this.wigCondition.Parms[int32 - 1].Value = this.txtValue.Text;
                     }
                     else if (this.cboTrueFalseValue.Visible)

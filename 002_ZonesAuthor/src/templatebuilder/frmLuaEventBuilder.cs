@@ -1937,7 +1937,7 @@ namespace ZonesAuthor.templatebuilder
             // example =="open". Other values are written as they are.
             if (zo is ZVariable)
             {
-                if (((ZVariable)zo).Type == ZonesFramework.Enums.VariableTypes.Text)
+                if (((ZVariable)zo).Type == ZonesFramework.Enums.VariableTypes.String)
                 {
                     st = "\"";
                 }
@@ -2322,7 +2322,7 @@ namespace ZonesAuthor.templatebuilder
 
                 if (a.Source is ZVariable)
                 {
-                    if (((ZVariable)a.Source).Type == ZonesFramework.Enums.VariableTypes.Text)
+                    if (((ZVariable)a.Source).Type == ZonesFramework.Enums.VariableTypes.String)
                     {
                         sToken = sourceName + " =\"" + paramValue + "\"";
                     }
@@ -2724,7 +2724,7 @@ namespace ZonesAuthor.templatebuilder
 
                     // Lua tonumber turns the answer text into a number, giving nil when the text
                     // is not numeric.
-                    if (((ZVariable)zx).Type == ZonesFramework.Enums.VariableTypes.Numeric)
+                    if (((ZVariable)zx).Type == ZonesFramework.Enums.VariableTypes.Number)
                     {
                         sb.Append("    " + GetLuaName(zx.Name) + " = tonumber(input)\r\n");
                     }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Collections.Generic;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using ZonesAuthor.conditionbuilder;
 using ZonesAuthor.ZObjects;
 
@@ -205,28 +205,28 @@ namespace ZonesAuthor.templatebuilder
             {
                 if (keyword == "Play")
                 {
-                    if (((System.Collections.ArrayList)((ZonesFramework.ZMedia)o).ZMediaObjects).Count > 0 && (((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType == MediaTypes.Audio || ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType == MediaTypes.Video || ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType == MediaTypes.Text || ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType == MediaTypes.Screen))
+                    if (((System.Collections.ArrayList)((ZonesFramework.ZMedia)o).ZMediaObjects).Count > 0 && (((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType is MediaTypes.wav or MediaTypes.mp3 or MediaTypes.ogg or MediaTypes.fdl || ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType == MediaTypes.swf || ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType == MediaTypes.txt || ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType == MediaTypes.Screen))
                     {
                         this.SetObjectList(o);
                     }
                 }
                 else if (keyword == "Show")
                 {
-                    if (((System.Collections.ArrayList)((ZonesFramework.ZMedia)o).ZMediaObjects).Count > 0 && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType != MediaTypes.Audio && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType != MediaTypes.Video && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType != MediaTypes.Text && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType != MediaTypes.Screen)
+                    if (((System.Collections.ArrayList)((ZonesFramework.ZMedia)o).ZMediaObjects).Count > 0 && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType is not (MediaTypes.wav or MediaTypes.mp3 or MediaTypes.ogg or MediaTypes.fdl) && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType != MediaTypes.swf && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType != MediaTypes.txt && ((ZonesFramework.ZMedia)o).ZMediaObjects[0].MediaType != MediaTypes.Screen)
                     {
                         this.SetObjectList(o);
                     }
                 }
                 else if (keyword == "Increment" || keyword == "Decrement")
                 {
-                    if (o is ZonesFramework.ZVariable && ((ZonesFramework.ZVariable)o).Type == VariableTypes.number)
+                    if (o is ZonesFramework.ZVariable && ((ZonesFramework.ZVariable)o).Type == VariableTypes.Number)
                     {
                         this.SetObjectList(o);
                     }
                 }
                 else if (keyword == "SetFlag")
                 {
-                    if (o is ZonesFramework.ZVariable && ((ZonesFramework.ZVariable)o).Type == VariableTypes.flag)
+                    if (o is ZonesFramework.ZVariable && ((ZonesFramework.ZVariable)o).Type == VariableTypes.Flag)
                     {
                         this.SetObjectList(o);
                     }

@@ -7,7 +7,7 @@ using System.Reflection;
 
 using ZonesFramework;
 using ZonesFramework.Utilities;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 
 
@@ -281,7 +281,7 @@ namespace ZonesAuthor.templatebuilder
             // bool, every other type as string.
             if (zObject is ZVariable)
             {
-                if (((ZVariable)zObject).Type == VariableTypes.Boolean)
+                if (((ZVariable)zObject).Type == VariableTypes.Flag)
                 {
                     bag.Properties.Add(new PropertySpec(selectedObject, typeof(bool), "", pCategory));
                 }

@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using ZonesFramework;
 using ZonesAuthor.scenariobuilder;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 using System.ComponentModel;
 
 using ZonesAuthor.usercontrols;
@@ -17,7 +17,7 @@ namespace ZonesAuthor.templatebuilder
         private object temp;
         public string selectedObject = string.Empty;
         public string propertyData = string.Empty;
-        public Operators selectedOperator = Operators.equal;
+        public Operators selectedOperator = Operators.Equal;
         private ZObject zObject;
         private string property = string.Empty;
         private bool PropertyViewOnly = false;
@@ -421,7 +421,7 @@ namespace ZonesAuthor.templatebuilder
                 // ZVariable.
                 if (this.zObject is ZVariable || this.zObject is SystemVariable)
                 {
-                    if (((ZVariable)this.zObject).Type == VariableTypes.Boolean)
+                    if (((ZVariable)this.zObject).Type == VariableTypes.Flag)
                     {
                         this.bag.Properties.Add(new PropertySpec(selectedObject, typeof(bool), "", name));
                     }

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 
 namespace ZonesAuthor.usercontrols
@@ -255,14 +255,14 @@ namespace ZonesAuthor.usercontrols
 					numValue.Hide();
 				}
 
-				if(((ZVariable)sender).Type == VariableTypes.Numeric)
+				if(((ZVariable)sender).Type == VariableTypes.Number)
 				{
 					txtValue.Hide();
 					chkTrueFalse.Hide();
 					numValue.Show();
 				}
 
-				if(((ZVariable)sender).Type == VariableTypes.Bool)
+				if(((ZVariable)sender).Type == VariableTypes.Flag)
 				{
 					txtValue.Hide();
 					chkTrueFalse.Show();
@@ -380,12 +380,12 @@ namespace ZonesAuthor.usercontrols
 							break;
 						
 						case "State":
-							uEnumPropertyList.SetList(Enum.GetValues(typeof(ItemState)),ItemState.Dropped);
+							uEnumPropertyList.SetList(Enum.GetValues(typeof(ItemState)),ItemState.None);
 							isEnum=true;
 							break;
 
 						case "Status":
-							uEnumPropertyList.SetList(Enum.GetValues(typeof(ItemStatus)),ItemStatus.Nonexistent);
+							uEnumPropertyList.SetList(Enum.GetValues(typeof(ItemStatus)),ItemStatus.None);
 							isEnum=true;
 							break;
 
@@ -402,7 +402,7 @@ namespace ZonesAuthor.usercontrols
 					switch(uPropertyPicker1.PropertyName)
 					{
 						case "State":
-							uEnumPropertyList.SetList(Enum.GetValues(typeof(TaskState)),TaskState.Hidden);
+							uEnumPropertyList.SetList(Enum.GetValues(typeof(TaskState)),TaskState.Inactive);
 							isEnum=true;
 							break;
 
@@ -412,7 +412,7 @@ namespace ZonesAuthor.usercontrols
 							break;
 
 						case "CorrectState":
-							uEnumPropertyList.SetList(Enum.GetValues(typeof(CorrectStates)),CorrectStates.NoneSelected);
+							uEnumPropertyList.SetList(Enum.GetValues(typeof(CorrectStates)),CorrectStates.None);
 							isEnum=true;
 							break;
 					}
@@ -437,7 +437,7 @@ namespace ZonesAuthor.usercontrols
 					switch(uPropertyPicker1.PropertyName)
 					{
 						case "Direction":
-							uEnumPropertyList.SetList(Enum.GetValues(typeof(Directions)),Directions.True);
+							uEnumPropertyList.SetList(Enum.GetValues(typeof(Directions)),Directions.North);
 							isEnum=true;
 							break;
 					}

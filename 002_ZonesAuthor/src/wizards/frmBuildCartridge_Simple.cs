@@ -12,7 +12,7 @@ namespace ZonesAuthor.wizards
 
 	using ZonesAuthor.ZObjects;
 	using ZonesFramework;
-	using ZonesFramework.Enums;
+	using static ZonesFramework.Enums;
 
 	public class frmBuildCartridge_Simple : System.Windows.Forms.Form
 	{
@@ -503,14 +503,14 @@ namespace ZonesAuthor.wizards
 			if (MessageBox.Show("Build new Cartridge?\r\n\r\nThis will replace the current cartridge if one is open.", "Confirm Build", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 			{
 				CartridgeData.Instance.Cartridge = new Cartridge(this.txtCartridgeName.Text, this.txtCartridgeDesc.Text);
-				CartridgeData.Instance.Cartridge.Activity = Activities.Hiking;
+				CartridgeData.Instance.Cartridge.Activity = Activities.TourGuide;
 				CartridgeData.Instance.Cartridge.StartingLocation = this.cartridgeLatLon;
 				CartridgeData.Instance.Cartridge.Company = "My Company";
 				CartridgeData.Instance.Cartridge.Author = "Author Name";
 				CartridgeData.Instance.Cartridge.Version = "1.0";
 
-				Zone z1 = new Zone(this.txtZoneName.Text, "[Wizard Created Zone]", new ZoneShape(ZoneTypes.Circle, DimensionTypes.TwoD, DistanceUom.Meters));
-				z1.ShowContainedObjects = ShowObjectTypes.All;
+				Zone z1 = new Zone(this.txtZoneName.Text, "[Wizard Created Zone]", new ZoneShape(ZoneTypes.Radial, DimensionTypes.TwoD, DistanceUom.Meters));
+				z1.ShowContainedObjects = ShowObjectTypes.Always;
 				z1.OriginalPoint = this.zoneLatLon;
 				z1.ZonePointCollection = GeneratePoints(this.zoneLatLon);
 				z1.DistanceRange = 500;
@@ -540,7 +540,7 @@ namespace ZonesAuthor.wizards
 
 				Character c1 = new Character(this.txtCharacterName.Text, "[Wizard Created Character]");
 				c1.Visible = true;
-				c1.Gender = Gender.NotSpecified;
+				c1.Gender = Gender.It;
 				c1.StartingZoneId = z1.Id;
 		
 				// The zone starts out holding both the character and the item. Entering it moves
@@ -579,11 +579,11 @@ namespace ZonesAuthor.wizards
 				// the message shows no picture.
 				if (this.lblCharacterPicture.Text != "")
 				{ 
-					amE= new ActionItem(temp, "MessageBox", Choices.OK, false);
+					amE= new ActionItem(temp, "MessageBox", Choices.Ok, false);
 				}
 				else
 				{
-					amE= new ActionItem(null, "MessageBox", Choices.OK, false);
+					amE= new ActionItem(null, "MessageBox", Choices.Ok, false);
 				}
 				amE.Parameter = "You've entered the " + z1.Name + " zone!";
 				condE.ActionList.Add(amE);

@@ -495,12 +495,12 @@ namespace ZonesAuthor.wizards.Complex
 				ZonesFramework.Zone zone = new ZonesFramework.Zone(
 					dlgZone.zonePoint.Name,
 					@"[Wizard Created Zone]",
-					new ZonesFramework.ZoneShape(ZonesFramework.Enums.ZoneTypes.Activity, 
-					ZonesFramework.Enums.DimensionTypes.Generic, 
-					ZonesFramework.Enums.DistanceUom.ft)
+					new ZonesFramework.ZoneShape(ZonesFramework.Enums.ZoneTypes.Vector, 
+					ZonesFramework.Enums.DimensionTypes.TwoD, 
+					ZonesFramework.Enums.DistanceUom.Feet)
 					);
 
-				zone.ShowContainedObjects = ZonesFramework.Enums.ShowObjectTypes.All;
+				zone.ShowContainedObjects = ZonesFramework.Enums.ShowObjectTypes.Always;
 				zone.OriginalPoint = zp;
 				// The box is built around zp with its size taken from the buffer; see
 				// GeneratePoints.

@@ -10,7 +10,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using ZonesFramework;
-using ZonesFramework.Enums;
+using static ZonesFramework.Enums;
 
 using StormSource.Gps;
 
@@ -177,7 +177,7 @@ namespace ZonesAuthor.wizards.Geocaching
 			SetStatus("Creating a new Cartridge container...");
 			
 			cartridge = new Cartridge(txtCartridgeName.Text, description);
-			cartridge.Activity = Activities.Find;
+			cartridge.Activity = Activities.Geocache;
 			cartridge.StartingLocation = GetStartingPosFromWpts();
 			cartridge.Company = "Jalletra";
 			cartridge.Author = "Geocacher";
@@ -282,8 +282,8 @@ namespace ZonesAuthor.wizards.Geocaching
 			{
 				//Zones
 				Zone z = new Zone(w.name, w.longdesc,
-					new ZoneShape(ZoneTypes.Rect, DimensionTypes.TwoDimensions, DistanceUom.Feet));
-				z.ShowContainedObjects = ShowObjectTypes.Both;
+					new ZoneShape(ZoneTypes.Vector, DimensionTypes.TwoD, DistanceUom.Feet));
+				z.ShowContainedObjects = ShowObjectTypes.OnProximity;
 				z.OriginalPoint = new ZonePoint(w.lat, w.lon, 0);
 				// The zone is a rectangle whose corners lie 125 ft from the cache along the
 				// diagonals.
@@ -370,7 +370,7 @@ namespace ZonesAuthor.wizards.Geocaching
 				zeInZoneEvaluation.Source = "Player";
 				zeInZoneEvaluation.SourceType = "Player";
 				zeInZoneEvaluation.Parameter = z.Id;
-				zeInZoneEvaluation.Op = Operators.Equals;
+				zeInZoneEvaluation.Op = Operators.Equal;
 				zeInZoneEvaluation.Keyword = "InZone";
 				onUseWith.EvaluateList.Add(zeInZoneEvaluation);
 
@@ -378,7 +378,7 @@ namespace ZonesAuthor.wizards.Geocaching
 				zeItemUsageEvaluation.Source = playerItem.Id.ToString();
 				zeItemUsageEvaluation.SourceType = "Item";
 				zeItemUsageEvaluation.Parameter = z.Id.ToString();
-				zeItemUsageEvaluation.Op = Operators.Equals;
+				zeItemUsageEvaluation.Op = Operators.Equal;
 				zeItemUsageEvaluation.Keyword = "NotInZone";
 				onUseWith.EvaluateList.Add(zeItemUsageEvaluation);
 
@@ -386,7 +386,7 @@ namespace ZonesAuthor.wizards.Geocaching
 				zeItemUsageEvaluation2.Source = playerItem.Id;
 				zeItemUsageEvaluation2.SourceType = "Item";
 				zeItemUsageEvaluation2.Parameter = ItemObject.Id.ToString();
-				zeItemUsageEvaluation2.Op = Operators.Equals;
+				zeItemUsageEvaluation2.Op = Operators.Equal;
 				zeItemUsageEvaluation2.Keyword = "UseObject";
 				onUseWith.EvaluateList.Add(zeItemUsageEvaluation2);
 
@@ -410,7 +410,7 @@ namespace ZonesAuthor.wizards.Geocaching
 				onUseWith.ActionList.Add(aiIUW);
 
 				// show a MessageBox
-				aiIUW = new ActionItem(zMediaChar, "MessageBox", Choices.OK, false);
+				aiIUW = new ActionItem(zMediaChar, "MessageBox", Choices.Ok, false);
 				aiIUW.Parameter = "You've put " + playerItem.Name + " in the cache. Now, don't forget to take something out.";
 				onUseWith.ActionList.Add(aiIUW);
 
@@ -443,7 +443,7 @@ namespace ZonesAuthor.wizards.Geocaching
 				onOpen.ActionList.Add(aiOO);
 
 				aiOO = new ActionItem(ItemObject, "SetProperty", "OpenState");
-				aiOO.Parameter = ItemOpenStates.Open.ToString();
+				aiOO.Parameter = ItemOpenStates.Opened.ToString();
 				onOpen.ActionList.Add(aiOO);
 
 				ItemObject.Conditions.Add(onOpen);
@@ -457,7 +457,7 @@ namespace ZonesAuthor.wizards.Geocaching
 				zeTaskEvaluation.Source = "Player";
 				zeTaskEvaluation.SourceType = "Player";
 				zeTaskEvaluation.Parameter = playerItem.Id.ToString();
-				zeTaskEvaluation.Op = Operators.Equals;
+				zeTaskEvaluation.Op = Operators.Equal;
 				// OnTake's true actions run only once the player no longer holds the matching My
 				// Item, that is, after using it with the container. Otherwise, ActionListFalse
 				// shows the refusal message.
@@ -485,7 +485,7 @@ namespace ZonesAuthor.wizards.Geocaching
 
 				// Mark the Task as Complete
 				aiOT = new ActionItem(taskCache, "Status", null);
-				aiOT.Parameter = TaskStatus.Done;
+				aiOT.Parameter = TaskStatus.Complete;
 				onTake.ActionList.Add(aiOT);
 
 				// Close the Container
@@ -498,7 +498,7 @@ namespace ZonesAuthor.wizards.Geocaching
 				aiOT = new ActionItem(cartridge, "Synch", null);
 				onTake.ActionList.Add(aiOT);
 				
-				aiOT = new ActionItem(zMediaChar, "MessageBox", Choices.OK, false);
+				aiOT = new ActionItem(zMediaChar, "MessageBox", Choices.Ok, false);
 				aiOT.Parameter = "You can't take something out until you put something in!";
 				onTake.ActionListFalse.Add(aiOT);
 
@@ -554,7 +554,7 @@ namespace ZonesAuthor.wizards.Geocaching
 			SystemVariable finishVar = new SystemVariable("CartridgeComplete",
 				"System Variable, used by the Author. Auto Created");
 			finishVar.Visible = false;
-			finishVar.Type = VariableTypes.Boolean;
+			finishVar.Type = VariableTypes.Flag;
 			finishVar.Data = false;
 			bool alreadyHas = false;
 			// SystemVariables may be null on a new Cartridge. The name check prevents a second
@@ -583,7 +583,7 @@ namespace ZonesAuthor.wizards.Geocaching
 			Condition onTalk = new Condition("OnTalk");
 			onTalk.Target = characterSignal;
 
-			ActionItem aiTalk = new ActionItem(zMediaChar, "MessageBox", Choices.OK, false);
+			ActionItem aiTalk = new ActionItem(zMediaChar, "MessageBox", Choices.Ok, false);
 			aiTalk.Parameter = "Keep moving towards the zone. There's a cache in that zone and when you find it, there will be a surprise.";
 			onTalk.ActionList.Add(aiTalk);
 
@@ -706,7 +706,7 @@ namespace ZonesAuthor.wizards.Geocaching
 			Condition zoneCondDistance = new Condition("OnDistance");
 			zoneCondDistance.Target = zone;
 			ActionItem action = null;
-			action = new ActionItem(zMediaChar, "MessageBox", Choices.OK, false);
+			action = new ActionItem(zMediaChar, "MessageBox", Choices.Ok, false);
 			action.Parameter = "You're getting close!";
 
 			zoneCondDistance.ActionList.Add(action);
@@ -717,7 +717,7 @@ namespace ZonesAuthor.wizards.Geocaching
 			Condition zoneCondProximity = new Condition("OnProximity");
 			zoneCondProximity.Target = zone;
 			ActionItem action2 = null;
-			action2 = new ActionItem(zMediaChar, "MessageBox", Choices.OK, false);
+			action2 = new ActionItem(zMediaChar, "MessageBox", Choices.Ok, false);
 			action2.Parameter = "The zone is somewhere near here, I can sense it!";
 
 			zoneCondProximity.ActionList.Add(action2);
@@ -728,7 +728,7 @@ namespace ZonesAuthor.wizards.Geocaching
 			Condition zoneConditionOnEnter = new Condition("OnEnter");
 			zoneConditionOnEnter.Target = zone;
 			ActionItem action3 = null;
-			action3 = new ActionItem(zMediaChar, "MessageBox", Choices.OK, false);
+			action3 = new ActionItem(zMediaChar, "MessageBox", Choices.Ok, false);
 			action3.Parameter = "You've arrived at the Cache, Congratulations, you did it!";
 			zoneConditionOnEnter.ActionList.Add(action3);
 
