@@ -9,16 +9,6 @@ namespace ZonesAuthor
     /// </summary>
     public class Utils
     {
-        /// <summary>
-        /// Ellipsoid flattening used as the first-order correction term in CalcDistanceFeet.
-        /// </summary>
-        private static double FLATTENING = 0.0033528106647474805;
-        /// <summary>
-        /// Equatorial radius in kilometres; CalcDistanceFeet multiplies its result by 3280 to get
-        /// feet.
-        /// </summary>
-        private static double ERAD = 6378.137;
-
         public struct LatLonPosition
         {
             public double Latitude;
@@ -508,55 +498,6 @@ namespace ZonesAuthor
         }
 
         /// <summary>
-        /// Get the distance in feet between two Lat / Lons
-        /// </summary>
-        /// <param name="lat1"></param>
-        /// <param name="lon1"></param>
-        /// <param name="lat2"></param>
-        /// <param name="lon2"></param>
-        /// <returns></returns>
-        public static double CalcDistanceFeet(double lat1, double lon1, double lat2, double lon2)
-        {
-
-            double radLat1, radLon1, radLat2, radLon2;
-            double avlat, ainv, hx, sinAinv, cosAinv, sinHx, cosHx, sinAvlat, cosAvlat;
-            double s, c, g, r, a1, a1a2, d1;
-
-            radLat1 = ToRadians(lat1);
-            radLon1 = ToRadians(lon1);
-            radLat2 = ToRadians(lat2);
-            radLon2 = ToRadians(lon2);
-
-            avlat = (radLat1 + radLat2) / 2;
-
-            ainv = (radLat1 - radLat2) / 2;
-            hx = (radLon1 - radLon2) / 2;
-            sinAinv = Math.Sin(ainv);
-            cosHx = Math.Cos(hx);
-            cosAvlat = Math.Cos(avlat);
-            sinHx = Math.Sin(hx);
-            sinAvlat = Math.Sin(avlat);
-            cosAinv = Math.Cos(ainv);
-            // Andoyer-style method: s and c are the sin² and cos² parts of half the central angle
-            // g.
-            s = sinAinv * sinAinv * cosHx * cosHx + cosAvlat * cosAvlat * sinHx * sinHx;
-            c = cosAinv * cosAinv * cosHx * cosHx + sinAvlat * sinAvlat * sinHx * sinHx;
-            g = Math.Atan2(Math.Sqrt(s), Math.Sqrt(c));
-            // When both points coincide, s and g are 0 and this yields NaN, so the result is NaN
-            // rather than 0.
-            r = Math.Sqrt(s * c) / g;
-            a1 = (3 * r - 1) / (2 * c);
-            a1a2 = (3 * r + 1) / (2 * s);
-            d1 = 2 * g * ERAD;
-
-            // Flattening correction to the spherical distance 2·g·ERAD.
-            d1 = d1 * (1 + FLATTENING * a1 * sinAvlat * sinAvlat * cosAinv * cosAinv - FLATTENING * a1a2 * cosAvlat * cosAvlat * sinAinv * sinAinv);
-
-            // Uses 3280 feet per km, while the degree-length helpers use 3.2808 feet per metre.
-            return d1 * 3280; //convert to feet
-        }
-
-        /// <summary>
         /// Calculate the geographic center from an array of Lat / Lon points
         /// </summary>
         /// <param name="pts"></param>
@@ -615,181 +556,6 @@ namespace ZonesAuthor
             public double lon;
         }
 
-        public static double CalculateHeading(double latitude1, double longitude1, double latitude2, double longitude2)
-        {
-            /* Course Between 2 Points
-                LAT1 ,LON1
-                LAT2 ,LON2
-
-                CD = 2*ASIN(SQRT((SIN((LAT1-LAT2)/2))**2 +COS(LAT1)*COS(LAT2)*(SIN(DLON/2))**2))
-
-                TC1=ACOS((SIN(LAT2)-SIN(LAT1)*COS(CD))/(SIN(CD)*COS(LAT1)))
-                IF SIN(LON2-LON1)<0
-                TC1=2*PI-TC1
-                ENDIF
-                CONVERT COURSE TO DEGREES AND ALL LON NEG TO THE WEST
-          */
-
-            double a, c, c2, d;
-            // convert to radians
-            double lat1 = ToRadians(latitude1);
-            double lon1 = ToRadians(longitude1);
-            double lat2 = ToRadians(latitude2);
-            double lon2 = ToRadians(longitude2);
-
-
-            // Haversine term, sin of half the central angle; zero means the two points are
-            // identical.
-            c2 =
-                Math.Sqrt(Math.Pow(Math.Sin((lat1 - lat2) / 2), 2.0)
-                + Math.Cos(lat1) * Math.Cos(lat2) * Math.Pow(Math.Sin((lon1 - lon2) / 2), 2.0)
-                );
-            if (c2 == 0)
-            {
-                // -1 signals an undefined heading for identical points.
-                return -1; // invalid
-            }
-            else
-            {
-                d = 2 * Math.Asin(c2);
-                c = (Math.Sin(lat2) - Math.Sin(lat1) * Math.Cos(d)) / (Math.Sin(d) * Math.Cos(lat1));
-
-                // Clamps floating-point overshoot so the asin below stays in its domain.
-                if (c > 1)
-                    c = 1;
-                if (c < -1)
-                    c = -1;
-                // This is 1 - c², so angle2 becomes sin(acos c).
-                double angle2 = c * -c + 1;
-
-                angle2 = Math.Sqrt(angle2);
-                // Course due north or due south; an equal-longitude check decides which one.
-                if (angle2 == 0)
-                {
-                    double dLon = longitude2 - longitude1;
-                    if (dLon == 0)
-                    {
-                        if (latitude1 < latitude2)
-                        {
-                            return 0;
-                        }
-                        else
-                        {
-                            return 180;
-                        }
-                    }
-                    return -1; // invalid..
-
-                }
-                // asin(-c) + π/2 equals acos(c), which is the initial course in radians in the
-                // range 0 to π.
-                a = Math.Asin(-c) + 2 * Math.Atan(1);
-                // A westward destination mirrors the course into π to 2π, so the result is 0 to
-                // 360 degrees clockwise from north.
-                if (Math.Sin(lon2 - lon1) < 0)
-                {
-                    a = 2 * Math.PI - a;
-                }
-
-
-                return 180 / Math.PI * a;
-            }
-        }
-
-        /// <summary>
-        /// Calculate a new lat from a bearing and distance
-        /// </summary>
-        /// <param name="lat1"></param>
-        /// <param name="lon1"></param>
-        /// <param name="bearing"></param>
-        /// <param name="distance"></param>
-        /// <returns></returns>
-        public static double GetNewLat(double lat1, double lon1, double bearing, double distance)
-        {
-            double newLat;
-            // distance is in nautical miles; on a meridian one nm is one minute of latitude, hence
-            // the divide by 60.
-            if (bearing == 0 | bearing == 180 | bearing == 360)
-            {
-                if (bearing == 180)
-                {
-                    newLat = lat1 - (distance / 60);
-                }
-                else
-                {
-                    newLat = lat1 + (distance / 60);
-                }
-            }
-            else
-            {
-                double x12 = ToRadians(90.0 - lat1);
-                // Converts nautical miles to an angular distance in radians (π/10800 per nm).
-                double d = (Math.PI * distance) / 10800.0;
-                double T = ToRadians(bearing);
-                // Napier's analogies give the half-sum and half-difference of the spherical
-                // triangle's angles; A is the longitude change at the pole.
-                double a12 = 2 * Math.Atan(Math.Cos((x12 - d) / 2) / (Math.Cos((x12 + d) / 2) * Math.Tan(T / 2)));
-                double a11 = 2 * Math.Atan(Math.Sin((x12 - d) / 2) / (Math.Sin((x12 + d) / 2) * Math.Tan(T / 2)));
-                double A = (a12 - a11) / 2;
-                if (lat1 < 0)
-                {
-                    newLat = 180 * Math.Asin(Math.Sin(d) * Math.Sin(T) / Math.Sin(A)) / Math.PI - 90;
-                }
-                else
-                {
-                    newLat = Math.Abs(180 * Math.Asin(Math.Sin(d) * Math.Sin(T) / Math.Sin(A)) / Math.PI - 90);
-                }
-            }
-
-            // Wraps a latitude that passes over a pole back into range.
-            if (newLat > 90)
-            {
-                newLat -= 90;
-            }
-            else if (newLat < -90)
-            {
-                newLat = -1 * (newLat + 180);
-            }
-
-            return newLat;
-        }
-
-        /// <summary>
-        /// Calculate a New Lon from a bearing and Distance
-        /// </summary>
-        /// <param name="lat1"></param>
-        /// <param name="lon1"></param>
-        /// <param name="bearing"></param>
-        /// <param name="distance"></param>
-        /// <returns></returns>
-        public static double GetNewLon(double lat1, double lon1, double bearing, double distance)
-        {
-            double newLon;
-
-            double x12 = ToRadians(90.0 - lat1);
-            // Same angular conversion as GetNewLat; at bearing 0 or 180, Tan(T/2) makes the
-            // divisor zero or infinite, so A is not meaningful there.
-            double d = (Math.PI * distance) / 10800.0;
-            double T = ToRadians(bearing);
-            double a12 = 2 * Math.Atan(Math.Cos((x12 - d) / 2) / (Math.Cos((x12 + d) / 2) * Math.Tan(T / 2)));
-            double a11 = 2 * Math.Atan(Math.Sin((x12 - d) / 2) / (Math.Sin((x12 + d) / 2) * Math.Tan(T / 2)));
-            double A = (a12 - a11) / 2;
-
-            newLon = lon1 + (A * 180) / Math.PI;
-
-            // Keeps the longitude within -180 to 180 after crossing the antimeridian.
-            if (newLon > 180)
-            {
-                newLon -= 360;
-            }
-            else if (newLon < -180)
-            {
-                newLon += 360;
-            }
-
-            return newLon;
-        }
-
         /// <summary>
         /// Distance in Nautical Miles
         /// </summary>
@@ -815,18 +581,6 @@ namespace ZonesAuthor
             // miles * .8684
             dist = dist * .8684;
             return dist;
-        }
-
-        /// <summary>
-        /// Convert to Radians
-        /// </summary>
-        /// <param name="degrees"></param>
-        /// <returns></returns>
-        public static double ToRadians(double degrees)
-        {
-            double result = 0;
-            result = degrees * Math.PI / 180;
-            return result;
         }
 
         public static string ParseHtml(string sHtml)

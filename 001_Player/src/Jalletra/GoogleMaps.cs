@@ -8,6 +8,8 @@ using System.Globalization;
 
 namespace Jalletra
 {
+    public enum MapTypes { Streets, Satellite, Both }
+
     [ComVisibleAttribute(true)]
     public partial class GoogleMaps : UserControl
     {
@@ -111,16 +113,16 @@ namespace Jalletra
             // Drops the alpha byte to give "#RRGGBB". For example, Color.Red (0xFFFF0000) becomes
             // "#FF0000".
             string c = string.Format("#{0:X6}", color.ToArgb() & 0xffffff);
-            return (int)InvokeJS("addZone", pts, c);
+            return Convert.ToInt32(InvokeJS("addZone", pts, c));
         }
         public int AddClosestPoint(double lat, double lon)
         {
-            return (int)InvokeJSEval("addClosestPoint(new GLatLng({0}, {1}));", lat, lon);
+            return Convert.ToInt32(InvokeJSEval("addClosestPoint(new GLatLng({0}, {1}));", lat, lon));
         }
 
         public int SetCenterWithAddress(string address)
         {
-            return (int)InvokeJS("centerwithAddress", address);
+            return Convert.ToInt32(InvokeJS("centerwithAddress", address));
         }
 
         public void SetCenterAndZoom(double lat, double lon, int zoom)

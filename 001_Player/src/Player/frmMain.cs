@@ -215,7 +215,7 @@ namespace Player
               // populate version
             string s = "Version: " + Assembly.GetExecutingAssembly().GetName().Version + "\r\n";
             string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-            string fullpath = Path.Combine(path,"player.exe");
+            string fullpath = Path.Combine(path,"Player.exe");
             string DateTime =  File.GetLastWriteTime(fullpath).ToShortDateString() + " " + File.GetLastWriteTime(fullpath).ToShortTimeString();
             
             lblVersionInfo.Text = s + "Date: " + DateTime;
@@ -439,8 +439,6 @@ namespace Player
                 string resumefile = Path.Combine(Path.GetDirectoryName(sfullpathCart), Path.GetFileNameWithoutExtension(sfullpathCart) + ".gws");
                 try
                 {
-                    string resumeFile = null;
-                    ZonesEngineDll.QuickSyncFileRead(resumeFile);
                     string syncinfo = GetCartResumeInfo(resumefile);
                     DialogResult res = MessageBox.Show("Resume the saved game?\r\n" + syncinfo, "Opening " + uCartridgeList1.SelectedCartHeader.cartName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
@@ -1388,7 +1386,7 @@ namespace Player
             ZonesEngineDll.LogMessageParam param = ZonesEngineDll.Utility.PtrToParamStruct<ZonesEngineDll.LogMessageParam>(ptr);
 
             // Only messages above Debug severity are listed.
-            if (param.Level > ZonesEngineDll.LogMessageSeverity.Debug)
+            if (param.Level > ZonesEngineDll.LogMessageLevel.Debug)
             {
                 AddMessageToList(param);
             }
@@ -2441,7 +2439,7 @@ namespace Player
             sb.Append("Ver:" + Assembly.GetExecutingAssembly().GetName().Version);
 
             string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-            string fullpath = Path.Combine(path, "player.exe");
+            string fullpath = Path.Combine(path, "Player.exe");
             string DateTime = File.GetLastWriteTime(fullpath).ToShortDateString() + " " + File.GetLastWriteTime(fullpath).ToShortTimeString();
 
             byte major;

@@ -250,11 +250,10 @@ namespace Player.Controls
 
         public void SetMenus()
         {
-            // Assumes this control sits in a TabPage inside a TabControl on frmMain; hosted
-            // anywhere else, these casts give null and the menu lines throw.
-            TabPage t = (this.Parent as TabPage);
-            TabControl tc = t.Parent as TabControl;
-            Player.frmMain f = (tc.Parent as Player.frmMain);
+            // The soft-key menus are frmMain's; hosted on any other form there are none to set.
+            Player.frmMain f = this.FindForm() as Player.frmMain;
+            if (f == null)
+                return;
 
             // Set the menus current to this particular control
             f.menuClose.Enabled = false;

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Jalletra.Wherigo.ZonesEngine;
-using Jalletra.Wherigo.ZonesEngine.Enums;
 
 namespace Player.Controls
 {
@@ -415,15 +414,14 @@ namespace Player.Controls
         }
 
         /// <summary>
-        /// This expects the control to sit in a TabPage inside a TabControl whose parent is
-        /// frmMain. Any other parent chain makes these casts yield null.
+        /// The soft-key menus are frmMain's; hosted on any other form there are none to set.
         /// </summary>
         private void SetMenus()
         {
             // enable/disable menu objects
-            System.Windows.Forms.TabPage e = this.Parent as TabPage;
-            System.Windows.Forms.TabControl c = e.Parent as TabControl;
-            frmMain f = c.Parent as frmMain;
+            frmMain f = this.FindForm() as frmMain;
+            if (f == null)
+                return;
 
             f.menuClose.Enabled = false;
             f.menuExit.Enabled = true;

@@ -165,19 +165,20 @@ namespace Player.Controls
     }
 
     /// <summary>
-    /// Expects to be hosted in a TabPage, inside a TabControl, on frmMain.
+    /// The soft-key menus are frmMain's; hosted on any other form there are none to set.
     /// </summary>
     private void uGetInput_GotFocus(object sender, EventArgs e)
     {
-      TabPage page = this.Parent as TabPage;
-      TabControl tabControl = page.Parent as TabControl;
-      frmMain main = tabControl.Parent as frmMain;
-      main.menuClose.Enabled = false;
-      main.menuExit.Enabled = false;
-      main.menuRightSoftKey.Enabled = true;
-      main.BtnBackVisible(true);
-      main.menuRightSoftKey.Text = "Cancel";
-      main.pbSatRecp.BringToFront();
+      frmMain main = this.FindForm() as frmMain;
+      if (main != null)
+      {
+        main.menuClose.Enabled = false;
+        main.menuExit.Enabled = false;
+        main.menuRightSoftKey.Enabled = true;
+        main.BtnBackVisible(true);
+        main.menuRightSoftKey.Text = "Cancel";
+        main.pbSatRecp.BringToFront();
+      }
 
       if (pnlTxtInput.Visible)
       {

@@ -456,11 +456,10 @@ namespace Player.Controls
         }
         public void SetMenus()
         {
-            // These as-casts assume the control sits on a TabPage inside a TabControl whose parent
-            // is frmMain. Any other nesting leaves a null and throws on the first use below.
-            TabPage tabpMap = this.Parent as TabPage;
-            TabControl tabMain = tabpMap.Parent as TabControl;
-            frmMain frmMain = tabMain.Parent as frmMain;
+            // The soft-key menus are frmMain's; hosted on any other form there are none to set.
+            frmMain frmMain = this.FindForm() as frmMain;
+            if (frmMain == null)
+                return;
 
             frmMain.menuClose.Enabled = true;
             frmMain.menuExit.Enabled = true;

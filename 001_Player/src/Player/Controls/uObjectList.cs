@@ -453,14 +453,13 @@ namespace Player.Controls
         }
 
         /// <summary>
-        /// This assumes the control sits in a TabPage inside a TabControl hosted by frmMain. Any
-        /// other parent makes a cast yield null, and the next member access throws.
+        /// The soft-key menus are frmMain's; hosted on any other form there are none to set.
         /// </summary>
         public void SetMenus()
         {
-            TabPage page = this.Parent as TabPage;
-            TabControl tabctrl = page.Parent as TabControl;
-            frmMain parform = tabctrl.Parent as frmMain;
+            frmMain parform = this.FindForm() as frmMain;
+            if (parform == null)
+                return;
 
             parform.menuClose.Enabled = true;
             parform.menuExit.Enabled = true;

@@ -329,11 +329,10 @@ namespace Player.Controls
         #region Events
         private void SetMenus()
         {
-            // This expects the control to sit in a TabPage inside a TabControl on frmMain. Any
-            // other parent makes these casts null, and the member accesses below then throw.
-            TabPage page = this.Parent as TabPage;
-            TabControl control = page.Parent as TabControl;
-            frmMain f = control.Parent as frmMain;
+            // The soft-key menus are frmMain's; hosted on any other form there are none to set.
+            frmMain f = this.FindForm() as frmMain;
+            if (f == null)
+                return;
             f.menuClose.Enabled = true;
             f.menuExit.Enabled = true;
             f.menuRightSoftKey.Enabled = false;

@@ -10,8 +10,7 @@ using Jalletra.Wherigo.ZonesEngine;
 using System.Threading;
 using System.Resources;
 using System.Reflection;
-using CultureStringsTypes;
-namespace ZonesAuthor.emulator
+namespace Player
 {
 	/// <summary>
 	/// Static helpers for the emulator. The icon bitmaps below load when the type initializes, so a
@@ -88,12 +87,69 @@ namespace ZonesAuthor.emulator
 		public static ToneDataType[] GekoSmakMissBeep	= new ToneDataType[] { new ToneDataType(440, 100), new ToneDataType(0, 25), new ToneDataType(440, 100), new ToneDataType(0, 25), new ToneDataType(440 / 2, 100) };
 
 		// Graphics
-		public static Bitmap bmpZoneIcon = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ZonesAuthor.emulator.resources.zones_16.png"));
-		public static Bitmap bmpCartridgeIcon = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ZonesAuthor.emulator.resources.cartridge_16.png"));
-		public static Bitmap bmpCharacterIcon = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ZonesAuthor.emulator.resources.characters_16.png"));
-		public static Bitmap bmpItemIcon = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ZonesAuthor.emulator.resources.items_16.png"));
-		public static Bitmap bmpTaskIcon = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ZonesAuthor.emulator.resources.tasks_16.png"));
-		public static Bitmap bmpCheckMark = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ZonesAuthor.emulator.resources.checkmark.png"));
+		public static Bitmap bmpZoneIcon = GetResourceBitmap("zones_16.png");
+		public static Bitmap bmpCartridgeIcon = GetResourceBitmap("cartridge_16.png");
+		public static Bitmap bmpCharacterIcon = GetResourceBitmap("characters_16.png");
+		public static Bitmap bmpItemIcon = GetResourceBitmap("items_16.png");
+		public static Bitmap bmpTaskIcon = GetResourceBitmap("tasks_16.png");
+		public static Bitmap bmpCheckMark = GetResourceBitmap("checkmark.png");
+		// GPS signal (32x16), weakest to strongest, then no fix.
+		public static Bitmap bmpsat1 = GetResourceBitmap("sat1.png");
+		public static Bitmap bmpsat2 = GetResourceBitmap("sat2.png");
+		public static Bitmap bmpsat3 = GetResourceBitmap("sat3.png");
+		public static Bitmap bmpsat4 = GetResourceBitmap("sat4.png");
+		public static Bitmap bmpsatoff = GetResourceBitmap("satoff.png");
+		// Categories of the main game screen (32x32), plain and selected.
+		public static Bitmap bmpYouSee = GetResourceBitmap("yousee.png");
+		public static Bitmap bmpYouSee_sel = GetResourceBitmap("yousee_sel.png");
+		public static Bitmap bmpInventory = GetResourceBitmap("inventory.png");
+		public static Bitmap bmpInventory_sel = GetResourceBitmap("inventory_sel.png");
+		public static Bitmap bmpLocations = GetResourceBitmap("locations.png");
+		public static Bitmap bmpLocations_sel = GetResourceBitmap("locations_sel.png");
+		public static Bitmap bmpTasks = GetResourceBitmap("tasks.png");
+		public static Bitmap bmpTasks_sel = GetResourceBitmap("tasks_sel.png");
+		public static Bitmap bmpTaskCompleteIcon = GetResourceBitmap("taskcomplete_16.png");
+		public static Bitmap bmpTaskIncompleteIcon = GetResourceBitmap("taskincomplete_16.png");
+		/// <summary>
+		/// A WAVE image for PlaySound, played when the cartridge asks for an alert.
+		/// </summary>
+		public static byte[] AlertSound = GetResourceBytes("alert.wav");
+
+		/// <summary>
+		/// The pictures and sounds are embedded in this assembly under Player.resources.
+		/// </summary>
+		private static Stream GetResourceStream(string name)
+		{
+			return System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Player.resources." + name);
+		}
+
+		private static Bitmap GetResourceBitmap(string name)
+		{
+			return new Bitmap(GetResourceStream(name));
+		}
+
+		private static byte[] GetResourceBytes(string name)
+		{
+			MemoryStream data = new MemoryStream();
+			GetResourceStream(name).CopyTo(data);
+			return data.ToArray();
+		}
+
+		/// <summary>
+		/// The icon of a cartridge that has none of its own, one per activity, e.g. activity_puzzle.png.
+		/// </summary>
+		public static Bitmap GetCartImageDefault(ZonesEngineDll.CartridgeActivity activity)
+		{
+			return GetResourceBitmap("activity_" + activity.ToString().ToLower() + ".png");
+		}
+
+		/// <summary>
+		/// Identifies this device to the engine; the same on every run on one machine.
+		/// </summary>
+		public static string GetDeviceID()
+		{
+			return Environment.MachineName;
+		}
 
 		/// <summary>
 		/// Returns null for no media (-1 or 0), for non-image media types, for empty data, and for
@@ -206,6 +262,100 @@ namespace ZonesAuthor.emulator
 			return dist;
 		}
 
+		public enum emUnits { Statute, Metric }
+
+		/// <summary>
+		/// Input is in feet. Statute is as above; Metric gives whole metres below 1 km, e.g. 400 -&gt;
+		/// "122 m", otherwise one decimal of kilometres, e.g. 5280 -&gt; "1.6 km".
+		/// </summary>
+		public static string GetFormattedDistance(double distFeet, emUnits units)
+		{
+			if (units == emUnits.Statute)
+				return GetFormattedDistance(distFeet);
+
+			double distMeters = distFeet * 0.3048;
+			if (distMeters < 1000)
+				return distMeters.ToString("0") + " m";
+			return (distMeters / 1000).ToString("0.0") + " km";
+		}
+
+		public enum DirBitmapSize { emSize16, emSize32 }
+		public enum DirBitmapBackground { emBgWhite, emBgBlue }
+
+		/// <summary>
+		/// A square arrow picture pointing at bearing as seen facing heading (both in degrees
+		/// clockwise from north), on the background of a plain or a selected list row.
+		/// </summary>
+		public static Bitmap GetDirBitmap(double bearing, double heading, DirBitmapSize size, DirBitmapBackground background)
+		{
+			int side = (size == DirBitmapSize.emSize16 ? 16 : 32);
+			Bitmap bmp = new Bitmap(side, side);
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				g.Clear(background == DirBitmapBackground.emBgWhite ? Color.White : Color.DodgerBlue);
+				g.TranslateTransform(side / 2f, side / 2f);
+				g.RotateTransform((float)(bearing - heading));
+				float r = side / 2f - 1;
+				g.FillPolygon(Brushes.Red, new PointF[] { new PointF(0, -r), new PointF(r * 0.6f, r), new PointF(0, r * 0.5f), new PointF(-r * 0.6f, r) });
+			}
+			return bmp;
+		}
+
+		public struct LatLonPoint
+		{
+			public double DegreesLatitude;
+			public double DegreesLongitude;
+		}
+
+		/// <summary>
+		/// A move of DistanceInMeters along the compass bearing AngleInDegrees.
+		/// </summary>
+		public struct Vector
+		{
+			public double DistanceInMeters;
+			public double AngleInDegrees;
+		}
+
+		public static LatLonPoint TranslatePoint(LatLonPoint point, Vector vector)
+		{
+			if (vector.DistanceInMeters == 0)
+				return point;
+			// GetNewLat and GetNewLon take nautical miles of 1852 m.
+			double distance = vector.DistanceInMeters / 1852;
+			LatLonPoint moved = new LatLonPoint();
+			moved.DegreesLatitude = GetNewLat(point.DegreesLatitude, point.DegreesLongitude, vector.AngleInDegrees, distance);
+			moved.DegreesLongitude = GetNewLon(point.DegreesLatitude, point.DegreesLongitude, vector.AngleInDegrees, distance);
+			return moved;
+		}
+
+		/// <summary>
+		/// The centre of the box that bounds the points.
+		/// </summary>
+		public static LatLonPoint GeographicCenter(List<LatLonPoint> points)
+		{
+			double maxLat = -90, minLat = 90, maxLon = -180, minLon = 180;
+			foreach (LatLonPoint p in points)
+			{
+				maxLat = Math.Max(maxLat, p.DegreesLatitude);
+				minLat = Math.Min(minLat, p.DegreesLatitude);
+				maxLon = Math.Max(maxLon, p.DegreesLongitude);
+				minLon = Math.Min(minLon, p.DegreesLongitude);
+			}
+			LatLonPoint center = new LatLonPoint();
+			center.DegreesLatitude = (maxLat + minLat) / 2;
+			center.DegreesLongitude = (maxLon + minLon) / 2;
+			return center;
+		}
+
+		public struct ZInventoryItem
+		{
+			public short idx;
+			public string name;
+			public string desc;
+			public short mediaIdx;
+			public short iconIdx;
+		}
+
         public struct GetInputData
         {
             public short objIdx;
@@ -223,6 +373,18 @@ namespace ZonesAuthor.emulator
 			public string zonestate;
 			public string type;
 			public short iconObjIdx;
+			public short mediaIdx;
+			public string desc;
+
+			public static bool IsYouSeeContains(short idx, List<YouSeeItem> items)
+			{
+				foreach (YouSeeItem item in items)
+				{
+					if (item.idx == idx)
+						return true;
+				}
+				return false;
+			}
 		}
 
 		public struct ZTask
@@ -232,6 +394,9 @@ namespace ZonesAuthor.emulator
 			public bool iscomplete;
 			public bool isactive;
 			public bool isvisible;
+			public string desc;
+			public short mediaIdx;
+			public short iconIdx;
 		}
 
 		/// <summary>
@@ -275,6 +440,14 @@ namespace ZonesAuthor.emulator
 		public static void PlaySound(byte[] data)
 		{
 			PlaySound(data, IntPtr.Zero, SND_MEMORY | SND_ASYNC);
+		}
+
+		/// <summary>
+		/// Stops the sound PlaySound started; there is one channel.
+		/// </summary>
+		public static void StopFMODSound(int channel)
+		{
+			PlaySound(null, IntPtr.Zero, 0);
 		}
 
 		public static void PlayBeep(uint freq, uint dur)
@@ -383,6 +556,253 @@ namespace ZonesAuthor.emulator
 
 			return sb.ToString();
 		}
+
+        /// <summary>
+        /// Ellipsoid flattening used as the first-order correction term in CalcDistanceFeet.
+        /// </summary>
+        private static double FLATTENING = 0.0033528106647474805;
+        /// <summary>
+        /// Equatorial radius in kilometres; CalcDistanceFeet multiplies its result by 3280 to get
+        /// feet.
+        /// </summary>
+        private static double ERAD = 6378.137;
+
+        /// <summary>
+        /// Get the distance in feet between two Lat / Lons
+        /// </summary>
+        /// <param name="lat1"></param>
+        /// <param name="lon1"></param>
+        /// <param name="lat2"></param>
+        /// <param name="lon2"></param>
+        /// <returns></returns>
+        public static double CalcDistanceFeet(double lat1, double lon1, double lat2, double lon2)
+        {
+
+            double radLat1, radLon1, radLat2, radLon2;
+            double avlat, ainv, hx, sinAinv, cosAinv, sinHx, cosHx, sinAvlat, cosAvlat;
+            double s, c, g, r, a1, a1a2, d1;
+
+            radLat1 = ToRadians(lat1);
+            radLon1 = ToRadians(lon1);
+            radLat2 = ToRadians(lat2);
+            radLon2 = ToRadians(lon2);
+
+            avlat = (radLat1 + radLat2) / 2;
+
+            ainv = (radLat1 - radLat2) / 2;
+            hx = (radLon1 - radLon2) / 2;
+            sinAinv = Math.Sin(ainv);
+            cosHx = Math.Cos(hx);
+            cosAvlat = Math.Cos(avlat);
+            sinHx = Math.Sin(hx);
+            sinAvlat = Math.Sin(avlat);
+            cosAinv = Math.Cos(ainv);
+            // Andoyer-style method: s and c are the sin² and cos² parts of half the central angle
+            // g.
+            s = sinAinv * sinAinv * cosHx * cosHx + cosAvlat * cosAvlat * sinHx * sinHx;
+            c = cosAinv * cosAinv * cosHx * cosHx + sinAvlat * sinAvlat * sinHx * sinHx;
+            g = Math.Atan2(Math.Sqrt(s), Math.Sqrt(c));
+            // When both points coincide, s and g are 0 and r below would be NaN.
+            if (g == 0) return 0;
+            r = Math.Sqrt(s * c) / g;
+            a1 = (3 * r - 1) / (2 * c);
+            a1a2 = (3 * r + 1) / (2 * s);
+            d1 = 2 * g * ERAD;
+
+            // Flattening correction to the spherical distance 2·g·ERAD.
+            d1 = d1 * (1 + FLATTENING * a1 * sinAvlat * sinAvlat * cosAinv * cosAinv - FLATTENING * a1a2 * cosAvlat * cosAvlat * sinAinv * sinAinv);
+
+            // Uses 3280 feet per km, while the degree-length helpers use 3.2808 feet per metre.
+            return d1 * 3280; //convert to feet
+        }
+
+        public static double GetBearing(double latitude1, double longitude1, double latitude2, double longitude2)
+        {
+            /* Course Between 2 Points
+                LAT1 ,LON1
+                LAT2 ,LON2
+
+                CD = 2*ASIN(SQRT((SIN((LAT1-LAT2)/2))**2 +COS(LAT1)*COS(LAT2)*(SIN(DLON/2))**2))
+
+                TC1=ACOS((SIN(LAT2)-SIN(LAT1)*COS(CD))/(SIN(CD)*COS(LAT1)))
+                IF SIN(LON2-LON1)<0
+                TC1=2*PI-TC1
+                ENDIF
+                CONVERT COURSE TO DEGREES AND ALL LON NEG TO THE WEST
+          */
+
+            double a, c, c2, d;
+            // convert to radians
+            double lat1 = ToRadians(latitude1);
+            double lon1 = ToRadians(longitude1);
+            double lat2 = ToRadians(latitude2);
+            double lon2 = ToRadians(longitude2);
+
+
+            // Haversine term, sin of half the central angle; zero means the two points are
+            // identical.
+            c2 =
+                Math.Sqrt(Math.Pow(Math.Sin((lat1 - lat2) / 2), 2.0)
+                + Math.Cos(lat1) * Math.Cos(lat2) * Math.Pow(Math.Sin((lon1 - lon2) / 2), 2.0)
+                );
+            if (c2 == 0)
+            {
+                // -1 signals an undefined heading for identical points.
+                return -1; // invalid
+            }
+            else
+            {
+                d = 2 * Math.Asin(c2);
+                c = (Math.Sin(lat2) - Math.Sin(lat1) * Math.Cos(d)) / (Math.Sin(d) * Math.Cos(lat1));
+
+                // Clamps floating-point overshoot so the asin below stays in its domain.
+                if (c > 1)
+                    c = 1;
+                if (c < -1)
+                    c = -1;
+                // This is 1 - c², so angle2 becomes sin(acos c).
+                double angle2 = c * -c + 1;
+
+                angle2 = Math.Sqrt(angle2);
+                // Course due north or due south; an equal-longitude check decides which one.
+                if (angle2 == 0)
+                {
+                    double dLon = longitude2 - longitude1;
+                    if (dLon == 0)
+                    {
+                        if (latitude1 < latitude2)
+                        {
+                            return 0;
+                        }
+                        else
+                        {
+                            return 180;
+                        }
+                    }
+                    return -1; // invalid..
+
+                }
+                // asin(-c) + π/2 equals acos(c), which is the initial course in radians in the
+                // range 0 to π.
+                a = Math.Asin(-c) + 2 * Math.Atan(1);
+                // A westward destination mirrors the course into π to 2π, so the result is 0 to
+                // 360 degrees clockwise from north.
+                if (Math.Sin(lon2 - lon1) < 0)
+                {
+                    a = 2 * Math.PI - a;
+                }
+
+
+                return 180 / Math.PI * a;
+            }
+        }
+
+        /// <summary>
+        /// Calculate a new lat from a bearing and distance
+        /// </summary>
+        /// <param name="lat1"></param>
+        /// <param name="lon1"></param>
+        /// <param name="bearing"></param>
+        /// <param name="distance"></param>
+        /// <returns></returns>
+        public static double GetNewLat(double lat1, double lon1, double bearing, double distance)
+        {
+            double newLat;
+            // distance is in nautical miles; on a meridian one nm is one minute of latitude, hence
+            // the divide by 60.
+            if (bearing == 0 | bearing == 180 | bearing == 360)
+            {
+                if (bearing == 180)
+                {
+                    newLat = lat1 - (distance / 60);
+                }
+                else
+                {
+                    newLat = lat1 + (distance / 60);
+                }
+            }
+            else
+            {
+                double x12 = ToRadians(90.0 - lat1);
+                // Converts nautical miles to an angular distance in radians (π/10800 per nm).
+                double d = (Math.PI * distance) / 10800.0;
+                double T = ToRadians(bearing);
+                // Napier's analogies give the half-sum and half-difference of the spherical
+                // triangle's angles; A is the longitude change at the pole.
+                double a12 = 2 * Math.Atan(Math.Cos((x12 - d) / 2) / (Math.Cos((x12 + d) / 2) * Math.Tan(T / 2)));
+                double a11 = 2 * Math.Atan(Math.Sin((x12 - d) / 2) / (Math.Sin((x12 + d) / 2) * Math.Tan(T / 2)));
+                double A = (a12 - a11) / 2;
+                // The new point is south of the equator when the cosine of its colatitude is negative.
+                if (Math.Cos(x12) * Math.Cos(d) + Math.Sin(x12) * Math.Sin(d) * Math.Cos(T) < 0)
+                {
+                    newLat = 180 * Math.Asin(Math.Sin(d) * Math.Sin(T) / Math.Sin(A)) / Math.PI - 90;
+                }
+                else
+                {
+                    newLat = Math.Abs(180 * Math.Asin(Math.Sin(d) * Math.Sin(T) / Math.Sin(A)) / Math.PI - 90);
+                }
+            }
+
+            // Wraps a latitude that passes over a pole back into range.
+            if (newLat > 90)
+            {
+                newLat -= 90;
+            }
+            else if (newLat < -90)
+            {
+                newLat = -1 * (newLat + 180);
+            }
+
+            return newLat;
+        }
+
+        /// <summary>
+        /// Calculate a New Lon from a bearing and Distance
+        /// </summary>
+        /// <param name="lat1"></param>
+        /// <param name="lon1"></param>
+        /// <param name="bearing"></param>
+        /// <param name="distance"></param>
+        /// <returns></returns>
+        public static double GetNewLon(double lat1, double lon1, double bearing, double distance)
+        {
+            double newLon;
+
+            double x12 = ToRadians(90.0 - lat1);
+            // Same angular conversion as GetNewLat; at bearing 0 or 180, Tan(T/2) makes the
+            // divisor zero or infinite, so A is not meaningful there.
+            double d = (Math.PI * distance) / 10800.0;
+            double T = ToRadians(bearing);
+            double a12 = 2 * Math.Atan(Math.Cos((x12 - d) / 2) / (Math.Cos((x12 + d) / 2) * Math.Tan(T / 2)));
+            double a11 = 2 * Math.Atan(Math.Sin((x12 - d) / 2) / (Math.Sin((x12 + d) / 2) * Math.Tan(T / 2)));
+            double A = (a12 - a11) / 2;
+
+            newLon = lon1 + (A * 180) / Math.PI;
+
+            // Keeps the longitude within -180 to 180 after crossing the antimeridian.
+            if (newLon > 180)
+            {
+                newLon -= 360;
+            }
+            else if (newLon < -180)
+            {
+                newLon += 360;
+            }
+
+            return newLon;
+        }
+
+        /// <summary>
+        /// Convert to Radians
+        /// </summary>
+        /// <param name="degrees"></param>
+        /// <returns></returns>
+        public static double ToRadians(double degrees)
+        {
+            double result = 0;
+            result = degrees * Math.PI / 180;
+            return result;
+        }
 
 		/// <summary>
 		/// Converts some escaped codes back into their equalivalents

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
-namespace ZonesAuthor.emulator
+namespace Player
 {
 	class SongPlayer
 	{
