@@ -55,15 +55,15 @@ namespace ZonesAuthor
                 // marker saved in another case stays in the text.
                 d = d.Replace("-- #Author Functions Go Here# --", "");
                 d = d.Replace("-- #End Author Functions# --", "");
-                // Only one leading CRLF is dropped, but every trailing CRLF is, so "\r\nx\r\n\r\n"
-                // becomes "x".
-                if (d.StartsWith("\r\n"))
-                    d = d.Substring(2);
-                bool done = d.EndsWith("\r\n");
+                // Only one leading line end (as LuaOutput writes it) is dropped, but every trailing
+                // one is, so "\r\nx\r\n\r\n" becomes "x" on Windows.
+                if (d.StartsWith(Environment.NewLine))
+                    d = d.Substring(Environment.NewLine.Length);
+                bool done = d.EndsWith(Environment.NewLine);
                 while (done)
                 {
-                    d = d.Substring(0, d.Length - 2);
-                    done = d.EndsWith("\r\n");
+                    d = d.Substring(0, d.Length - Environment.NewLine.Length);
+                    done = d.EndsWith(Environment.NewLine);
                 }
 
                 // Assigned inside the loop, so with several matches the last one wins.
@@ -72,24 +72,24 @@ namespace ZonesAuthor
         }
 
         /// <summary>
-        /// Same cleanup as the author functions block. AuthorDirectives is not cleared first, so
-        /// when there is no block it keeps whatever value it had before.
+        /// Same cleanup as the author functions block, blanked first in the same way.
         /// </summary>
         private void ParseAuthorDirectivesBlock(string script)
         {
+            CartridgeData.Instance.AuthorDirectives = "";
             MatchCollection mc = regexAuthorDirectivesBlock.Matches(script);
             foreach (Match m in mc)
             {
                 string d = m.Value;
                 d = d.Replace("-- #Author Directives Go Here# --", "");
                 d = d.Replace("-- #End Author Directives# --", "");
-                if (d.StartsWith("\r\n"))
-                    d = d.Substring(2);
-                bool done = d.EndsWith("\r\n");
+                if (d.StartsWith(Environment.NewLine))
+                    d = d.Substring(Environment.NewLine.Length);
+                bool done = d.EndsWith(Environment.NewLine);
                 while (done)
                 {
-                    d = d.Substring(0, d.Length - 2);
-                    done = d.EndsWith("\r\n");
+                    d = d.Substring(0, d.Length - Environment.NewLine.Length);
+                    done = d.EndsWith(Environment.NewLine);
                 }
 
                 CartridgeData.Instance.AuthorDirectives = d;

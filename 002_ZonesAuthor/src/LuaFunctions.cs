@@ -270,11 +270,11 @@ namespace ZonesAuthor
 
 
                 zone.DistanceRangeUom = (DistanceUom)Enum.Parse(typeof(DistanceUom), ZonesEngineDll.LuaGetString("zone.DistanceRangeUOM"));
-                // The stored value is run through GetDistance using the zone's own unit.
-                zone.DistanceRange = GetDistance(ZonesEngineDll.LuaGetNumber("zone.DistanceRange.value"), zone.DistanceRangeUom);
+                // Both ranges are in the zone's own units, as LuaOutput writes them.
+                zone.DistanceRange = ZonesEngineDll.LuaGetNumber("zone.DistanceRange.value");
 
                 zone.OnProximityRangeUom = (DistanceUom)Enum.Parse(typeof(DistanceUom), ZonesEngineDll.LuaGetString("zone.ProximityRangeUOM"));
-                zone.OnProximityRange = GetDistance(ZonesEngineDll.LuaGetNumber("zone.ProximityRange.value"), zone.OnProximityRangeUom);
+                zone.OnProximityRange = ZonesEngineDll.LuaGetNumber("zone.ProximityRange.value");
 
                 zone.ShowContainedObjects = (ShowObjectTypes)Enum.Parse(typeof(ShowObjectTypes), ZonesEngineDll.LuaGetString("zone.ShowObjects"));
                 zone.SetPositionTo = ZonesEngineDll.LuaGetBoolean("zone.AllowSetPositionTo");
@@ -294,39 +294,6 @@ namespace ZonesAuthor
                 cart.Zones.Add(zone);
             }
             return allZones.Length;
-        }
-
-        /// <summary>
-        /// converts the dist from the uom to feral
-        /// </summary>
-        /// <param name="p"></param>
-        /// <param name="distanceUom"></param>
-        /// <returns></returns>
-        private static double GetDistance(double p, DistanceUom distanceUom)
-        {
-            // Meters are multiplied by feet-per-meter. For example, 10 m becomes 32.808399. The
-            // other cases apply their own factors to p directly, and Feet and any unknown unit
-            // pass through unchanged.
-            switch (distanceUom)
-            {
-                case DistanceUom.Meters :
-                    return p * 3.2808399d;
-                    
-                case DistanceUom.Kilometers :
-                    return p * .001d;
-                
-                case DistanceUom.Feet :
-                    return p;
-                
-                case DistanceUom.Miles :
-                    return p * .000621371192d;
-                
-                case DistanceUom.NauticalMiles :
-                    return p * .000539956803d;
-
-                default:
-                    return p;
-            }
         }
 
         /// <summary>

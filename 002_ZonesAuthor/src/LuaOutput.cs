@@ -3,8 +3,6 @@ using System.Collections;
 using System.IO;
 using ZonesFramework;
 using static ZonesFramework.Enums;
-using Jalletra.Wherigo.ZonesEngine.ZonesEngineDll;
-using Jalletra.Wherigo.ZonesEngine.ZonesEngineDll.Util;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -1144,7 +1142,7 @@ namespace ZonesAuthor {
 		private void WriteLine(string data) {
 			sw.WriteLine(data);
 		}
-		public static string TranslateToLuaName(ZonesFramework.ZObject zo) {
+		public static string TranslateToLuaName(ZonesFramework.IZObject zo) {
 			return TranslateToLuaName(zo.GetType().Name);
 		}
 		public static string TranslateToLuaName(string name) {

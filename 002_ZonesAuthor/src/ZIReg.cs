@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
 
@@ -21,8 +22,9 @@ namespace ZonesAuthor {
 			string subkey = Subkey_Software + @"\" + Subkey_Jalletra + @"\" +
 				Subkey_Zones + @"\" + Subkey_ZIAuthor + @"\" + keyName;
 			using(RegistryKey ks = Registry.CurrentUser.OpenSubKey(subkey)) {
-				//Get the names of the values
+				//Get the names of the values, "1" the newest
 				string[] names = ks.GetValueNames();
+				Array.Sort(names);
 				// An empty key yields null instead of an empty array, so callers must check for
 				// null.
 				if(names.Length == 0)
@@ -143,6 +145,32 @@ namespace ZonesAuthor {
 		}
 
 		/// <summary>
+		/// An installer made the subkeys and their values; the start writes those that are missing.
+		/// </summary>
+		public static void WriteDefaults() {
+			string[,] defaults = {
+				{ "General", "Coordinates", "dmm" },
+				{ "General", "Image Folder", Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) },
+				{ "General", "DefaultUOM", "Metric" },
+				{ "General", "ZoneDistanceToCorner", "50" },
+				{ "General", "ZoneProximity", "50" },
+				{ "Zones", "DistanceRange", "-1" },
+				{ "Zones", "DistanceRangeUom", "Meters" },
+				{ "Zones", "ProximityRange", "50" },
+				{ "Zones", "ProximityRangeUom", "Meters" },
+				{ "Recent File List", null, null },
+				{ "Cartridge Info", null, null } };
+			for(int i = 0; i < defaults.GetLength(0); i++) {
+				string subkey = Subkey_Software + @"\" + Subkey_Jalletra + @"\" +
+					Subkey_Zones + @"\" + Subkey_ZIAuthor + @"\" + defaults[i, 0];
+				using(RegistryKey ks = Registry.CurrentUser.CreateSubKey(subkey)) {
+					if(defaults[i, 1] != null && ks.GetValue(defaults[i, 1]) == null)
+						ks.SetValue(defaults[i, 1], defaults[i, 2]);
+				}
+			}
+		}
+
+		/// <summary>
 		/// Returns a default RegValue when the key is empty or no value has the given name.
 		/// </summary>
 		public static RegValue GetRegValue(string key, string subkey) {
@@ -158,5 +186,21 @@ namespace ZonesAuthor {
 			}
 			return result;
 		}
+	}
+
+	/// <summary>
+	/// A recent file: its path and the value name ("1" to "4") it is kept under.
+	/// </summary>
+	public struct MRUFile {
+		public string file;
+		public string key;
+	}
+
+	/// <summary>
+	/// A value of a subkey: its name and its data as text.
+	/// </summary>
+	public struct RegValue {
+		public string name;
+		public string data;
 	}
 }

@@ -179,6 +179,78 @@ namespace ZonesAuthor.template20 {
 	#region various wig template classes
 
 	/// <summary>
+	/// An event of the template, one child of a group under &lt;events&gt;: the group's tag is its EventType
+	/// </summary>
+	public class wigTEvent {
+		/// <summary>
+		/// The groups under &lt;events&gt; in wherigo_events_conditions_actions_template.xml
+		/// </summary>
+		public enum WigEventTypes {
+			Cartridge, Zone, Item, Character, Task, Timer, Input, Callback
+		}
+
+		string m_name;
+		string m_statement;
+		WigEventTypes m_eventType;
+
+		public string Name {
+			get { return m_name; }
+			set { m_name = value; }
+		}
+		public string Statement {
+			get { return m_statement; }
+			set { m_statement = value; }
+		}
+		public WigEventTypes EventType {
+			get { return m_eventType; }
+			set { m_eventType = value; }
+		}
+	}
+
+	/// <summary>
+	/// A condition of the template: its tag is the Name, the list text is the Statement and the
+	/// sentence with [parm1].. placeholders is the Template
+	/// </summary>
+	public class wigTCondition {
+		string m_name;
+		string m_statement;
+		string m_template;
+		string m_luascript;
+		List<wigTParm> m_parms;
+
+		public string Name {
+			get { return m_name; }
+			set { m_name = value; }
+		}
+		public string Statement {
+			get { return m_statement; }
+			set { m_statement = value; }
+		}
+		public string Template {
+			get { return m_template; }
+			set { m_template = value; }
+		}
+		public string Luascript {
+			get { return m_luascript; }
+			set { m_luascript = value; }
+		}
+		public List<wigTParm> Parms {
+			get { return m_parms; }
+			set { m_parms = value; }
+		}
+
+		public wigTCondition() {
+			Parms = new List<wigTParm>();
+		}
+	}
+
+	/// <summary>
+	/// An action of the template, read with the same rules as a condition
+	/// </summary>
+	public class wigTAction : wigTCondition {
+	}
+
+	/// <summary>
 	/// A Lua parameter, its type is found in types
 	/// </summary>
 	public class wigTParm {

@@ -11,7 +11,7 @@ namespace ZonesAuthor.templatebuilder
 		/// by CustomId against the target's commands, and anything else is matched against
 		/// t.TemplateList. Returns null when nothing matches.
 		/// </summary>
-		public static ZonesAuthor.TemplateData FindTemplateData(Object obj, Template t)
+		public static TemplateData FindTemplateData(Object obj, Template t)
 		{
 			if (obj is Condition)
 			{
@@ -21,7 +21,7 @@ namespace ZonesAuthor.templatebuilder
 				if (c.Custom == true)
 				{
 					TemplateData td = new TemplateData();
-					int randomId = c.CustomId;
+					Guid randomId = c.CustomId;
 					if (c.Target is Item)
 					{
 						foreach (ZCommand zc in ((Item)c.Target).ZCommands)
@@ -56,7 +56,7 @@ namespace ZonesAuthor.templatebuilder
 				if (e.Custom == true)
 				{
 					TemplateData td = new TemplateData();
-					int randomId = e.CustomId;
+					Guid randomId = e.CustomId;
 					// e.Source must parse as a Guid, or the Guid constructor throws. A null lookup
 					// result makes this method return null.
 					ZObject source = CartridgeData.Instance.Cartridge.LookupZObject(new Guid(e.Source.ToString()));
@@ -170,7 +170,7 @@ namespace ZonesAuthor.templatebuilder
 		/// to "If". The CommandWith form adds one link slot, for an item or character, whose data
 		/// is null until it is filled in.
 		/// </summary>
-		public static ZonesAuthor.TemplateData GetCustomTemplate(ZCommand zc, bool eval)
+		public static TemplateData GetCustomTemplate(ZCommand zc, bool eval)
 		{
 			TemplateData td = new TemplateData();
 			td.CustomId = zc.Id;

@@ -1,0 +1,106 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ZonesAuthor
+{
+    public partial class frmMain
+    {
+        private IContainer components = null;
+        private MenuStrip menuStrip1;
+        private ToolStripMenuItem mnuFile;
+        private ToolStripMenuItem mnuNew;
+        private ToolStripMenuItem mnuOpen;
+        private ToolStripMenuItem mnuSave;
+        private ToolStripMenuItem mnuSaveAs;
+        private ToolStripSeparator mnuRecentStart;
+        private ToolStripSeparator mnuRecentEnd;
+        private ToolStripMenuItem mnuExit;
+        private OpenFileDialog openFileDialog1;
+        private SaveFileDialog saveFileDialog1;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.menuStrip1 = new MenuStrip();
+            this.mnuFile = new ToolStripMenuItem();
+            this.mnuNew = new ToolStripMenuItem();
+            this.mnuOpen = new ToolStripMenuItem();
+            this.mnuSave = new ToolStripMenuItem();
+            this.mnuSaveAs = new ToolStripMenuItem();
+            this.mnuRecentStart = new ToolStripSeparator();
+            this.mnuRecentEnd = new ToolStripSeparator();
+            this.mnuExit = new ToolStripMenuItem();
+            this.openFileDialog1 = new OpenFileDialog();
+            this.saveFileDialog1 = new SaveFileDialog();
+            this.menuStrip1.SuspendLayout();
+            base.SuspendLayout();
+
+            this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.mnuFile });
+            this.menuStrip1.Location = new Point(0, 0);
+            this.menuStrip1.Name = "menuStrip1";
+            this.menuStrip1.Size = new Size(800, 24);
+            this.menuStrip1.TabIndex = 0;
+
+            this.mnuFile.DropDownItems.AddRange(new ToolStripItem[] {
+                this.mnuNew, this.mnuOpen, this.mnuSave, this.mnuSaveAs,
+                this.mnuRecentStart, this.mnuRecentEnd, this.mnuExit });
+            this.mnuFile.Name = "mnuFile";
+            this.mnuFile.Text = "&File";
+
+            this.mnuNew.Name = "mnuNew";
+            this.mnuNew.ShortcutKeys = Keys.Control | Keys.N;
+            this.mnuNew.Text = "&New";
+            this.mnuNew.Click += new System.EventHandler(this.mnuNew_Click);
+
+            this.mnuOpen.Name = "mnuOpen";
+            this.mnuOpen.ShortcutKeys = Keys.Control | Keys.O;
+            this.mnuOpen.Text = "&Open...";
+            this.mnuOpen.Click += new System.EventHandler(this.mnuOpen_Click);
+
+            this.mnuSave.Name = "mnuSave";
+            this.mnuSave.ShortcutKeys = Keys.Control | Keys.S;
+            this.mnuSave.Text = "&Save";
+            this.mnuSave.Click += new System.EventHandler(this.mnuSave_Click);
+
+            this.mnuSaveAs.Name = "mnuSaveAs";
+            this.mnuSaveAs.Text = "Save &As...";
+            this.mnuSaveAs.Click += new System.EventHandler(this.mnuSaveAs_Click);
+
+            this.mnuRecentStart.Name = "mnuRecentStart";
+            this.mnuRecentEnd.Name = "mnuRecentEnd";
+
+            this.mnuExit.Name = "mnuExit";
+            this.mnuExit.Text = "E&xit";
+            this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
+
+            this.openFileDialog1.Filter = "Cartridge files (*.lua)|*.lua|All files (*.*)|*.*";
+            this.openFileDialog1.Title = "Open a Cartridge";
+
+            this.saveFileDialog1.DefaultExt = "lua";
+            this.saveFileDialog1.Filter = "Cartridge files (*.lua)|*.lua";
+            this.saveFileDialog1.Title = "Save the Cartridge As";
+
+            base.AutoScaleDimensions = new SizeF(6f, 13f);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            base.ClientSize = new Size(800, 560);
+            base.Controls.Add(this.menuStrip1);
+            base.MainMenuStrip = this.menuStrip1;
+            base.Name = "frmMain";
+            base.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "Zones Author";
+            this.menuStrip1.ResumeLayout(false);
+            this.menuStrip1.PerformLayout();
+            base.ResumeLayout(false);
+            base.PerformLayout();
+        }
+    }
+}

@@ -1,0 +1,174 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using ZonesFramework;
+
+namespace ZonesAuthor
+{
+    /// <summary>
+    /// The builder's main window: the cartridge file (new, open, save, save as, recent files) and a
+    /// menu item for each form that nothing else opens.
+    /// </summary>
+    public partial class frmMain : Form
+    {
+        /// <summary>
+        /// The open trigger builder: modeless, it keeps this window as its owner until it closes.
+        /// </summary>
+        private Form triggerBuilder;
+
+        public frmMain()
+        {
+            this.InitializeComponent();
+            this.NewCartridge();
+            this.BindRecentFiles();
+        }
+
+        /// <summary>
+        /// Forgets the open cartridge with its events, scripts and callbacks, and starts an empty
+        /// one that has no file yet.
+        /// </summary>
+        private void NewCartridge()
+        {
+            CartridgeData.Instance.Clear();
+            CartridgeData.Instance.Cartridge = new Cartridge();
+            this.SetTitle();
+        }
+
+        /// <summary>
+        /// Reads a .lua cartridge this builder saved; on failure the open cartridge stays.
+        /// </summary>
+        public void OpenCartridge(string fileName)
+        {
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                Cartridge cart = LuaFunctions.ReadLuaCartridge(fileName);
+                cart.FileName = fileName;
+                CartridgeData.Instance.Cartridge = cart;
+                ZIReg.WriteMRUFile(fileName);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Could not open " + fileName + ":\r\n" + ex.Message, "Open a Cartridge", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+            this.BindRecentFiles();
+            this.SetTitle();
+        }
+
+        /// <summary>
+        /// Asks for a file name, then writes the cartridge to it. Cancel leaves FileName as it was.
+        /// </summary>
+        public void SaveAs()
+        {
+            Cartridge cart = CartridgeData.Instance.Cartridge;
+            if (cart.FileName != null)
+            {
+                this.saveFileDialog1.InitialDirectory = Path.GetDirectoryName(cart.FileName);
+                this.saveFileDialog1.FileName = Path.GetFileName(cart.FileName);
+            }
+            if (this.saveFileDialog1.ShowDialog(this) != DialogResult.OK)
+                return;
+            cart.FileName = this.saveFileDialog1.FileName;
+            this.SaveCartridge();
+        }
+
+        /// <summary>
+        /// Writes the cartridge to its FileName as Lua and puts the file first in the recent files.
+        /// </summary>
+        private void SaveCartridge()
+        {
+            Cartridge cart = CartridgeData.Instance.Cartridge;
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                new LuaOutput(cart).WriteData();
+                ZIReg.WriteMRUFile(cart.FileName);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "Could not save " + cart.FileName + ":\r\n" + ex.Message, "Save the Cartridge", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+            this.BindRecentFiles();
+            this.SetTitle();
+        }
+
+        /// <summary>
+        /// frmTriggerBuilder calls it when it closes, whatever its result.
+        /// </summary>
+        public void TriggerBuilderClosing()
+        {
+            this.triggerBuilder = null;
+        }
+
+        private void SetTitle()
+        {
+            Cartridge cart = CartridgeData.Instance.Cartridge;
+            string name = cart == null || String.IsNullOrEmpty(cart.Name) ? "(unnamed cartridge)" : cart.Name;
+            this.Text = "Zones Author - " + name + (cart != null && cart.FileName != null ? " - " + cart.FileName : "");
+        }
+
+        /// <summary>
+        /// The recent files stand between the two separators of the File menu, newest first.
+        /// </summary>
+        private void BindRecentFiles()
+        {
+            int i = this.mnuFile.DropDownItems.IndexOf(this.mnuRecentStart) + 1;
+            while (this.mnuFile.DropDownItems[i] != this.mnuRecentEnd)
+                this.mnuFile.DropDownItems.RemoveAt(i);
+            MRUFile[] files = ZIReg.GetMRUFiles();
+            if (files != null)
+            {
+                foreach (MRUFile file in files)
+                {
+                    ToolStripMenuItem mi = new ToolStripMenuItem("&" + file.key + " " + file.file);
+                    mi.Tag = file.file;
+                    mi.Click += new EventHandler(this.mnuRecentFile_Click);
+                    this.mnuFile.DropDownItems.Insert(i++, mi);
+                }
+            }
+            this.mnuRecentEnd.Visible = files != null;
+        }
+
+        private void mnuNew_Click(object sender, EventArgs e)
+        {
+            this.NewCartridge();
+        }
+
+        private void mnuOpen_Click(object sender, EventArgs e)
+        {
+            if (this.openFileDialog1.ShowDialog(this) == DialogResult.OK)
+                this.OpenCartridge(this.openFileDialog1.FileName);
+        }
+
+        private void mnuSave_Click(object sender, EventArgs e)
+        {
+            if (CartridgeData.Instance.Cartridge.FileName == null)
+                this.SaveAs();
+            else
+                this.SaveCartridge();
+        }
+
+        private void mnuSaveAs_Click(object sender, EventArgs e)
+        {
+            this.SaveAs();
+        }
+
+        private void mnuRecentFile_Click(object sender, EventArgs e)
+        {
+            this.OpenCartridge((string)((ToolStripMenuItem)sender).Tag);
+        }
+
+        private void mnuExit_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+    }
+}
