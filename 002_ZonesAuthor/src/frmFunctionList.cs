@@ -8,8 +8,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using ZonesAuthor.templatebuilder;
 using ZonesFramework;
-using ZonesLinker;
-using ZonesLinker.Compiler;
 
 namespace ZonesAuthor
 {

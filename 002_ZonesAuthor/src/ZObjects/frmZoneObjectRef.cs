@@ -3,10 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using ZonesAuthor.map;
-using ZonesAuthor.Tools;
 using ZonesFramework;
 using StormSource.Gps;
-using ZonesLinker;
 using Player;
 
 namespace ZonesAuthor.ZObjects

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ZonesFramework;
-using ZonesLinker;
 
 namespace ZonesAuthor.template20
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZonesAuthor.map;
 using ZonesFramework;
-using ZonesLinker;
 namespace ZonesAuthor.template20
 {
 	public class frmLuaParseErrors : System.Windows.Forms.Form

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ZonesAuthor;
-using ZonesAuthor.ZPage;
-using ZonesLinker;
 using ZonesFramework;
 using ZonesAuthor.ZObjects;
 using System.Web;

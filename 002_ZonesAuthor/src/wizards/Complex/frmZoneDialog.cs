@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ZonesFramework;
 using ZonesAuthor;
 using ZonesAuthor.ZObjects;
-using ZonesAuthor.ZPage;
 using StormSource.Gps;
 namespace ZonesAuthor.wizards.Complex
 {
