@@ -12,14 +12,20 @@ public class JobTests : IDisposable
     readonly frmMain main;
     readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
+    readonly MRUFile[] recentFiles;
+
+    /// <summary>What Program.Main does before it runs the main window.</summary>
     public JobTests()
     {
+        ZIReg.WriteDefaults();
+        ZonesAuthor.template20.wigTemplates.LoadData();
+        recentFiles = ZIReg.GetMRUFiles();
         main = new frmMain();
         main.Show();
         Application.DoEvents();
     }
 
-    public void Dispose() { main.Close(); Directory.Delete(dir, true); }
+    public void Dispose() { main.Close(); Directory.Delete(dir, true); RuleTests.RestoreRecentFiles(recentFiles); }
 
     ToolStripMenuItem Menu(string text)
     {

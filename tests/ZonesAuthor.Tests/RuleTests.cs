@@ -55,10 +55,15 @@ public class RuleTests
         }
         finally
         {
-            ZIReg.DeleteMRUFiles();
-            foreach (MRUFile file in (before ?? new MRUFile[0]).Reverse())
-                ZIReg.WriteMRUFile(file.file);
+            RestoreRecentFiles(before);
         }
+    }
+
+    internal static void RestoreRecentFiles(MRUFile[] before)
+    {
+        ZIReg.DeleteMRUFiles();
+        foreach (MRUFile file in (before ?? new MRUFile[0]).Reverse())
+            ZIReg.WriteMRUFile(file.file);
     }
 
     [Fact]
