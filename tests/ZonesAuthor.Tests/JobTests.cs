@@ -74,6 +74,24 @@ public class JobTests : IDisposable
     }
 
     [Fact]
+    public void OpenOfAFileThatIsNoCartridgeSaysSoAndKeepsTheOpenOne()
+    {
+        string file = Path.Combine(dir, "notes.lua");
+        File.WriteAllText(file, "this is no Lua");
+        Cartridge open = CartridgeData.Instance.Cartridge;
+        string message = null;
+        var closeBox = new Timer { Interval = 500 };
+        closeBox.Tick += (s, e) => { closeBox.Stop(); Form box = Application.OpenForms.Cast<Form>().Last(); message = box.Text; box.Close(); };
+        closeBox.Start();
+
+        main.OpenCartridge(file);
+
+        Assert.Equal("Open a Cartridge", message);
+        Assert.Same(open, CartridgeData.Instance.Cartridge);
+        Assert.Equal("Zones Author - (unnamed cartridge)", main.Text);
+    }
+
+    [Fact]
     public void RecentFileReopensTheSavedCartridge()
     {
         string file = Path.Combine(dir, "walk.lua");
