@@ -340,7 +340,7 @@ namespace ZonesAuthor.dialogbuilder
 
             foreach (TemplateData tmpl in CartridgeData.Instance.Template.TemplateList)
             {
-                if (tmpl.TType == TemplateData.templateType.Event)
+                if (tmpl.TType == Template.templateType.Triggers)
                 {
                     // Input events may also be stored under a zinput element type, and those are
                     // accepted too.

@@ -62,26 +62,24 @@ namespace ZonesAuthor.templatebuilder
 					ZObject source = CartridgeData.Instance.Cartridge.LookupZObject(new Guid(e.Source.ToString()));
 					if (source is Item)
 					{
-						// This branch casts obj to Condition even though obj is an Evaluate here,
-						// so the cast throws when it is reached.
-						foreach (ZCommand zc in ((Item)((Condition)obj).Target).ZCommands)
+						foreach (ZCommand zc in ((Item)source).ZCommands)
 						{
-							if (zc.Id == ((Condition)obj).CustomId)
+							if (zc.Id == e.CustomId)
 							{
 								td = GetCustomTemplate(zc, false);
-								td.Key = ((Condition)obj).Name;
+								td.Key = e.Keyword;
 								return td;
 							}
 						}
 					}
 					else if (source is Character)
 					{
-						foreach (ZCommand zc in ((Character)((Condition)obj).Target).ZCommands)
+						foreach (ZCommand zc in ((Character)source).ZCommands)
 						{
-							if (zc.Id == ((Condition)obj).CustomId)
+							if (zc.Id == e.CustomId)
 							{
 								td = GetCustomTemplate(zc, false);
-								td.Key = ((Condition)obj).Name;
+								td.Key = e.Keyword;
 								return td;
 							}
 						}

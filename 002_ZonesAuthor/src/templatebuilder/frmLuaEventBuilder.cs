@@ -136,7 +136,7 @@ namespace ZonesAuthor.templatebuilder
             foreach (TemplateData td in CartridgeData.Instance.Template.TemplateList)
             {
 
-                if (td.TType == Template.templateType.Events && td.EType == selectedElementType)
+                if (td.TType == Template.templateType.Triggers && td.EType == selectedElementType)
                 {
                     // Keys are compared case-insensitively.
                     if (selectedTemplate.Key.ToLower() == td.Key.ToLower())

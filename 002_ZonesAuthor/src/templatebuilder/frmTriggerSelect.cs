@@ -142,7 +142,7 @@ namespace ZonesAuthor.templatebuilder
 			this.lstEvents.Groups.Add(groupType);
 			foreach(TemplateData data in tlist)
 			{
-				if(data.TType == TemplateData.TemplateType.Trigger && data.EType == elementType)
+				if(data.TType == Template.templateType.Triggers && data.EType == elementType)
 				{
 					ListViewItem lItem = new ListViewItem(data.TemplateText, 0, groupType);
 					lItem.Tag = data;
