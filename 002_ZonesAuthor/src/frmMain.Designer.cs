@@ -16,6 +16,10 @@ namespace ZonesAuthor
         private ToolStripSeparator mnuRecentStart;
         private ToolStripSeparator mnuRecentEnd;
         private ToolStripMenuItem mnuExit;
+        private ToolStripMenuItem mnuOnline;
+        private ToolStripMenuItem mnuPublish;
+        private ToolStripMenuItem mnuSignIn;
+        private ToolStripMenuItem mnuSignOut;
         private OpenFileDialog openFileDialog1;
         private SaveFileDialog saveFileDialog1;
 
@@ -81,6 +85,13 @@ namespace ZonesAuthor
             this.mnuExit.Name = "mnuExit";
             this.mnuExit.Text = "E&xit";
             this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
+
+            this.mnuOnline = new ToolStripMenuItem("&Online");
+            this.mnuPublish = new ToolStripMenuItem("&Publish...", null, this.mnuPublish_Click);
+            this.mnuSignIn = new ToolStripMenuItem("Sign &In...", null, this.mnuSignIn_Click);
+            this.mnuSignOut = new ToolStripMenuItem("Sign &Out", null, this.mnuSignOut_Click);
+            this.mnuOnline.DropDownItems.AddRange(new ToolStripItem[] { this.mnuPublish, this.mnuSignIn, this.mnuSignOut });
+            this.menuStrip1.Items.Add(this.mnuOnline);
 
             this.openFileDialog1.Filter = "Cartridge files (*.lua)|*.lua|All files (*.*)|*.*";
             this.openFileDialog1.Title = "Open a Cartridge";

@@ -166,6 +166,45 @@ namespace ZonesAuthor
             this.OpenCartridge((string)((ToolStripMenuItem)sender).Tag);
         }
 
+        /// <summary>
+        /// Saves the cartridge, then zips it with its media into a .gwz beside it and uploads that
+        /// with the user name and password asked for.
+        /// </summary>
+        private void mnuPublish_Click(object sender, EventArgs e)
+        {
+            this.mnuSave_Click(sender, e);
+            Cartridge cart = CartridgeData.Instance.Cartridge;
+            frmSignIn signIn = new frmSignIn("Publish the Cartridge");
+            if (cart.FileName == null || signIn.ShowDialog(this) != DialogResult.OK)
+                return;
+            CartridgeUploadService.UploadResult result = null;
+            try
+            {
+                PublishUtils.CompactPublish(cart, cart.FileName, false, false, signIn.UserName, signIn.Password, ref result);
+                MessageBox.Show(this, result.Message, "Publish the Cartridge", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Publish the Cartridge", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void mnuSignIn_Click(object sender, EventArgs e)
+        {
+            frmSignIn signIn = new frmSignIn("Sign In");
+            if (signIn.ShowDialog(this) != DialogResult.OK)
+                return;
+            if (UserInfo.Instance.Login(UserInfo.Instance, signIn.UserName, signIn.Password))
+                MessageBox.Show(this, "Signed in as " + signIn.UserName + ".", "Sign In");
+            else
+                MessageBox.Show(this, "The service opened no session for " + signIn.UserName + ": the account is locked, invalid or expired.", "Sign In", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        private void mnuSignOut_Click(object sender, EventArgs e)
+        {
+            UserInfo.Instance.Logout(UserInfo.Instance);
+        }
+
         private void mnuExit_Click(object sender, EventArgs e)
         {
             this.Close();
