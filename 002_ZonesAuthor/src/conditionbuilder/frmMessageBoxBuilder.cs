@@ -646,6 +646,10 @@ namespace ZonesAuthor.conditionbuilder
 			}
 
 			ZonesFramework.ZMedia currentMedia = (ZonesFramework.ZMedia)cboMedia.SelectedItem;
+			// FindBestObjectFit reads bare media file names from the current folder: the
+			// cartridge's, as the Lua event builder makes it.
+			if (CartridgeData.Instance.Cartridge.FileName != null)
+				Directory.SetCurrentDirectory(Path.GetDirectoryName(CartridgeData.Instance.Cartridge.FileName));
             // Picks the object that best fits 240x400; null means none fits, and the choice falls
             // back to "<None>".
             ZonesFramework.ZMediaObject mo = ZonesFramework.ZMediaObjectCollection.FindBestObjectFit(currentMedia.ZMediaObjects, MsgBoxPicSize);

@@ -301,6 +301,7 @@ namespace ZonesAuthor.dialogbuilder
             Application.DoEvents();
 
             cboEvents.Items.Clear();
+            conditionIdTree.Clear();
 
             string selType = this.cboObjectType.SelectedItem.ToString();
             this.SelectedObject = (ZObject)cboCartObj.SelectedItem;

@@ -280,7 +280,7 @@ namespace ZonesAuthor.scenariobuilder
 						l.Text		= s;
 
 						controls.Add(l);
-						left += l.Width;
+						left += l.PreferredWidth;
 					}
 					else
 					{//link
@@ -303,7 +303,7 @@ namespace ZonesAuthor.scenariobuilder
 
 						ll.LinkClicked += new LinkLabelLinkClickedEventHandler(link_LinkClicked);
 						controls.Add(ll);
-						left += ll.Width;
+						left += ll.PreferredWidth;
 
 						// Links take InputData entries in the order the blanks appear in the
 						// sentence, not by the number inside the braces.

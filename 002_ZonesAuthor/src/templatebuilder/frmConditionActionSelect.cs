@@ -1001,7 +1001,8 @@ namespace ZonesAuthor.templatebuilder
 
             if (getLinkData)
             {
-                frmObjectSelect os = new frmObjectSelect(linkparts[1].Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries),
+                // Every type the link names is offered; its leading index matches none.
+                frmObjectSelect os = new frmObjectSelect(link[1].Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries),
                     td.TemplateText, td.Key);
                 if (os.ShowDialog(this) == DialogResult.OK)
                 {
@@ -1246,7 +1247,7 @@ namespace ZonesAuthor.templatebuilder
         /// Needs the object in LinkData[0] first. linkparts[0] is the link's shown text, which
         /// after an earlier pick is the stored "property,operator,data" string and seeds the
         /// dialog: "Score.10" or "Score,10" imply "Equal", three pieces give the operator too. An
-        /// untouched placeholder matches none of these and uses the object-only constructor.
+        /// untouched placeholder opens it with nothing chosen.
         /// </summary>
         private void GetPropertyEx(string[] linkparts, TemplateData td)
         {
@@ -1268,7 +1269,7 @@ namespace ZonesAuthor.templatebuilder
                     os = new frmPropertySelectEx((ZObject)td.LinkData[0], s2[0], "Equal", s2[1]);
                 }
                 else
-                    os = new frmPropertySelectEx((ZObject)td.LinkData[0]);
+                    os = new frmPropertySelectEx((ZObject)td.LinkData[0], string.Empty);
             }
             else if (sSplit.Length == 2)
                 os = new frmPropertySelectEx((ZObject)td.LinkData[0], sSplit[0], "Equal", sSplit[1]);

@@ -18,6 +18,8 @@ namespace ZonesAuthor.templatebuilder
         private ArrayList evaluates;
         private ListBox lstConditions = new ListBox();
         private ComboBox cboJoin = new ComboBox();
+        private Button btnAdd = new Button();
+        private Button btnDelete = new Button();
 
         public frmLuaIfBuilder(ZObject obj) : this(obj, new EvaluateExList())
         {
@@ -37,11 +39,9 @@ namespace ZonesAuthor.templatebuilder
             cboJoin.Items.AddRange(new object[] { "and", "or" });
             cboJoin.SelectedIndex = 0;
             cboJoin.SetBounds(166, 181, 60, 21);
-            Button btnAdd = new Button();
             btnAdd.Text = "Add Condition";
             btnAdd.SetBounds(240, 180, 110, 23);
             btnAdd.Click += new EventHandler(btnAdd_Click);
-            Button btnDelete = new Button();
             btnDelete.Text = "Delete";
             btnDelete.SetBounds(358, 180, 110, 23);
             btnDelete.Click += new EventHandler(btnDelete_Click);
