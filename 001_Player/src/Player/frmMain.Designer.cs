@@ -28,6 +28,7 @@ namespace Player
             this.menuItem2 = new System.Windows.Forms.MenuItem();
             this.menuClose = new System.Windows.Forms.MenuItem();
             this.menuExit = new System.Windows.Forms.MenuItem();
+            this.menuPauseGps = new System.Windows.Forms.MenuItem();
             this.menuRightSoftKey = new System.Windows.Forms.MenuItem();
             this.pnlSplash = new System.Windows.Forms.Panel();
             this.lblVersionInfo = new System.Windows.Forms.Label();
@@ -105,7 +106,8 @@ namespace Player
             this.menuAbout,
             this.menuItem2,
             this.menuClose,
-            this.menuExit});
+            this.menuExit,
+            this.menuPauseGps});
             this.menuLeftSoftKey.Text = "Menu";
             // 
             // menuSetCartFolder
@@ -150,6 +152,12 @@ namespace Player
             this.menuExit.Index = 6;
             this.menuExit.Text = "Exit Wherigo";
             this.menuExit.Click += new System.EventHandler(this.menuExit_Click);
+            // 
+            // menuPauseGps
+            // 
+            this.menuPauseGps.Index = 7;
+            this.menuPauseGps.Text = "Pause GPS";
+            this.menuPauseGps.Click += new System.EventHandler(this.menuPauseGps_Click);
             // 
             // menuRightSoftKey
             // 
@@ -737,5 +745,6 @@ namespace Player
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button btnViewMessages;
         private System.Windows.Forms.MenuItem menuMap;
+        private System.Windows.Forms.MenuItem menuPauseGps;
     }
 }

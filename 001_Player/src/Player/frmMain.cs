@@ -250,15 +250,15 @@ namespace Player
             // set up the Main Dropdown Off Context Menu
             int i=0;
             // Items are copied in menuLeftSoftKey order, so contextMainMenu becomes Set Cartridge
-            // Folder, Map, separator, About, separator, Close, Exit, with Reload and Units added
-            // after. This is why contextMainMenu.Items[1] means the Map entry everywhere in this
-            // form. Reordering the soft key menu moves that index.
+            // Folder, Map, separator, About, separator, Close, Exit, Pause GPS, with Reload and Units
+            // added after. This is why contextMainMenu.Items[1] means the Map entry everywhere in
+            // this form. Reordering the soft key menu moves that index.
             foreach (MenuItem m in this.menuLeftSoftKey.MenuItems)
             {
                 contextMainMenu.Items.Add(m.Text);
                 // A "-" text is added to the strip as a separator, not a ToolStripMenuItem. So the
                 // cast and the Click wiring only run for real entries, and i counts only those: 0
-                // folder, 1 map, 2 about, 3 close, 4 exit.
+                // folder, 1 map, 2 about, 3 close, 4 exit, 5 pause gps.
                 if (m.Text != "-")
                 {
                     switch (i)
@@ -277,6 +277,9 @@ namespace Player
                             break;
                         case 4:
                             ((System.Windows.Forms.ToolStripMenuItem)(contextMainMenu.Items[contextMainMenu.Items.Count - 1])).Click += new System.EventHandler(this.menuExit_Click);
+                            break;
+                        case 5:
+                            ((System.Windows.Forms.ToolStripMenuItem)(contextMainMenu.Items[contextMainMenu.Items.Count - 1])).Click += new System.EventHandler(this.menuPauseGps_Click);
                             break;
                     }
                     i++;
@@ -2115,8 +2118,14 @@ namespace Player
 
         #endregion
 
+        /// <summary>
+        /// While the GPS is paused, Go To on the object detail moves the player.
+        /// </summary>
         private void menuPauseGps_Click(object sender, EventArgs e)
         {
+            _bPauseGps = !_bPauseGps;
+            menuPauseGps.Checked = _bPauseGps;
+            uObjectDetail1.PauseGps = _bPauseGps;
         }
 
         /// <summary>

@@ -227,9 +227,10 @@ namespace Player.Controls
             cartHeaders.Sort(new CartridgeHeaderDistComparer());
 
             cartObjectLines = new List<ObjectsData>();
-            // Tags count down, so the first (nearest) row gets Count-1. The idx setter reads
+            // Tags count down, so the first (farthest) row gets Count-1. The idx setter reads
             // Controls[Count-1-idx], which maps that tag back to Controls[0], the first panel
-            // added. For 3 carts, tags 2,1,0 go to controls 0,1,2.
+            // added. For 3 carts, tags 2,1,0 go to controls 0,1,2. Rows docked Top stack above the
+            // earlier ones, so the last (nearest) row shows at the top as idx 0.
             int idx = cartHeaders.Count - 1;
             foreach (CartHeaderData chd in cartHeaders)
             {

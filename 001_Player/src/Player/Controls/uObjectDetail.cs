@@ -74,14 +74,15 @@ namespace Player.Controls
             }
 
             // Only zones, items and characters have a place to point at.
-            uFinderArrow1.Visible = (objType == ZonesEngineDll.BZCObjectType.Zone || objType == ZonesEngineDll.BZCObjectType.ZItem || objType == ZonesEngineDll.BZCObjectType.ZCharacter);
+            bool located = (objType == ZonesEngineDll.BZCObjectType.Zone || objType == ZonesEngineDll.BZCObjectType.ZItem || objType == ZonesEngineDll.BZCObjectType.ZCharacter);
+            uFinderArrow1.Visible = located;
             uFinderArrow1.Top = pbContent.Bottom + 6;
             ZonesEngineDll.ZObjectDetails details = ZonesEngineDll.GetZObjectDetails(objIdx);
             SetNavArrow(details.CurrentBearingInDegrees, details.CurrentDistanceInMeters, heading);
 
             lblContent.Text = WigUtils.GMLDecode(desc);
             lblContent.Height = WigUtils.GetTextHeight(lblContent, lblContent.Text, this.CreateGraphics());
-            lblContent.Top = (uFinderArrow1.Visible ? uFinderArrow1.Bottom : pbContent.Bottom) + 6;
+            lblContent.Top = (located ? uFinderArrow1.Bottom : pbContent.Bottom) + 6;
             pnlContent.AutoScrollPosition = new Point(0, 0);
         }
 
