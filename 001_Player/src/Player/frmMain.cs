@@ -2733,10 +2733,10 @@ namespace Player
             {
                 // Splitting on '\r' leaves every later line starting with '\n'. A whole-line
                 // comment therefore matches "--" on the first line and "\n--" on the rest.
-                // Comments after code on the same line are kept.
+                // Comments after code on the same line are kept, and end with their line.
                 if (line.StartsWith("--") == false && line.StartsWith("\n--") == false)
                 {
-                    text += line.Replace("\n","");
+                    text += line.Replace("\n","") + "\n";
                 }
             }
             ZonesEngineDll.DebugLuaCommand(text);
