@@ -13,8 +13,6 @@ namespace Player.Controls
         public delegate void ButtonEventHandler(string button);
         public event ButtonEventHandler OnButtonEvent;
 
-        private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.Label lblHeading;
         private System.Windows.Forms.Panel pnlContent;
         private System.Windows.Forms.PictureBox pbContent;
         private System.Windows.Forms.Label lblContent;
@@ -36,18 +34,7 @@ namespace Player.Controls
             lblContent.Text = WigUtils.GMLDecode(msg == null ? "" : msg);
             lblContent.Height = WigUtils.GetTextHeight(lblContent, lblContent.Text, this.CreateGraphics());
 
-            Bitmap m = WigUtils.GetMedia(mediaIdx);
-            pbContent.Image = m;
-            if (m == null)
-            {
-                pbContent.Size = new Size(0, 0);
-            }
-            else
-            {
-                // As in uGetInput: at most the label's width, centred.
-                pbContent.Size = new Size(Math.Min(m.Width, lblContent.Width), m.Height);
-                pbContent.Left = Math.Max(3, (Width - pbContent.Width) / 2);
-            }
+            ShowPicture(pbContent, WigUtils.GetMedia(mediaIdx), lblContent.Width);
             lblContent.Top = pbContent.Bottom + 6;
 
             bool hasButton1 = !string.IsNullOrEmpty(button1Text);
@@ -89,30 +76,13 @@ namespace Player.Controls
 
         private void InitializeComponent()
         {
-            this.panel1 = new System.Windows.Forms.Panel();
-            this.lblHeading = new System.Windows.Forms.Label();
             this.pnlContent = new System.Windows.Forms.Panel();
             this.pbContent = new System.Windows.Forms.PictureBox();
             this.lblContent = new System.Windows.Forms.Label();
             this.button1 = new uButton();
             this.button2 = new uButton();
-            this.panel1.SuspendLayout();
             this.pnlContent.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // panel1
-            // 
-            this.panel1.BackColor = System.Drawing.Color.FromArgb(18, 70, 120);
-            this.panel1.Controls.Add(this.lblHeading);
-            this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel1.Size = new System.Drawing.Size(240, 25);
-            // 
-            // lblHeading
-            // 
-            this.lblHeading.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.lblHeading.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-            this.lblHeading.ForeColor = System.Drawing.Color.White;
-            this.lblHeading.Text = "Message";
             // 
             // pnlContent
             // 
@@ -146,11 +116,10 @@ namespace Player.Controls
             this.Controls.Add(this.pnlContent);
             this.Controls.Add(this.button1);
             this.Controls.Add(this.button2);
-            this.Controls.Add(this.panel1);
+            this.AddHeading("Message");
             this.Name = "uMessageBox";
             this.Size = new System.Drawing.Size(240, 320);
             this.GotFocus += new System.EventHandler(this.uMessageBox_GotFocus);
-            this.panel1.ResumeLayout(false);
             this.pnlContent.ResumeLayout(false);
             this.ResumeLayout(false);
         }

@@ -24,7 +24,6 @@ namespace Player.Controls
         public delegate void ButtonEventHandler(CommandDetail cmdDetail);
         public event ButtonEventHandler OnButtonEvent;
 
-        private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lblHeading;
         private System.Windows.Forms.Panel pnlButtons;
 
@@ -114,42 +113,15 @@ namespace Player.Controls
                 OnButtonEvent(cd);
         }
 
-        /// <summary>
-        /// The soft-key menus are frmMain's; hosted on any other form there are none to set.
-        /// </summary>
         private void uObjectActions_GotFocus(object sender, EventArgs e)
         {
-            frmMain f = this.FindForm() as frmMain;
-            if (f == null)
-                return;
-            f.menuClose.Enabled = true;
-            f.menuExit.Enabled = true;
-            f.menuRightSoftKey.Enabled = true;
-            f.BtnBackVisible(true);
-            f.menuRightSoftKey.Text = "Back";
-            f.pbHome.Visible = true;
+            SetBackMenus();
         }
 
         private void InitializeComponent()
         {
-            this.panel1 = new System.Windows.Forms.Panel();
-            this.lblHeading = new System.Windows.Forms.Label();
             this.pnlButtons = new System.Windows.Forms.Panel();
-            this.panel1.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // panel1
-            // 
-            this.panel1.BackColor = System.Drawing.Color.FromArgb(18, 70, 120);
-            this.panel1.Controls.Add(this.lblHeading);
-            this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel1.Size = new System.Drawing.Size(240, 25);
-            // 
-            // lblHeading
-            // 
-            this.lblHeading.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.lblHeading.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-            this.lblHeading.ForeColor = System.Drawing.Color.White;
             // 
             // pnlButtons
             // 
@@ -162,11 +134,10 @@ namespace Player.Controls
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.pnlButtons);
-            this.Controls.Add(this.panel1);
+            this.lblHeading = this.AddHeading("");
             this.Name = "uObjectActions";
             this.Size = new System.Drawing.Size(240, 320);
             this.GotFocus += new System.EventHandler(this.uObjectActions_GotFocus);
-            this.panel1.ResumeLayout(false);
             this.ResumeLayout(false);
         }
     }

@@ -24,7 +24,6 @@ namespace Player.Controls
         /// </summary>
         public bool bSingleObject;
 
-        private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lblHeading;
         private System.Windows.Forms.Panel pnlContent;
         private System.Windows.Forms.PictureBox pbContent;
@@ -60,18 +59,7 @@ namespace Player.Controls
             this.objType = ZonesEngineDll.GetZonesObjectType(objIdx);
             lblHeading.Text = name;
 
-            Bitmap m = WigUtils.GetMedia(mediaIdx);
-            pbContent.Image = m;
-            if (m == null)
-            {
-                pbContent.Size = new Size(0, 0);
-            }
-            else
-            {
-                // As in uGetInput: at most the label's width, centred.
-                pbContent.Size = new Size(Math.Min(m.Width, lblContent.Width), m.Height);
-                pbContent.Left = Math.Max(3, (Width - pbContent.Width) / 2);
-            }
+            ShowPicture(pbContent, WigUtils.GetMedia(mediaIdx), lblContent.Width);
 
             // Only zones, items and characters have a place to point at.
             bool located = (objType == ZonesEngineDll.BZCObjectType.Zone || objType == ZonesEngineDll.BZCObjectType.ZItem || objType == ZonesEngineDll.BZCObjectType.ZCharacter);
@@ -117,20 +105,9 @@ namespace Player.Controls
             }
         }
 
-        /// <summary>
-        /// The soft-key menus are frmMain's; hosted on any other form there are none to set.
-        /// </summary>
         public void SetMenus()
         {
-            frmMain f = this.FindForm() as frmMain;
-            if (f == null)
-                return;
-            f.menuClose.Enabled = true;
-            f.menuExit.Enabled = true;
-            f.menuRightSoftKey.Enabled = true;
-            f.BtnBackVisible(true);
-            f.menuRightSoftKey.Text = "Back";
-            f.pbHome.Visible = true;
+            SetBackMenus();
         }
 
         public void uObjectDetail_GotFocus(object sender, EventArgs e)
@@ -153,30 +130,14 @@ namespace Player.Controls
 
         private void InitializeComponent()
         {
-            this.panel1 = new System.Windows.Forms.Panel();
-            this.lblHeading = new System.Windows.Forms.Label();
             this.pnlContent = new System.Windows.Forms.Panel();
             this.pbContent = new System.Windows.Forms.PictureBox();
             this.uFinderArrow1 = new uFinderArrow(new System.Drawing.Rectangle(0, 0, 64, 64));
             this.lblContent = new System.Windows.Forms.Label();
             this.btnCommand = new uButton();
             this.btnGoTo = new uButton();
-            this.panel1.SuspendLayout();
             this.pnlContent.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // panel1
-            // 
-            this.panel1.BackColor = System.Drawing.Color.FromArgb(18, 70, 120);
-            this.panel1.Controls.Add(this.lblHeading);
-            this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel1.Size = new System.Drawing.Size(240, 25);
-            // 
-            // lblHeading
-            // 
-            this.lblHeading.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.lblHeading.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-            this.lblHeading.ForeColor = System.Drawing.Color.White;
             // 
             // pnlContent
             // 
@@ -223,11 +184,10 @@ namespace Player.Controls
             this.Controls.Add(this.pnlContent);
             this.Controls.Add(this.btnCommand);
             this.Controls.Add(this.btnGoTo);
-            this.Controls.Add(this.panel1);
+            this.lblHeading = this.AddHeading("");
             this.Name = "uObjectDetail";
             this.Size = new System.Drawing.Size(240, 320);
             this.GotFocus += new System.EventHandler(this.uObjectDetail_GotFocus);
-            this.panel1.ResumeLayout(false);
             this.pnlContent.ResumeLayout(false);
             this.ResumeLayout(false);
         }
