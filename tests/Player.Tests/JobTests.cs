@@ -280,6 +280,7 @@ public class JobTests
     {
         InPark(h =>
         {
+            Assert.True(h.Get<MenuItem>("menuMap").Enabled);
             h.Call("menuMap_Click", null, null);
             uMap map = h.Get<uMap>("uMap1");
             Assert.True(map.Visible);

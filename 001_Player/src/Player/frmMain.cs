@@ -288,6 +288,10 @@ namespace Player
 
             contextMainMenu.Items.Add(this.tiReloadCartList);
             contextMainMenu.Items.Add(this.tdMenuUnits);
+            // The form enables and disables the Map entry through contextMainMenu.Items[1]; the soft
+            // key menu's Map, off until a game starts, follows it.
+            contextMainMenu.Items[1].Enabled = menuMap.Enabled;
+            contextMainMenu.Items[1].EnabledChanged += delegate { menuMap.Enabled = contextMainMenu.Items[1].Enabled; };
             TabDebug = tabPage2;
             TabMessages = tabPage3;
 
