@@ -61,6 +61,23 @@ static void totm(int64_t t, int *tm, int local)
 	int f[9] = { v.tm_sec, v.tm_min, v.tm_hour, v.tm_mday, v.tm_mon, v.tm_year, v.tm_wday, v.tm_yday, v.tm_isdst };
 	memcpy(tm, f, sizeof f);
 }
+/* LogMessageEvent: what the engine did, at a level (0 Debug, 1 Cartridge, 2 Info, 3 Warning, 4 Error) not below
+ * the one SetLoggingLevel asked for. */
+static int loglevel;
+static void logmsg(int level, const char *source, const char *fmt, ...)
+{
+	struct { int level, tm[9]; const char *source, *raw, *formatted; } m = { level };
+	char raw[2048], formatted[2200];
+	va_list a;
+	if (level < loglevel) return;
+	va_start(a, fmt);
+	vsnprintf(raw, sizeof raw, fmt, a);
+	va_end(a);
+	totm(time(NULL), m.tm, 1);
+	snprintf(formatted, sizeof formatted, "%02d:%02d:%02d %s: %s", m.tm[2], m.tm[1], m.tm[0], source, raw);
+	m.source = source, m.raw = raw, m.formatted = formatted;
+	fire(13, &m);
+}
 
 /* Reading a file: cur walks the buffer up to end; a read past end sets bad. */
 static char *readfile(const char *file, long *len)
@@ -220,6 +237,7 @@ static int print(lua_State *s)
 	lua_concat(s, n ? 2 * n - 1 : 0);
 	const char *text = lua_tostring(s, -1);
 	fire(12, &text);
+	logmsg(1, "Cartridge", "%s", text);
 	return 0;
 }
 static int loadwherigo(lua_State *s)
@@ -284,6 +302,7 @@ static int play(const char *fn, const char *fmt, ...)
 	if (!L) return 0;
 	if (!ok) {
 		struct { int source; const char *message; } e = { 2, lasterror };
+		logmsg(4, "Engine", "%s", lasterror);
 		fire(11, &e);
 	}
 	ok = ok && (lua_gettop(L) == top || lua_toboolean(L, top + 1));
@@ -375,7 +394,7 @@ void FinalizeEngine(void)
 	LB = NULL;
 }
 const char *GetLastZonesError(void) { return lasterror; }
-void SetLoggingLevel(int level) { /* the stand-in keeps no log */ }
+void SetLoggingLevel(int level) { loglevel = level; }
 int RegisterCallback(int event, CallbackFn fn)
 {
 	if (event < 1 || event > 14) return 0;
@@ -410,6 +429,7 @@ int OpenCartridgeFile(const char *file, const char *syncFolder, int checkHash)
 	dot = strrchr(base, '.') ? strrchr(base, '.') : base + strlen(base);
 	syncFile[0] = 0;
 	if (syncFolder && *syncFolder) snprintf(syncFile, sizeof syncFile, "%s/%.*s.gws", syncFolder, (int)(dot - base), base);
+	logmsg(2, "Engine", "Opened cartridge %s", opened.h.text[1]);
 	return 1;
 }
 int GetCartridgeHeader(CartridgeHeader *h)
@@ -544,7 +564,11 @@ int GetEmptyCommandTargetObjectsListText(short idx, short cmd, char *buf, int si
 }
 
 /* Play */
-int CartridgeCommand(int command) { return command == 1 ? play("_Start", "") : L != NULL; }
+int CartridgeCommand(int command)
+{
+	if (command == 1) logmsg(2, "Engine", "Starting cartridge %s", opened.h.text[1]);
+	return command == 1 ? play("_Start", "") : L != NULL;
+}
 void ProcessLocation(double lat, double lon, double alt, double accuracy) { play("_Location", "ddd", lat, lon, alt); }
 void ProcessTime(void) { play("_Time", ""); }
 int ObjectCommand(short idx, short cmd, short target) { return play("_Command", "iii", idx, cmd, target); }

@@ -359,14 +359,9 @@ public class JobTests
             h.Call("btnExecuteLua_Click", null, null);
             Assert.StartsWith("42\r\n[string", h.Text(h.Main, "txtResults"));
 
-            ZonesEngineDll.LogMessageParam log = new ZonesEngineDll.LogMessageParam();
-            log.Level = ZonesEngineDll.LogMessageLevel.Error;
-            log.szMessageFormatted = Marshal.StringToHGlobalAnsi("Something failed");
-            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(log));
-            Marshal.StructureToPtr(log, p, false);
-            h.Call("OnLogMessageEvent", ZonesEngineDll.CallbackEvent.LogMessageEvent, p);
             h.Call("btnViewMessages_Click", null, null);
-            Assert.Equal("Something failed\r\n", h.Boxes[0]);
+            Assert.Contains("Engine: Starting cartridge Demo\r\n", h.Boxes[0]);
+            Assert.Contains("Cartridge: 42\r\n", h.Boxes[0]);
         });
     }
 
