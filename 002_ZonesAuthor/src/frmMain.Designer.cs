@@ -20,6 +20,7 @@ namespace ZonesAuthor
         private ToolStripMenuItem mnuPublish;
         private ToolStripMenuItem mnuSignIn;
         private ToolStripMenuItem mnuSignOut;
+        private ToolStripMenuItem mnuEmulator;
         private OpenFileDialog openFileDialog1;
         private SaveFileDialog saveFileDialog1;
 
@@ -92,6 +93,9 @@ namespace ZonesAuthor
             this.mnuSignOut = new ToolStripMenuItem("Sign &Out", null, this.mnuSignOut_Click);
             this.mnuOnline.DropDownItems.AddRange(new ToolStripItem[] { this.mnuPublish, this.mnuSignIn, this.mnuSignOut });
             this.menuStrip1.Items.Add(this.mnuOnline);
+
+            this.mnuEmulator = new ToolStripMenuItem("&Emulator", null, this.mnuEmulator_Click);
+            this.menuStrip1.Items.Add(this.mnuEmulator);
 
             this.openFileDialog1.Filter = "Cartridge files (*.lua)|*.lua|All files (*.*)|*.*";
             this.openFileDialog1.Title = "Open a Cartridge";

@@ -16,6 +16,12 @@ namespace ZonesAuthor
         /// </summary>
         private Form triggerBuilder;
 
+        /// <summary>
+        /// The open emulator: one at a time, as it drives the one cartridge engine; forgotten when it
+        /// closes (EmulateClosed).
+        /// </summary>
+        private emulator.frmEmulator emulatorForm;
+
         public frmMain()
         {
             this.InitializeComponent();
@@ -203,6 +209,17 @@ namespace ZonesAuthor
         private void mnuSignOut_Click(object sender, EventArgs e)
         {
             UserInfo.Instance.Logout(UserInfo.Instance);
+        }
+
+        private void mnuEmulator_Click(object sender, EventArgs e)
+        {
+            if (this.emulatorForm == null)
+            {
+                this.emulatorForm = new emulator.frmEmulator();
+                this.emulatorForm.EmulateClosed += delegate { this.emulatorForm = null; };
+                this.emulatorForm.Show(this);
+            }
+            this.emulatorForm.Activate();
         }
 
         private void mnuExit_Click(object sender, EventArgs e)

@@ -12,8 +12,8 @@ using Player;
 using Player.Controls;
 
 /// <summary>
-/// Test helper: the Player's main form over a folder of cartridges, on a GUI thread of its own, with its parts
-/// reached by name and its modal boxes answered.
+/// Test helper: the Player's main form (or another window playing cartridges) over a folder of cartridges, on a
+/// GUI thread of its own, with its parts reached by name and its modal boxes answered.
 /// </summary>
 public class Handset
 {
@@ -69,7 +69,9 @@ return cartDemo
     const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "player" + Guid.NewGuid().ToString("N"));
-    public frmMain Main;
+    /// <summary>The window under test; for the Player its main form, Main.</summary>
+    public Form Window;
+    public frmMain Main { get { return (frmMain)Window; } }
     /// <summary>The texts of the modal boxes answered so far.</summary>
     public readonly List<string> Boxes = new List<string>();
     readonly Queue<string> answers = new Queue<string>();
@@ -80,6 +82,12 @@ return cartDemo
     /// </summary>
     public static void Run(Action<Handset> write, Action<Handset> body)
     {
+        Run(write, h => new frmMain(h.Folder), body);
+    }
+
+    /// <summary>As Run, with the window open makes; every window open after is closed.</summary>
+    public static void Run(Action<Handset> write, Func<Handset, Form> open, Action<Handset> body)
+    {
         Exception error = null;
         Thread thread = new Thread(() =>
         {
@@ -88,8 +96,8 @@ return cartDemo
             {
                 Directory.CreateDirectory(h.Folder);
                 write(h);
-                h.Main = new frmMain(h.Folder);
-                h.Main.Show();
+                h.Window = open(h);
+                h.Window.Show();
                 System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer { Interval = 100 };
                 answerer.Tick += delegate { h.AnswerOpenBox(); };
                 answerer.Start();
@@ -99,8 +107,10 @@ return cartDemo
             catch (Exception e) { error = e; }
             finally
             {
-                if (h.Main != null && !h.Main.IsDisposed)
-                    h.Main.Close();
+                // Newest first: Mono closes the windows a closing owner owns without their events.
+                foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                    if (!f.IsDisposed)
+                        f.Close();
                 Directory.Delete(h.Folder, true);
             }
         });
@@ -134,10 +144,17 @@ return cartDemo
         return m.ToArray();
     }
 
-    public T Get<T>(string name) { return Get<T>(Main, name); }
-    public T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+    public T Get<T>(string name) { return Get<T>(Window, name); }
+    /// <summary>A field of o, also one its base classes keep private.</summary>
+    public T Get<T>(object o, string name)
+    {
+        Type t = o.GetType();
+        while (t.GetField(name, Any) == null)
+            t = t.BaseType;
+        return (T)t.GetField(name, Any).GetValue(o);
+    }
 
-    public object Call(string name, params object[] args) { return CallOn(Main, name, args); }
+    public object Call(string name, params object[] args) { return CallOn(Window, name, args); }
     public object CallOn(object o, string name, params object[] args)
     {
         return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);

@@ -464,10 +464,10 @@ namespace Player
 
 		/// <summary>
 		/// Reads the data as 16-bit values in machine byte order, in 6-byte records: command, freq,
-		/// dur. A record is added to the list only when the next record starts. An odd byte count
-		/// makes the last ToInt16 throw.
+		/// dur. A record is added to the list when the next record starts, the last one after the
+		/// loop. An odd byte count makes the last ToInt16 throw.
 		/// </summary>
-		internal static void PlayFDLSong(byte[] data)
+		public static void PlayFDLSong(byte[] data)
 		{
 			List<Song> songList = new List<Song>();
 			Song song = new Song();
@@ -495,6 +495,7 @@ namespace Player
 					cnt++;
 				}
 			}
+			if (data.Length > 0) songList.Add(song);
 
 			if (songList.Count > 0)
 			{

@@ -14,6 +14,7 @@ using System.Xml;
 using System.Net;
 using System.Threading;
 using System.Linq;
+using Player;
 
 
 namespace ZonesAuthor.emulator
@@ -79,7 +80,7 @@ namespace ZonesAuthor.emulator
         private controls.uGetInput uGetInput1;
         private controls.uNavigation uNavigation1;
         private controls.uObjectDetails uObjectDetails1;
-        private controls.uCartridgeList uCartridgeList1;
+        private Player.Controls.uCartridgeList uCartridgeList1;
         private ToolStripMenuItem exportMesssagesToolStripMenuItem;
         private ColumnHeader columnHeader11;
         private ToolStripMenuItem menuSendCallbackResult;
@@ -169,7 +170,7 @@ namespace ZonesAuthor.emulator
             this.menuSyncCartridge = new ToolStripMenuItem();
             this.tabControl1 = new TabControl();
             this.tabPage1 = new TabPage();
-            this.uCartridgeList1 = new controls.uCartridgeList();
+            this.uCartridgeList1 = new Player.Controls.uCartridgeList();
             this.uObjectDetails1 = new controls.uObjectDetails();
             this.uNavigation1 = new controls.uNavigation();
             this.uGetInput1 = new controls.uGetInput();
@@ -971,6 +972,7 @@ namespace ZonesAuthor.emulator
             ZonesEngineDll.InitializeEngine("Builder", "c:\\");
             ZonesEngineDll.SetLoggingLevel( ZonesEngineDll.LogMessageLevel.Debug);
             uCartridgeList1.Visible = true;
+            uCartridgeList1.Folder = Path.GetDirectoryName(CartridgeData.Instance.Cartridge?.FileName);
             uCartridgeList1.Bind();
             tabPage1.Select();
         }
@@ -993,7 +995,7 @@ namespace ZonesAuthor.emulator
             {
                 if (CartridgeData.Instance.Cartridge != null)
                 {
-                    DialogResult dlgRes = System.Windows.Forms.MessageBox.Show("Closing " + CartridgeData.Instance.Cartridge.Name + " cartridge.\r\nAre you sure you want to stop playing this cartridge?", "Closing Cartridge",
+                    DialogResult dlgRes = System.Windows.Forms.MessageBox.Show("Closing " + cartName + " cartridge.\r\nAre you sure you want to stop playing this cartridge?", "Closing Cartridge",
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
                     if (dlgRes == DialogResult.Yes)
@@ -1003,7 +1005,9 @@ namespace ZonesAuthor.emulator
 
                         if (_bCartOpen)
                         {
+                            EngineTimer.Enabled = false;
                             ZonesEngineDll.CloseCartridgeFile();
+                            _bCartOpen = false;
                         }
                         uCartridgeList1.Bind();
                     }
@@ -1088,8 +1092,8 @@ namespace ZonesAuthor.emulator
         /// </summary>
         private void uCommands1_OnButtonEvent(controls.uCommands.CommandDetail cmdDetail)
         {
-            if (uObjectList1.objIdx == -1) return;
-            string msg = "Player Command: " + cmdDetail.text + " ==> " + ZonesEngineDll.GetZObjectName(uObjectList1.objIdx);
+            if (uCommands1.ObjectIdx == -1) return;
+            string msg = "Player Command: " + cmdDetail.text + " ==> " + ZonesEngineDll.GetZObjectName(uCommands1.ObjectIdx);
 
             // The target is named in the log only for commands that take one.
             if (cmdDetail.IsCommandWith)
@@ -1100,7 +1104,7 @@ namespace ZonesAuthor.emulator
             LogMessage(msg);
             uCommands1.Hide();
             uObjectList1.Show();
-            bool res = ZonesEngineDll.ObjectCommand(uObjectList1.objIdx, cmdDetail.idx, cmdDetail.targetIdx);
+            bool res = ZonesEngineDll.ObjectCommand(uCommands1.ObjectIdx, cmdDetail.idx, cmdDetail.targetIdx);
             if (!res)
             {
                 ProcessErrorMessage();
@@ -1227,6 +1231,7 @@ namespace ZonesAuthor.emulator
                     {
                         string strRestoreFileName = Path.Combine(Path.GetDirectoryName(strCartridgeFileName),
                                 Path.GetFileNameWithoutExtension(strCartridgeFileName) + ".gws");
+                        _restore = false;
                         if (File.Exists(strRestoreFileName))
                         {
                             if (RestoreDialog(strRestoreFileName) == DialogResult.Yes)
@@ -1306,7 +1311,9 @@ namespace ZonesAuthor.emulator
                     {
                         uObjectDetails1.BindObject(ssParam.ObjectIdx);
                         uObjectList1.Hide();
+                        uWigGame1.Hide();
                         uObjectDetails1.Show();
+                        return ZonesEngineDll.TRUE;
                     }
                     break;
                 case ZonesEngineDll.ShowScreenType.InventoryScreen:
@@ -1323,16 +1330,17 @@ namespace ZonesAuthor.emulator
                     uObjectList1.listType = controls.uObjectList.ListType.Locations;
                     break;
                 case ZonesEngineDll.ShowScreenType.MainScreen:
+                    uObjectList1.Hide();
                     uWigGame1.Visible = true;
                     uWigGame1.Focus();
-                    break;
+                    return ZonesEngineDll.TRUE;
                 case ZonesEngineDll.ShowScreenType.TasksScreen:
                     uObjectList1.heading = "Tasks";
                     uObjectList1.listType = controls.uObjectList.ListType.Tasks;
                     break;
             }
-            // After the switch the object list is shown for every screen type, refilled and set
-            // back to its first row.
+            // After the switch the object list is shown for the list screens, and for a details
+            // screen of an object that is not visible, refilled and set back to its first row.
             uWigGame1.Hide();
             uObjectList1.SetItems();
             uObjectList1.idx = 0;
@@ -2389,20 +2397,18 @@ namespace ZonesAuthor.emulator
                     ZonesEngineDll.CloseCartridgeFile();
                 }
                 string cartFilePath = Path.GetDirectoryName(_openFileDlg.FileName);
+                uCartridgeList1.Folder = cartFilePath;
                 _bCartOpen = ZonesEngineDll.OpenCartridgeFile(_openFileDlg.FileName, cartFilePath, true);
                 if (_bCartOpen)
                 {
                     string strRestoreFileName = Path.Combine(Path.GetDirectoryName(_openFileDlg.FileName),
                             Path.GetFileNameWithoutExtension(_openFileDlg.FileName) + ".gws");
+                    _restore = false;
                     if (File.Exists(strRestoreFileName))
                     {
                         if (RestoreDialog(strRestoreFileName) == DialogResult.Yes)
                         {
                             RestoreCart(strRestoreFileName);
-                        }
-                        else
-                        {
-                            _restore = false;
                         }
                     }
                     short cartIdx = ZonesEngineDll.GetCartridgeIndex();
@@ -2867,7 +2873,7 @@ namespace ZonesAuthor.emulator
                     frmCommands frmCmds = new frmCommands(selectedYouSeeId);
                     if (frmCmds.ShowDialog(this) == DialogResult.OK)
                     {
-                        frmCommands.CommandDetail cmdDetail = frmCmds.SelectedCommandDetail;
+                        controls.uCommands.CommandDetail cmdDetail = frmCmds.SelectedCommandDetail;
 
                         string msg = "Player Command: " + cmdDetail.text + " ==> " + ZonesEngineDll.GetZObjectName(selectedYouSeeId);
                         if (cmdDetail.IsCommandWith)
@@ -2887,7 +2893,7 @@ namespace ZonesAuthor.emulator
                     frmCommands frmCmds = new frmCommands(selectedInventoryId);
                     if (frmCmds.ShowDialog(this) == DialogResult.OK)
                     {
-                        frmCommands.CommandDetail cmdDetail = frmCmds.SelectedCommandDetail;
+                        controls.uCommands.CommandDetail cmdDetail = frmCmds.SelectedCommandDetail;
 
                         string msg = "Player Command: " + cmdDetail.text + " ==> " + ZonesEngineDll.GetZObjectName(selectedInventoryId);
                         if (cmdDetail.IsCommandWith)
@@ -3050,9 +3056,8 @@ namespace ZonesAuthor.emulator
         }
 
         /// <summary>
-        /// Lines are split on "\r", and lines starting with "--" are dropped. The remaining line
-        /// feeds are removed and the rest is joined with no separator, so "x = 1;\r\ny = 2;" runs
-        /// as "x = 1;y = 2;". Only whole-line comments are removed. Any engine error other than "no
+        /// Lines starting with "--" are dropped and the rest run as one chunk, each line ending with
+        /// a line feed. Only whole-line comments are removed. Any engine error other than "no
         /// error" (case ignored) is appended to the results.
         /// </summary>
         private void btnExecuteLua_Click(object sender, EventArgs e)
@@ -3061,13 +3066,13 @@ namespace ZonesAuthor.emulator
                 return;
 
             string commands = "";
-            string[] bits = txtLuaCommands.Text.Split(new string[] { "\r" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] bits = txtLuaCommands.Text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string s in bits)
             {
 
-                if ((!s.StartsWith("--")) && (!s.StartsWith("\n--")))
+                if (!s.StartsWith("--"))
                 {
-                    commands += s.Replace("\n", "");
+                    commands += s + "\n";
 
                 }
             }

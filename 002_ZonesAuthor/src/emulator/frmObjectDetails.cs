@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Jalletra.Wherigo.ZonesEngine;
 using System.IO;
 using System.Drawing;
+using Player;
 
 namespace ZonesAuthor.emulator
 {

@@ -12,10 +12,11 @@ namespace Player.Controls
     public class uObjectActions : uBase
     {
         /// <summary>
-        /// A command of an object; targetIdx is -1 when the command has no target.
+        /// A command of an object, text its menu text; targetIdx is -1 when the command has no target.
         /// </summary>
         public class CommandDetail
         {
+            public string text;
             public short idx;
             public short targetIdx = -1;
             public bool IsCommandWith;
@@ -57,7 +58,8 @@ namespace Player.Controls
                 CommandDetail cd = new CommandDetail();
                 cd.idx = cmds[i];
                 cd.IsCommandWith = ZonesEngineDll.GetCommandDetails(objIdx, cmds[i]).IsCommandWith;
-                AddButton(ZonesEngineDll.GetCommandMenuText(objIdx, cmds[i]), cd);
+                cd.text = ZonesEngineDll.GetCommandMenuText(objIdx, cmds[i]);
+                AddButton(cd.text, cd);
             }
         }
 
@@ -82,6 +84,7 @@ namespace Player.Controls
                 CommandDetail cd = new CommandDetail();
                 cd.idx = cmdDetail.idx;
                 cd.targetIdx = targets[i];
+                cd.text = cmdDetail.text;
                 cd.IsCommandWith = true;
                 AddButton(ZonesEngineDll.GetZObjectName(targets[i]), cd);
             }

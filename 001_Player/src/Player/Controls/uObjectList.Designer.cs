@@ -236,7 +236,7 @@ namespace Player.Controls
         }
 
         private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.Label lblHeading;
+        protected System.Windows.Forms.Label lblHeading;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Label lblStatusBar;
         private System.Windows.Forms.Panel pnlObjectList;
