@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Player;
@@ -237,4 +238,23 @@ return cartDemo
     }
 
     public string Text(object control, string label) { return Get<Control>(control, label).Text; }
+
+    [DllImport("libc")] static extern int dup(int fd);
+    [DllImport("libc")] static extern int dup2(int from, int to);
+
+    /// <summary>The lines written to standard error while act runs (the sound stand-in's).</summary>
+    public static string[] StandardError(Action act)
+    {
+        string log = Path.GetTempFileName();
+        int stderr = dup(2);
+        using (FileStream f = File.OpenWrite(log))
+        {
+            dup2((int)f.SafeFileHandle.DangerousGetHandle(), 2);
+            try { act(); }
+            finally { dup2(stderr, 2); }
+        }
+        string[] lines = File.ReadAllLines(log);
+        File.Delete(log);
+        return lines;
+    }
 }

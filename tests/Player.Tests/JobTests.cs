@@ -217,9 +217,6 @@ public class JobTests
         });
     }
 
-    [DllImport("libc")] static extern int dup(int fd);
-    [DllImport("libc")] static extern int dup2(int from, int to);
-
     [Fact]
     public void PlaysTheCartridgesSoundAndTheAlert()
     {
@@ -227,20 +224,15 @@ public class JobTests
         {
             h.StartDemo();
             h.Category(2);
-            string log = Path.GetTempFileName();
-            int stderr = dup(2);
-            using (FileStream f = File.OpenWrite(log))
+            string[] played = Handset.StandardError(() =>
             {
-                dup2((int)f.SafeFileHandle.DangerousGetHandle(), 2);
                 foreach (string command in new[] { "Sound", "Alert" })
                 {
                     h.Press("Actions");
                     h.Press(command);
                 }
-                dup2(stderr, 2);
-            }
-            Assert.Equal(2, File.ReadAllLines(log).Count(l => l == "sound: play 1644 bytes of WAVE data"));
-            File.Delete(log);
+            });
+            Assert.Equal(2, played.Count(l => l == "sound: play 1644 bytes of WAVE data"));
         });
     }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 using ZonesAuthor;
@@ -13,18 +12,16 @@ using ZonesAuthor.emulator;
 /// </summary>
 public class EmulatorTests
 {
-
     const string Lua = @"zitemMap.Commands.Home, zitemMap.Commands.ShowCoin = Cmd(""Home""), Cmd(""Show coin"")
 function zitemMap:OnHome() Wherigo.ShowScreen(Wherigo.MAINSCREEN) end
 function zitemMap:OnShowCoin() Wherigo.ShowScreen(Wherigo.DETAILSCREEN, zitemCoin) end
-return cartDemo
-";
+return cartDemo";
     // Points on the handset picture's keys (frmEmulator's UpButton, DnButton, EnButton).
     const int Up = 425, Down = 480, Enter = 450;
 
     static void Emulate(Action<Handset> body, byte[] media = null, int mediaType = 2)
     {
-        Handset.Run(h => h.Cart("Demo", Handset.Demo.Replace("return cartDemo\r\n", Lua).Replace("return cartDemo\n", Lua), media: media, mediaType: mediaType), h =>
+        Handset.Run(h => h.Cart("Demo", Handset.Demo.Replace("return cartDemo", Lua), media: media, mediaType: mediaType), h =>
         {
             ZIReg.WriteDefaults();
             ZonesAuthor.template20.wigTemplates.LoadData();
@@ -330,9 +327,6 @@ return cartDemo
         });
     }
 
-    [DllImport("libc")] static extern int dup(int fd);
-    [DllImport("libc")] static extern int dup2(int from, int to);
-
     [Fact]
     public void PlaysTheCartridgesSongToItsLastNote()
     {
@@ -340,19 +334,14 @@ return cartDemo
         Emulate(h =>
         {
             Play(h);
-            string log = Path.GetTempFileName();
-            int stderr = dup(2);
-            using (FileStream f = File.OpenWrite(log))
+            When<frmCommands>(c => h.Click(Handset.Buttons(c).First(b => b.Text == "Sound")));
+            string[] played = Handset.StandardError(() =>
             {
-                dup2((int)f.SafeFileHandle.DangerousGetHandle(), 2);
-                When<frmCommands>(c => h.Click(Handset.Buttons(c).First(b => b.Text == "Sound")));
                 Menu(h, "lvInventory", "Map", "actionsToolStripMenuItem");
                 h.Pump(500);
-                dup2(stderr, 2);
-            }
-            Assert.Equal(new[] { "sound: beep 440 Hz for 100 ms", "sound: beep 880 Hz for 100 ms" }, File.ReadAllLines(log));
+            });
+            Assert.Equal(new[] { "sound: beep 440 Hz for 100 ms", "sound: beep 880 Hz for 100 ms" }, played);
             Assert.True(Logged(h, "PlayAudio: 1"));
-            File.Delete(log);
         }, song, 19);
     }
 
