@@ -18,6 +18,10 @@ namespace ZonesAuthor
         private ToolStripMenuItem mnuExit;
         private OpenFileDialog openFileDialog1;
         private SaveFileDialog saveFileDialog1;
+        private ToolStripMenuItem mnuCartridge;
+        private ToolStripMenuItem mnuProperties;
+        private ToolStripMenuItem mnuObjects;
+        private ToolStripMenuItem mnuXRef;
 
         protected override void Dispose(bool disposing)
         {
@@ -41,6 +45,10 @@ namespace ZonesAuthor
             this.mnuExit = new ToolStripMenuItem();
             this.openFileDialog1 = new OpenFileDialog();
             this.saveFileDialog1 = new SaveFileDialog();
+            this.mnuCartridge = new ToolStripMenuItem();
+            this.mnuProperties = new ToolStripMenuItem();
+            this.mnuObjects = new ToolStripMenuItem();
+            this.mnuXRef = new ToolStripMenuItem();
             this.menuStrip1.SuspendLayout();
             base.SuspendLayout();
 
@@ -81,6 +89,20 @@ namespace ZonesAuthor
             this.mnuExit.Name = "mnuExit";
             this.mnuExit.Text = "E&xit";
             this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
+
+            this.menuStrip1.Items.Add(this.mnuCartridge);
+            this.mnuCartridge.DropDownItems.AddRange(new ToolStripItem[] { this.mnuProperties, this.mnuObjects, this.mnuXRef });
+            this.mnuCartridge.Name = "mnuCartridge";
+            this.mnuCartridge.Text = "&Cartridge";
+            this.mnuProperties.Name = "mnuProperties";
+            this.mnuProperties.Text = "&Properties...";
+            this.mnuProperties.Click += new System.EventHandler(this.mnuProperties_Click);
+            this.mnuObjects.Name = "mnuObjects";
+            this.mnuObjects.Text = "&Objects...";
+            this.mnuObjects.Click += new System.EventHandler(this.mnuObjects_Click);
+            this.mnuXRef.Name = "mnuXRef";
+            this.mnuXRef.Text = "&Cross Reference...";
+            this.mnuXRef.Click += new System.EventHandler(this.mnuXRef_Click);
 
             this.openFileDialog1.Filter = "Cartridge files (*.lua)|*.lua|All files (*.*)|*.*";
             this.openFileDialog1.Title = "Open a Cartridge";

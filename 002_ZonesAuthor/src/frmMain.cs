@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using ZonesFramework;
+using ZonesAuthor.ZObjects;
+using ZonesAuthor.admin;
 
 namespace ZonesAuthor
 {
@@ -19,18 +21,20 @@ namespace ZonesAuthor
         public frmMain()
         {
             this.InitializeComponent();
-            this.NewCartridge();
+            CartridgeData.Instance.Clear();
+            CartridgeData.Instance.Cartridge = new Cartridge();
+            this.SetTitle();
             this.BindRecentFiles();
         }
 
         /// <summary>
-        /// Forgets the open cartridge with its events, scripts and callbacks, and starts an empty
-        /// one that has no file yet.
+        /// Forgets the open cartridge with its events, scripts and callbacks, and starts a new one
+        /// that has no file yet in the cartridge dialog, which makes it the open cartridge.
         /// </summary>
         private void NewCartridge()
         {
             CartridgeData.Instance.Clear();
-            CartridgeData.Instance.Cartridge = new Cartridge();
+            new frmCartridge().ShowDialog(this);
             this.SetTitle();
         }
 
@@ -169,6 +173,22 @@ namespace ZonesAuthor
         private void mnuExit_Click(object sender, EventArgs e)
         {
             this.Close();
+        }
+
+        private void mnuProperties_Click(object sender, EventArgs e)
+        {
+            new frmCartridge(CartridgeData.Instance.Cartridge).ShowDialog(this);
+            this.SetTitle();
+        }
+
+        private void mnuObjects_Click(object sender, EventArgs e)
+        {
+            new frmZObjectList().ShowDialog(this);
+        }
+
+        private void mnuXRef_Click(object sender, EventArgs e)
+        {
+            new frmXRef().ShowDialog(this);
         }
     }
 }

@@ -40,6 +40,9 @@ public class JobTests : IDisposable
         Assert.Null(CartridgeData.Instance.Cartridge.FileName);
         RoundTripTests.Sample(Path.Combine(dir, "walk.lua"));
 
+        var closeCartridge = new Timer { Interval = 500 };
+        closeCartridge.Tick += (s, e) => { closeCartridge.Stop(); Application.OpenForms.Cast<Form>().Last().Close(); };
+        closeCartridge.Start();
         Menu("New").PerformClick();
 
         Cartridge cart = CartridgeData.Instance.Cartridge;
@@ -97,7 +100,6 @@ public class JobTests : IDisposable
         string file = Path.Combine(dir, "walk.lua");
         Cartridge saved = RoundTripTests.Sample(file);
         Menu("Save").PerformClick();
-        Menu("New").PerformClick();
 
         Menu("1 " + file).PerformClick();
 

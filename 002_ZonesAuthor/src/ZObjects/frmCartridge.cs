@@ -457,41 +457,37 @@ namespace ZonesAuthor.ZObjects
             // 
             this.cboStates.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboStates.FormattingEnabled = true;
-            this.cboStates.Location = new System.Drawing.Point(399, 436);
+            this.cboStates.Location = new System.Drawing.Point(621, 463);
             this.cboStates.Name = "cboStates";
             this.cboStates.Size = new System.Drawing.Size(234, 21);
             this.cboStates.TabIndex = 25;
-            this.cboStates.Visible = false;
             // 
             // cboCountries
             // 
             this.cboCountries.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboCountries.FormattingEnabled = true;
-            this.cboCountries.Location = new System.Drawing.Point(399, 484);
+            this.cboCountries.Location = new System.Drawing.Point(621, 511);
             this.cboCountries.Name = "cboCountries";
             this.cboCountries.Size = new System.Drawing.Size(234, 21);
             this.cboCountries.TabIndex = 26;
-            this.cboCountries.Visible = false;
             // 
             // label9
             // 
             this.label9.AutoSize = true;
-            this.label9.Location = new System.Drawing.Point(397, 418);
+            this.label9.Location = new System.Drawing.Point(621, 445);
             this.label9.Name = "label9";
             this.label9.Size = new System.Drawing.Size(32, 13);
             this.label9.TabIndex = 27;
             this.label9.Text = "State";
-            this.label9.Visible = false;
             // 
             // label11
             // 
             this.label11.AutoSize = true;
-            this.label11.Location = new System.Drawing.Point(398, 467);
+            this.label11.Location = new System.Drawing.Point(621, 493);
             this.label11.Name = "label11";
             this.label11.Size = new System.Drawing.Size(43, 13);
             this.label11.TabIndex = 28;
             this.label11.Text = "Country";
-            this.label11.Visible = false;
             // 
             // label12
             // 
@@ -556,14 +552,13 @@ namespace ZonesAuthor.ZObjects
             this.lblCredits,
             this.btnIntro,
             this.btnCredits});
-            this.groupBox3.Location = new System.Drawing.Point(640, 331);
+            this.groupBox3.Location = new System.Drawing.Point(621, 331);
             this.groupBox3.Name = "groupBox3";
             this.groupBox3.Size = new System.Drawing.Size(336, 100);
             this.groupBox3.TabIndex = 31;
             this.groupBox3.TabStop = false;
             this.groupBox3.Text = "Introduction/Credits";
             this.toolTip1.SetToolTip(this.groupBox3, resources.GetString("groupBox3.ToolTip"));
-            this.groupBox3.Visible = false;
             // 
             // btnDeleteCredits
             // 

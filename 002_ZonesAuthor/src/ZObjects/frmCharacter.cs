@@ -73,6 +73,7 @@ namespace ZonesAuthor.ZObjects
 		public frmCharacter()
 		{
 			InitializeComponent();
+			InitRegValues();
 
 			uBaseAttributes1.SetOverrides(new bool[] {false, false, false, false});
 			uEnumGender.SetList(Enum.GetValues(typeof(Gender)), Gender.Male);
@@ -101,6 +102,7 @@ namespace ZonesAuthor.ZObjects
 			// Captured before any edit so a rename can be detected on OK.
 			oldname = zObject.Name;
 
+			InitRegValues();
 			BindZones();
 			BindData();
 			uBaseAttributes1.SetOverrides(new bool[] {false, false, false, false});
@@ -568,7 +570,7 @@ namespace ZonesAuthor.ZObjects
                         zCommand.Text = itemTag.Text;
                         zCommand.EmptyTargetListText = itemTag.EmptyTargetListText;
 
-                        if (oldname != zObject.Name)
+                        if (!adding && oldname != zObject.Name)
                         {
                             // A script name is the object's type prefix plus the Lua form of its
                             // name. Every reference under the old name is renamed to the new one.
@@ -576,6 +578,8 @@ namespace ZonesAuthor.ZObjects
                             newLuaName = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(zObject.Name);
 
                             CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldLuaName, newLuaName);
+                            // Renamed once: the loop meets one matching row per command.
+                            oldname = zObject.Name;
 
                         }
 

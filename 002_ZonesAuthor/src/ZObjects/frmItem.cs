@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Microsoft.VisualBasic.Compatibility.VB6;
 using Microsoft.Win32;
 using ZonesFramework;
 
@@ -94,11 +93,12 @@ namespace ZonesAuthor.ZObjects
 
 			this.zObject = zObject;
             oldname = zObject.Name;
+            // Read before BindData, which shows the location in this style.
+            InitRegValues();
 			BindData();
 
             uBaseAttributes1.SetOverrides(new bool[] { false, false, false, false });
             uBaseAttributes1.SetTabOverrides(new bool[] { false, true});
-            InitRegValues();
 		}
 
         /// <summary>
@@ -477,14 +477,15 @@ namespace ZonesAuthor.ZObjects
                         cmd.Text = cmdLV.Text;
                         cmd.EmptyTargetListText = cmdLV.EmptyTargetListText;
 
-                        if ((oldname != zObject.Name) &&
-                            (oldname != zObject.Name))
+                        if (!adding && oldname != zObject.Name)
                         {
                             // Script references are the Lua type prefix followed by the Lua form
                             // of the name, so the old and new identifiers are built the same way.
                             string oldObj = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(oldname);
                             string newObj = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(zObject.Name);
                             CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldObj, newObj);
+                            // Renamed once: the loop meets one matching row per command.
+                            oldname = zObject.Name;
                         }
                     }
                 }

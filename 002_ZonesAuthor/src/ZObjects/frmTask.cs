@@ -212,7 +212,7 @@ namespace ZonesAuthor.ZObjects
             ((Task)zObject).Complete = chkComplete.Checked;
             ((Task)zObject).CorrectState = (CorrectStates)System.Enum.Parse(typeof(CorrectStates), uEnumCorrect.SelectedValue, true);
 
-            if (oldname != zObject.Name)
+            if (!adding && oldname != zObject.Name)
             {
                 // Both names share the type prefix from the same object, so only the name part
                 // differs in the script rename.

@@ -274,7 +274,7 @@ namespace ZonesAuthor.ZObjects
 			}
 
 			//Update the script if the name changed
-			if (oldname != zObject.Name)
+			if (!adding && oldname != zObject.Name)
 			{
 				// Both names start with the prefix derived from the timer; only the Lua form of
 				// the old or new name differs.

@@ -269,7 +269,7 @@ namespace ZonesAuthor.ZObjects
 			zObject.Visible = uBaseAttributes1.Visible;
 
 			//Update the script if the name changed
-			if (oldname != zObject.Name)
+			if (!adding && oldname != zObject.Name)
 			{
 				// Both names start with the prefix derived from the object; only the Lua form of
 				// the old or new name differs.

@@ -289,6 +289,9 @@ namespace ZonesAuthor.ZObjects {
 						CartridgeData.Instance.Cartridge.ZInputs.Remove((ZInput)zObj);
 						break;
 				}
+				// The object table keeps what it is given, so a deleted object is taken out of it here;
+				// its name is free again and it no longer shows as using others.
+				CartridgeData.Instance.Cartridge.ZObjectTable.Remove(zObj.Id);
 
 				BindData();
 			}

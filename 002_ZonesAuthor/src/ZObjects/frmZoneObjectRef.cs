@@ -86,7 +86,7 @@ namespace ZonesAuthor.ZObjects
 			int i = 0;
 			foreach (ZonePoint pt in zone.ZonePointCollection)
 			{
-				Point p = map.Utils.CalcXYFromLatLon(pt.Latitude, pt.Longitude, nwlon, nwlat, pixelsPerLon, pixelsPerLat);
+				Point p = Utils.CalcXYFromLatLon(pt.Latitude, pt.Longitude, nwlon, nwlat, pixelsPerLon, pixelsPerLat);
 				pts[i] = p;
 				i++;
 			}
@@ -116,7 +116,7 @@ namespace ZonesAuthor.ZObjects
 				objCoord = Utils.CalcXYFromLatLon(zp.Latitude, zp.Longitude, nwlon, nwlat, pixelsPerLon, pixelsPerLat);
 				// A stored location that falls outside the drawn outline is also moved to the
 				// center.
-				if(!map.Utils.Contains(objCoord,pts))
+				if(!Utils.Contains(objCoord,pts))
 				{
 					g = Utils.GetGeographicCenter(CartridgeData.GetPtsFromZonePoints(zone.ZonePointCollection));
 					objCoord = Utils.CalcXYFromLatLon(g.lat, g.lon, nwlon, nwlat, pixelsPerLon, pixelsPerLat);
@@ -411,7 +411,7 @@ namespace ZonesAuthor.ZObjects
 				{
 					// The point 4 pixels into the icon must stay inside the outline. Otherwise the
 					// move is ignored and the icon stays where it last was.
-					if(ZonesAuthor.map.Utils.Contains(new Point(e.X+4,e.Y+4),this.pts))
+					if(Utils.Contains(new Point(e.X+4,e.Y+4),this.pts))
 					{
 						objRect = new Rectangle(e.X,e.Y,16,16);
 						DrawShape();

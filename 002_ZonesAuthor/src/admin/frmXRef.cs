@@ -143,7 +143,7 @@ namespace ZonesAuthor.admin
                             case "character":
                                 f = new frmCharacter(zo);
                                 break;
-                            case "timer":
+                            case "ztimer":
                                 f = new frmTimer(zo);
                                 break;
                             case "zvariable":
@@ -282,8 +282,8 @@ namespace ZonesAuthor.admin
         }
 
         /// <summary>
-        /// An undotted reference removes the object's Id from the referrer's Inventory, whatever
-        /// the reference name. Among dotted references only the "event" prefix changes anything.
+        /// An undotted reference removes the object's Id from the referrer's Inventory, media and
+        /// icon. Among dotted references only the "event" prefix changes anything.
         /// </summary>
         public static void DeleteReferenceObject(CartridgeData.WhereUsedInfo wui, ZObject selectedObject)
         {
@@ -292,6 +292,10 @@ namespace ZonesAuthor.admin
                 if (!wui.Reference.Contains("."))
                 {
                     wui.Obj.Inventory.Remove(selectedObject.Id);
+                    if (wui.Obj.MediaId == selectedObject.Id)
+                        wui.Obj.MediaId = Guid.Empty;
+                    if (wui.Obj.IconId == selectedObject.Id)
+                        wui.Obj.IconId = Guid.Empty;
                     return;
                 }
                 else

@@ -256,7 +256,7 @@ namespace ZonesAuthor.usercontrols
 					if (System.IO.Path.GetDirectoryName(m_filename) == "")
 					{ 
 						string filepath = System.IO.Path.GetDirectoryName(CartridgeData.Instance.Cartridge.FileName);
-						m_filename = filepath + "\\" + m_filename;
+						m_filename = System.IO.Path.Combine(filepath, m_filename);
 					}
 					// The decoded image is copied into a new Bitmap so the stream can be closed;
 					// an Image from FromStream needs its stream left open for its lifetime, and
