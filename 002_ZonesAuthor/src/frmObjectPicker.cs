@@ -27,8 +27,9 @@ namespace ZonesAuthor
 			if (zObject == null)
 			{
 				MessageBox.Show("Pick an object.", "Pick an Object", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				this.DialogResult = DialogResult.None;
+				return;
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		#region Windows Form Designer generated code

@@ -7,7 +7,7 @@ namespace ZonesAuthor
 {
 	/// <summary>
 	/// A fixed dialog whose Ok and Cancel stand under its other controls; the dialogs that pick
-	/// or enter one thing derive from it. Ok closes with OK unless its handler sets None.
+	/// or enter one thing derive from it. Ok closes the dialog only when its handler sets OK.
 	/// </summary>
 	public class frmOkCancel : System.Windows.Forms.Form
 	{
@@ -20,7 +20,7 @@ namespace ZonesAuthor
 		protected void AddButtons(string title, EventHandler okClick)
 		{
 			int right = Controls.Cast<Control>().Max(c => c.Right), bottom = Controls.Cast<Control>().Max(c => c.Bottom) + 10;
-			this.btnOk = new Button { DialogResult = DialogResult.OK, Location = new Point(right - 156, bottom), Name = "btnOk", Size = new Size(75, 23), Text = "Ok" };
+			this.btnOk = new Button { Location = new Point(right - 156, bottom), Name = "btnOk", Size = new Size(75, 23), Text = "Ok" };
 			this.btnOk.Click += okClick;
 			this.btnCancel = new Button { DialogResult = DialogResult.Cancel, Location = new Point(right - 75, bottom), Name = "btnCancel", Size = new Size(75, 23), Text = "Cancel" };
 			this.Controls.Add(this.btnOk);

@@ -49,12 +49,12 @@ namespace ZonesAuthor
 			if (uPropertyPicker1.SelectedObject == null || uPropertyPicker1.PropertyName == null)
 			{
 				MessageBox.Show("Pick an object and a property.", "Pick a Property", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				this.DialogResult = DialogResult.None;
 				return;
 			}
 			zObject = uPropertyPicker1.SelectedObject;
 			PropertyName = uPropertyPicker1.PropertyName;
 			SelectedObject = PropertyName;
+			this.DialogResult = DialogResult.OK;
 		}
 
 		#region Windows Form Designer generated code

@@ -313,7 +313,13 @@ public class EditorTests : IDisposable
         cart.Zones.Add(new Zone("Lamp"));
         OpenCartridge(cart);
         List<string> refused = null;
-        When<frmItem>(f => { Base(f).ObjName = "Key"; refused = Answer(DialogResult.OK); Click(f, "btnOk"); Base(f).ObjName = "Lamp"; Click(f, "btnOk"); });
+        When<frmItem>(f =>
+        {
+            Base(f).ObjName = "Key";
+            refused = Answer(DialogResult.OK);
+            Click(f, "btnOk");
+            When<frmItem>(g => { Base(g).ObjName = "Lamp"; Click(g, "btnOk"); });
+        });
         InList("Items", "add");
         Answer(DialogResult.OK);
         InList("Key", "delete");

@@ -147,7 +147,6 @@ namespace ZonesAuthor.CEObjects
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(248, 512);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -445,7 +444,7 @@ namespace ZonesAuthor.CEObjects
 			{
 				MessageBox.Show("Name Required","Required Field",MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1);
 				txtName.Focus();
-				// btnOk has DialogResult.OK, so this reset is what keeps the dialog open.
+				// Ok closes the dialog only when this handler ends by setting OK.
 				DialogResult=DialogResult.None;
 			}
 			else
@@ -469,6 +468,7 @@ namespace ZonesAuthor.CEObjects
 				// With no media selected, an existing MediaId is left as it was.
 				if(cboMedia.SelectedIndex!=-1)
 					ceObject.MediaId=((ZMedia)cboMedia.SelectedItem).Id;
+				DialogResult=DialogResult.OK;
 			}
 		}
 

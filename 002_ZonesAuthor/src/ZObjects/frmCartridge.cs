@@ -235,7 +235,6 @@ namespace ZonesAuthor.ZObjects
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(449, 592);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -838,8 +837,7 @@ namespace ZonesAuthor.ZObjects
 		{
 			if(!ValidateFields())
 			{
-				// btnOk carries DialogResult.OK, so resetting it to None is what keeps the dialog
-				// open on a validation failure.
+				// Ok closes the dialog only when this handler ends by setting OK.
 				this.DialogResult = DialogResult.None;
 				return;
 			}
@@ -914,6 +912,7 @@ namespace ZonesAuthor.ZObjects
                 string newLuaName = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(zObject.Name);
                 CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldLuaName, newLuaName);
             }
+            this.DialogResult = DialogResult.OK;
         }
 
 		private void btnSetStartingLocation_Click(object sender, System.EventArgs e)

@@ -197,7 +197,6 @@ namespace ZonesAuthor.ZObjects
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(370, 562);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -500,8 +499,7 @@ namespace ZonesAuthor.ZObjects
 		{
 			if (!ValidateFields())
 			{
-				// btnOk has DialogResult.OK. Resetting it to None keeps the dialog open after a
-				// failed validation.
+				// Ok closes the dialog only when this handler ends by setting OK.
 				DialogResult = DialogResult.None;
 				return;
 			}
@@ -589,6 +587,7 @@ namespace ZonesAuthor.ZObjects
                 }
 			}
 
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private bool ValidateFields()

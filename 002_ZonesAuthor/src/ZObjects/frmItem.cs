@@ -169,7 +169,6 @@ namespace ZonesAuthor.ZObjects
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(351, 615);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -426,8 +425,7 @@ namespace ZonesAuthor.ZObjects
         {
             if (!ValidateFields())
             {
-                // btnOk carries DialogResult.OK, so resetting it to None is what keeps the dialog
-                // open after a failed validation.
+                // Ok closes the dialog only when this handler ends by setting OK.
                 DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
@@ -490,6 +488,7 @@ namespace ZonesAuthor.ZObjects
                     }
                 }
             }
+            this.DialogResult = DialogResult.OK;
         }
         bool ValidateFields()
         {

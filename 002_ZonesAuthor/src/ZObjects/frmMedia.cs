@@ -116,7 +116,6 @@ namespace ZonesAuthor.ZObjects
 			{
 				MessageBox.Show(error, "Media", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 				uBaseAttributes1.SetFocus("txtName");
-				this.DialogResult = DialogResult.None;
 				return;
 			}
 			ZMedia media = (ZMedia)zObject;
@@ -138,6 +137,7 @@ namespace ZonesAuthor.ZObjects
 				string newLuaName = LuaOutput.TranslateToLuaName(media) + LuaOutput.GetLuaName(media.Name);
 				CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldLuaName, newLuaName);
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		#region Windows Form Designer generated code
@@ -182,7 +182,6 @@ namespace ZonesAuthor.ZObjects
 			this.grpFiles.Size = new System.Drawing.Size(630, 258);
 			this.grpFiles.TabIndex = 1;
 			this.grpFiles.Text = "Files";
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(293, 456);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new System.Drawing.Size(75, 23);

@@ -25,8 +25,9 @@ namespace ZonesAuthor.ZObjects
 			if (SelectedZone == null)
 			{
 				MessageBox.Show("Pick a zone.", "Pick a Zone", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				this.DialogResult = DialogResult.None;
+				return;
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		#region Windows Form Designer generated code

@@ -196,7 +196,6 @@ namespace ZonesAuthor.ZObjects
       // 
       // btnOk
       // 
-      this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
       this.btnOk.Location = new System.Drawing.Point(96, 160);
       this.btnOk.Name = "btnOk";
       this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -319,8 +318,8 @@ namespace ZonesAuthor.ZObjects
       }
 
     /// <summary>
-    /// The OK button already carries DialogResult.OK, so each failure path sets DialogResult to
-    /// None to keep the dialog open for correction.
+    /// Ok closes the dialog only once the point is set; each failure path keeps it open for
+    /// correction.
     /// </summary>
     private void btnOk_Click(object sender, EventArgs e)
       {

@@ -98,7 +98,6 @@ namespace ZonesAuthor.ZObjects
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(285, 507);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -188,8 +187,7 @@ namespace ZonesAuthor.ZObjects
         {
             if(!ValidateFields())
             {
-                // btnOk carries DialogResult.OK and is the AcceptButton, so resetting to None
-                // keeps the dialog open after a failed check.
+                // Ok closes the dialog only when this handler ends by setting OK.
                 this.DialogResult = DialogResult.None;
                 return;
             }
@@ -220,6 +218,7 @@ namespace ZonesAuthor.ZObjects
                 string newLuaName = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(zObject.Name);
                 CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldLuaName, newLuaName);
             }
+            this.DialogResult = DialogResult.OK;
         }
         private bool ValidateFields()
         {

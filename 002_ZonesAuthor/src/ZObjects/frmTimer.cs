@@ -118,7 +118,6 @@ namespace ZonesAuthor.ZObjects
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(303, 421);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -238,8 +237,7 @@ namespace ZonesAuthor.ZObjects
 		{
 			if (!ValidateFields())
 			{
-				// btnOk carries DialogResult.OK, so this keeps the dialog open after a failed
-				// validation.
+				// Ok closes the dialog only when this handler ends by setting OK.
 				this.DialogResult = DialogResult.None;
 				return;		
 			}
@@ -283,6 +281,7 @@ namespace ZonesAuthor.ZObjects
 				CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldLuaName, newLuaName);
 			}
 
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void rbInterval_CheckedChanged(object sender, System.EventArgs e)

@@ -110,7 +110,6 @@ namespace ZonesAuthor.ZObjects
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(276, 406);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -230,8 +229,7 @@ namespace ZonesAuthor.ZObjects
 		{
 			if (!ValidateFields())
 			{
-				// btnOk carries DialogResult.OK, so without resetting it here the dialog would
-				// close even though validation failed.
+				// Ok closes the dialog only when this handler ends by setting OK.
 				this.DialogResult = DialogResult.None;
 				return;		
 			}
@@ -278,6 +276,7 @@ namespace ZonesAuthor.ZObjects
 				CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldLuaName, newLuaName);
 			}
 
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void uEnumList1_EnumSelected(object sender, System.EventArgs e)

@@ -176,10 +176,7 @@ namespace ZonesAuthor.ZObjects
 		private void btnOk_Click(object sender, EventArgs e)
 		{
 			if (!ValidateFields())
-			{
-				this.DialogResult = DialogResult.None;
 				return;
-			}
 			Zone zone = (Zone)zObject;
 			if (adding)
 			{
@@ -208,6 +205,7 @@ namespace ZonesAuthor.ZObjects
 				string newLuaName = LuaOutput.TranslateToLuaName(zone) + LuaOutput.GetLuaName(zone.Name);
 				CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldLuaName, newLuaName);
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private bool ValidateFields()
@@ -340,7 +338,6 @@ namespace ZonesAuthor.ZObjects
 			this.grpInformation.Size = new System.Drawing.Size(298, 190);
 			this.grpInformation.TabIndex = 2;
 			this.grpInformation.Text = "Information";
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(279, 486);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new System.Drawing.Size(75, 23);

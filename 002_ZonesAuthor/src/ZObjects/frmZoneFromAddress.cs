@@ -27,13 +27,11 @@ namespace ZonesAuthor.ZObjects
 		private void btnOk_Click(object sender, EventArgs e)
 		{
 			if (!uLatLonDec1.Validate())
-			{
-				this.DialogResult = DialogResult.None;
 				return;
-			}
 			selectedLatLon.name = txtAddress.Text;
 			selectedLatLon.lat = Convert.ToDouble(uLatLonDec1.Latitude) * (uLatLonDec1.LatDir == "South" ? -1 : 1);
 			selectedLatLon.lon = Convert.ToDouble(uLatLonDec1.Longitude) * (uLatLonDec1.LonDir == "West" ? -1 : 1);
+			this.DialogResult = DialogResult.OK;
 		}
 
 		#region Windows Form Designer generated code

@@ -65,7 +65,6 @@ namespace ZonesAuthor.commandbuilder
 			{
 				MessageBox.Show("Command text is required.", "Required Fields", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 				txtText.Focus();
-				this.DialogResult = DialogResult.None;
 				return;
 			}
 			menuText = txtText.Text.Trim();
@@ -76,6 +75,7 @@ namespace ZonesAuthor.commandbuilder
 				foreach (ZObject target in clbTargets.CheckedItems)
 					WorksWithList.Add(target.Id);
 			EmptyTargetListText = txtEmptyTarget.Text;
+			this.DialogResult = DialogResult.OK;
 		}
 
 		#region Windows Form Designer generated code

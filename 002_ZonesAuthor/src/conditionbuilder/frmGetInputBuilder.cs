@@ -141,7 +141,6 @@ namespace ZonesAuthor.conditionbuilder
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.btnOk.Location = new System.Drawing.Point(264, 610);
 			this.btnOk.Name = "btnOk";
@@ -360,8 +359,7 @@ namespace ZonesAuthor.conditionbuilder
 			// Check if all is in order...
 			if(!ValidateFields())
 			{
-				// Ok has DialogResult.OK, so resetting it to None keeps the dialog open after a
-				// failed check.
+				// Ok closes the dialog only when this handler ends by setting OK.
 				this.DialogResult = DialogResult.None;
 				return;
 			}
@@ -399,6 +397,7 @@ namespace ZonesAuthor.conditionbuilder
 				foreach (string s in lstChoices.Items)
 					((ZInput)zObject).Choices.Add(s);
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private bool ValidateFields()

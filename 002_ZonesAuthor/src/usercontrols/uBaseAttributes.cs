@@ -210,7 +210,8 @@ namespace ZonesAuthor.usercontrols
 
 		/// <summary>
 		/// The cartridge's media are listed once the panel shows, when the editor has made its
-		/// cartridge the open one; "&lt;None&gt;" is Guid.Empty.
+		/// cartridge the open one ("&lt;None&gt;" is Guid.Empty); the events then include the
+		/// commands the editor has added since SetZObject.
 		/// </summary>
 		protected override void OnLoad(EventArgs e)
 		{
@@ -223,6 +224,7 @@ namespace ZonesAuthor.usercontrols
 			}
 			MediaId = mediaId;
 			IconId = iconId;
+			BuildEventList();
 		}
 
 		private static void SelectMedia(ComboBox cbo, Guid id)
