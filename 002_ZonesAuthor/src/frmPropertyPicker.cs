@@ -28,7 +28,8 @@ namespace ZonesAuthor
 		{
 			uPropertyPicker1.BindObjectType(typeName);
 			uPropertyPicker1.BindObject(CartridgeData.Instance.Cartridge.LookupZObject(id));
-			uPropertyPicker1.BindProperty(property);
+			// The property lists hold names, which only the object overload finds.
+			uPropertyPicker1.BindProperty((object)property);
 		}
 
 		/// <summary>

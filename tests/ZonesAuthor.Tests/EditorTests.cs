@@ -13,6 +13,7 @@ using ZonesAuthor.commandbuilder;
 using ZonesAuthor.conditionbuilder;
 using ZonesAuthor.template20;
 using ZonesAuthor.usercontrols;
+using ZonesAuthor.usercontrols.RichTextBoxLinks;
 using ZonesAuthor.ZObjects;
 using ZonesFramework;
 using static ZonesFramework.Enums;
@@ -158,6 +159,40 @@ public class EditorTests : IDisposable
         Assert.Equal(new object[] { "Town Walk", "A walk", "Ann", "2", Activities.Puzzle, 3, 37, 47 + 36.5 / 60, -(122 + 18.25 / 60), "Hello", "Zones Author - Town Walk" },
             new object[] { Cart.Name, Cart.Description, Cart.Author, Cart.Version, Cart.Activity, Cart.StateId, Cart.CountryId,
                 Cart.StartingLocation.Latitude, Cart.StartingLocation.Longitude, Cart.IntroData.objContent, main.Text });
+    }
+
+    [Fact]
+    public void IntroductionLinksAPropertyThatAnswersAClick()
+    {
+        var park = new Zone("Park");
+        var cart = new Cartridge("Walk");
+        cart.Zones.Add(park);
+        OpenCartridge(cart);
+        string content = null, clicked = null;
+        When<frmCartridge>(c =>
+        {
+            When<frmCEObjectBuilder>(b =>
+            {
+                Type(b, "txtName", "Welcome");
+                RichTextBoxEx box = F<RichTextBoxEx>(b, "txtContent");
+                box.Text = "You are at ";
+                b.GetType().GetField("charPos", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(b, box.TextLength);
+                When<frmPropertyPicker>(p => { F<uPropertyPicker>(p, "uPropertyPicker1").BindObjectType("Zone"); F<uPropertyPicker>(p, "uPropertyPicker1").BindObject(park); Click(p, "btnOk"); });
+                F<ToolStripMenuItem>(b, "insertPropertyToolStripMenuItem").PerformClick();
+                content = box.Text;
+                box.LinkClicked += (s, e) => clicked = e.LinkText;
+                System.Drawing.Point at = box.GetPositionFromCharIndex(box.Text.IndexOf("Park"));
+                box.GetType().GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X + 2, at.Y + 2, 0) });
+                F<ContextMenuStrip>(b, "contextMenuStrip2").Close();
+                Click(b, "btnOk");
+            });
+            Click(c, "btnIntro");
+            Click(c, "btnOk");
+        });
+        Menu("Properties");
+
+        string link = "%[Zone.Park] Name#Zone." + park.Id + ".Name%";
+        Assert.Equal(new[] { "You are at " + link, link, "You are at " + link }, new[] { content, clicked, Cart.IntroData.objContent });
     }
 
     [Fact]
