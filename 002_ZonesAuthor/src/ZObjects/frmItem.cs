@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Microsoft.VisualBasic.Compatibility.VB6;
 using Microsoft.Win32;
 using ZonesFramework;
 
@@ -94,11 +93,12 @@ namespace ZonesAuthor.ZObjects
 
 			this.zObject = zObject;
             oldname = zObject.Name;
+            // Read before BindData, which shows the location in this style.
+            InitRegValues();
 			BindData();
 
             uBaseAttributes1.SetOverrides(new bool[] { false, false, false, false });
             uBaseAttributes1.SetTabOverrides(new bool[] { false, true});
-            InitRegValues();
 		}
 
         /// <summary>
@@ -169,7 +169,6 @@ namespace ZonesAuthor.ZObjects
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(351, 615);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -426,8 +425,7 @@ namespace ZonesAuthor.ZObjects
         {
             if (!ValidateFields())
             {
-                // btnOk carries DialogResult.OK, so resetting it to None is what keeps the dialog
-                // open after a failed validation.
+                // Ok closes the dialog only when this handler ends by setting OK.
                 DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
@@ -477,18 +475,20 @@ namespace ZonesAuthor.ZObjects
                         cmd.Text = cmdLV.Text;
                         cmd.EmptyTargetListText = cmdLV.EmptyTargetListText;
 
-                        if ((oldname != zObject.Name) &&
-                            (oldname != zObject.Name))
+                        if (!adding && oldname != zObject.Name)
                         {
                             // Script references are the Lua type prefix followed by the Lua form
                             // of the name, so the old and new identifiers are built the same way.
                             string oldObj = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(oldname);
                             string newObj = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(zObject.Name);
                             CartridgeData.Instance.WigCartEvents.RenameObjectInScript(oldObj, newObj);
+                            // Renamed once: the loop meets one matching row per command.
+                            oldname = zObject.Name;
                         }
                     }
                 }
             }
+            this.DialogResult = DialogResult.OK;
         }
         bool ValidateFields()
         {
