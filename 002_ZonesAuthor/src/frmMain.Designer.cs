@@ -23,6 +23,10 @@ namespace ZonesAuthor
         private ToolStripMenuItem mnuEmulator;
         private OpenFileDialog openFileDialog1;
         private SaveFileDialog saveFileDialog1;
+        private ToolStripMenuItem mnuCartridge;
+        private ToolStripMenuItem mnuProperties;
+        private ToolStripMenuItem mnuObjects;
+        private ToolStripMenuItem mnuXRef;
 
         protected override void Dispose(bool disposing)
         {
@@ -46,6 +50,10 @@ namespace ZonesAuthor
             this.mnuExit = new ToolStripMenuItem();
             this.openFileDialog1 = new OpenFileDialog();
             this.saveFileDialog1 = new SaveFileDialog();
+            this.mnuCartridge = new ToolStripMenuItem();
+            this.mnuProperties = new ToolStripMenuItem();
+            this.mnuObjects = new ToolStripMenuItem();
+            this.mnuXRef = new ToolStripMenuItem();
             this.menuStrip1.SuspendLayout();
             base.SuspendLayout();
 
@@ -87,6 +95,19 @@ namespace ZonesAuthor
             this.mnuExit.Text = "E&xit";
             this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
 
+            this.menuStrip1.Items.Add(this.mnuCartridge);
+            this.mnuCartridge.DropDownItems.AddRange(new ToolStripItem[] { this.mnuProperties, this.mnuObjects, this.mnuXRef });
+            this.mnuCartridge.Name = "mnuCartridge";
+            this.mnuCartridge.Text = "&Cartridge";
+            this.mnuProperties.Name = "mnuProperties";
+            this.mnuProperties.Text = "&Properties...";
+            this.mnuProperties.Click += new System.EventHandler(this.mnuProperties_Click);
+            this.mnuObjects.Name = "mnuObjects";
+            this.mnuObjects.Text = "&Objects...";
+            this.mnuObjects.Click += new System.EventHandler(this.mnuObjects_Click);
+            this.mnuXRef.Name = "mnuXRef";
+            this.mnuXRef.Text = "&Cross Reference...";
+            this.mnuXRef.Click += new System.EventHandler(this.mnuXRef_Click);
             this.mnuOnline = new ToolStripMenuItem("&Online");
             this.mnuPublish = new ToolStripMenuItem("&Publish...", null, this.mnuPublish_Click);
             this.mnuSignIn = new ToolStripMenuItem("Sign &In...", null, this.mnuSignIn_Click);
