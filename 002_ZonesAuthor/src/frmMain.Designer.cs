@@ -27,6 +27,12 @@ namespace ZonesAuthor
         private ToolStripMenuItem mnuProperties;
         private ToolStripMenuItem mnuObjects;
         private ToolStripMenuItem mnuXRef;
+        private ToolStripMenuItem mnuEvents;
+        private ToolStripMenuItem mnuTriggerBuilder;
+        private ToolStripMenuItem mnuScenarioBuilder;
+        private ToolStripMenuItem mnuDialogBuilder;
+        private ToolStripMenuItem mnuCopyEvents;
+        private ToolStripMenuItem mnuFunctionList;
 
         protected override void Dispose(bool disposing)
         {
@@ -54,10 +60,19 @@ namespace ZonesAuthor
             this.mnuProperties = new ToolStripMenuItem();
             this.mnuObjects = new ToolStripMenuItem();
             this.mnuXRef = new ToolStripMenuItem();
+            this.mnuEvents = new ToolStripMenuItem("&Events");
+            this.mnuTriggerBuilder = new ToolStripMenuItem("&Trigger Builder...", null, new System.EventHandler(this.mnuTriggerBuilder_Click));
+            this.mnuScenarioBuilder = new ToolStripMenuItem("&Scenario Builder...", null, new System.EventHandler(this.mnuScenarioBuilder_Click));
+            this.mnuDialogBuilder = new ToolStripMenuItem("&Dialog Builder...", null, new System.EventHandler(this.mnuDialogBuilder_Click));
+            this.mnuCopyEvents = new ToolStripMenuItem("&Copy Events...", null, new System.EventHandler(this.mnuCopyEvents_Click));
+            this.mnuFunctionList = new ToolStripMenuItem("&Function List", null, new System.EventHandler(this.mnuFunctionList_Click));
             this.menuStrip1.SuspendLayout();
             base.SuspendLayout();
 
             this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.mnuFile });
+            this.menuStrip1.Items.Add(this.mnuEvents);
+            this.mnuEvents.DropDownItems.AddRange(new ToolStripItem[] {
+                this.mnuTriggerBuilder, this.mnuScenarioBuilder, this.mnuDialogBuilder, this.mnuCopyEvents, this.mnuFunctionList });
             this.menuStrip1.Location = new Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new Size(800, 24);

@@ -24,6 +24,11 @@ namespace ZonesAuthor
         /// </summary>
         private emulator.frmEmulator emulatorForm;
 
+        /// <summary>
+        /// The open function list: modeless, forgotten when it raises FunctionListClosed.
+        /// </summary>
+        private frmFunctionList functionList;
+
         public frmMain()
         {
             this.InitializeComponent();
@@ -224,6 +229,56 @@ namespace ZonesAuthor
                 this.emulatorForm.Show(this);
             }
             this.emulatorForm.Activate();
+        }
+
+        private void mnuTriggerBuilder_Click(object sender, EventArgs e)
+        {
+            if (this.triggerBuilder == null)
+            {
+                this.triggerBuilder = new templatebuilder.frmTriggerBuilder(this);
+                this.triggerBuilder.Show(this);
+            }
+            this.triggerBuilder.Activate();
+        }
+
+        /// <summary>
+        /// The scenario builder adds its rules to one object, chosen first.
+        /// </summary>
+        private void mnuScenarioBuilder_Click(object sender, EventArgs e)
+        {
+            scenariobuilder.frmObjectDialog picker = new scenariobuilder.frmObjectDialog("Build scenarios for", Cartridge.GetZObjects());
+            if (picker.ShowDialog(this) == DialogResult.OK && picker.SelectedObject != null)
+                new scenariobuilder.frmScenarioBuilder(picker.SelectedObject).ShowDialog(this);
+        }
+
+        private void mnuDialogBuilder_Click(object sender, EventArgs e)
+        {
+            new dialogbuilder.frmDialogBuilder().ShowDialog(this);
+        }
+
+        private void mnuCopyEvents_Click(object sender, EventArgs e)
+        {
+            new frmCopyEvents().ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The function list reads the saved cartridge file, so the cartridge must have one.
+        /// </summary>
+        private void mnuFunctionList_Click(object sender, EventArgs e)
+        {
+            if (CartridgeData.Instance.Cartridge.FileName == null)
+            {
+                MessageBox.Show(this, "Save the cartridge first.", "Function List", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            if (this.functionList == null)
+            {
+                this.functionList = new frmFunctionList();
+                this.functionList.FunctionListClosed += delegate { this.functionList = null; };
+                this.functionList.BindFunctions();
+                this.functionList.Show(this);
+            }
+            this.functionList.Activate();
         }
 
         private void mnuExit_Click(object sender, EventArgs e)

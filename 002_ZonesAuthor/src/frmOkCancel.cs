@@ -34,5 +34,18 @@ namespace ZonesAuthor
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = title;
 		}
+
+		/// <summary>
+		/// Lays out a dialog that asks for one value: the title as its prompt, the input under it,
+		/// then Ok and Cancel.
+		/// </summary>
+		protected void AddInput(string title, Control input, EventHandler okClick)
+		{
+			this.Controls.Add(new Label { AutoSize = true, Location = new Point(12, 12), Text = title });
+			input.Location = new Point(12, 32);
+			input.Width = 296;
+			this.Controls.Add(input);
+			AddButtons(title, okClick);
+		}
 	}
 }

@@ -206,7 +206,6 @@ namespace ZonesAuthor.conditionbuilder
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.btnOk.Location = new System.Drawing.Point(199, 534);
 			this.btnOk.Name = "btnOk";
@@ -567,8 +566,7 @@ namespace ZonesAuthor.conditionbuilder
 				{
 					MessageBox.Show("Please enter the label text for Button One.", "Missing Button Label", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					txtButtonOne.Focus();
-					// btnOk carries DialogResult.OK, so resetting to None keeps the dialog open
-					// for the missing label.
+					// Ok closes the dialog only when this handler ends by setting OK.
 					DialogResult = DialogResult.None;
 					return;
 				}
@@ -601,6 +599,7 @@ namespace ZonesAuthor.conditionbuilder
 				ai.type = "button2";
 				actionItem.ParmVars.Add(ai);
 			}
+			DialogResult = DialogResult.OK;
 		}
 
 		private void InsertProperty()

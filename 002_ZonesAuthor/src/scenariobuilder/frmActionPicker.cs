@@ -11,7 +11,7 @@ namespace ZonesAuthor.scenariobuilder
     /// comma-separated list; the actions offered are the common ZObject actions, then those of
     /// the chosen type. On OK the action is in SelectedEnum.
     /// </summary>
-    public class frmActionPicker : Form
+    public class frmActionPicker : frmOkCancel
     {
         public System.Enum SelectedEnum;
         private ComboBox cboObjects = new ComboBox();
@@ -28,7 +28,7 @@ namespace ZonesAuthor.scenariobuilder
             cboActions.Width = 296;
             pnl.Controls.Add(cboObjects);
             pnl.Controls.Add(cboActions);
-            frmGetString.LayOut(this, "Pick an action for " + objType, pnl);
+            AddInput("Pick an action for " + objType, pnl, new EventHandler(btnOk_Click));
 
             cboObjects.SelectedIndexChanged += new EventHandler(cboObjects_SelectedIndexChanged);
             foreach (string obj in objType.Split(','))
@@ -45,11 +45,10 @@ namespace ZonesAuthor.scenariobuilder
             cboActions.DataSource = arr;
         }
 
-        protected override void OnFormClosing(FormClosingEventArgs e)
+        private void btnOk_Click(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK)
-                SelectedEnum = (Enum)cboActions.SelectedItem;
-            base.OnFormClosing(e);
+            SelectedEnum = (Enum)cboActions.SelectedItem;
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -7,7 +7,7 @@ namespace ZonesAuthor.scenariobuilder
     /// Offers the values in a drop-down list, the first chosen; on OK the choice is in
     /// SelectedValue.
     /// </summary>
-    public class frmGetEnum : Form
+    public class frmGetEnum : frmOkCancel
     {
         public object SelectedValue;
         protected ComboBox cboValues = new ComboBox();
@@ -19,14 +19,13 @@ namespace ZonesAuthor.scenariobuilder
                 cboValues.Items.Add(value);
             if (cboValues.Items.Count > 0)
                 cboValues.SelectedIndex = 0;
-            frmGetString.LayOut(this, title, cboValues);
+            AddInput(title, cboValues, new EventHandler(btnOk_Click));
         }
 
-        protected override void OnFormClosing(FormClosingEventArgs e)
+        private void btnOk_Click(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK)
-                SelectedValue = cboValues.SelectedItem;
-            base.OnFormClosing(e);
+            SelectedValue = cboValues.SelectedItem;
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace ZonesAuthor.scenariobuilder
     /// <summary>
     /// Asks for a whole number; on OK it is in SelectedValue.
     /// </summary>
-    public class frmGetInt : Form
+    public class frmGetInt : frmOkCancel
     {
         public int SelectedValue;
         private NumericUpDown numValue = new NumericUpDown();
@@ -15,14 +15,13 @@ namespace ZonesAuthor.scenariobuilder
         {
             numValue.Minimum = int.MinValue;
             numValue.Maximum = int.MaxValue;
-            frmGetString.LayOut(this, title, numValue);
+            AddInput(title, numValue, new EventHandler(btnOk_Click));
         }
 
-        protected override void OnFormClosing(FormClosingEventArgs e)
+        private void btnOk_Click(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK)
-                SelectedValue = (int)numValue.Value;
-            base.OnFormClosing(e);
+            SelectedValue = (int)numValue.Value;
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -118,7 +118,6 @@ namespace ZonesAuthor.scenariobuilder
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(488, 440);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.TabIndex = 4;
@@ -617,7 +616,7 @@ namespace ZonesAuthor.scenariobuilder
 			if(!ret)
 			{
 				MessageBox.Show("Not all values have been set.", "Values", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
-				// btnOk's DialogResult is OK, so setting None here keeps the dialog open.
+				// Ok closes the dialog only when this handler sets OK.
 				this.DialogResult = DialogResult.None;
 			}
 			else

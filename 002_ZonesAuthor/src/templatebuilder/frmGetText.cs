@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ZonesAuthor.scenariobuilder;
 
 namespace ZonesAuthor.templatebuilder
 {
@@ -8,7 +7,7 @@ namespace ZonesAuthor.templatebuilder
     /// Asks for a text of several lines, up to a length when one is given; on OK it is in
     /// TextMessage.
     /// </summary>
-    public class frmGetText : Form
+    public class frmGetText : frmOkCancel
     {
         public string TextMessage;
         private TextBox txtMessage = new TextBox();
@@ -38,14 +37,13 @@ namespace ZonesAuthor.templatebuilder
             txtMessage.ScrollBars = ScrollBars.Vertical;
             txtMessage.Height = 96;
             txtMessage.Text = text;
-            frmGetString.LayOut(this, title, txtMessage);
+            AddInput(title, txtMessage, new EventHandler(btnOk_Click));
         }
 
-        protected override void OnFormClosing(FormClosingEventArgs e)
+        private void btnOk_Click(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK)
-                TextMessage = txtMessage.Text;
-            base.OnFormClosing(e);
+            TextMessage = txtMessage.Text;
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace ZonesAuthor.templatebuilder
     /// after the first joined to those before it by "and" or "or". On OK arrEvaluates holds them
     /// as EvaluateEx entries; an edited list stays the same object with its entries replaced.
     /// </summary>
-    public class frmLuaIfBuilder : Form
+    public class frmLuaIfBuilder : frmOkCancel
     {
         public EvaluateExList arrEvaluates;
         private ZObject selectedObject;
@@ -45,23 +45,8 @@ namespace ZonesAuthor.templatebuilder
             btnDelete.Text = "Delete";
             btnDelete.SetBounds(358, 180, 110, 23);
             btnDelete.Click += new EventHandler(btnDelete_Click);
-            Button btnOk = new Button();
-            btnOk.Text = "Ok";
-            btnOk.DialogResult = DialogResult.OK;
-            btnOk.SetBounds(312, 220, 75, 23);
-            Button btnCancel = new Button();
-            btnCancel.Text = "Cancel";
-            btnCancel.DialogResult = DialogResult.Cancel;
-            btnCancel.SetBounds(393, 220, 75, 23);
-            Controls.AddRange(new Control[] { lstConditions, label, cboJoin, btnAdd, btnDelete, btnOk, btnCancel });
-            AcceptButton = btnOk;
-            CancelButton = btnCancel;
-            ClientSize = new Size(480, 255);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Build an If Statement for " + obj.Name;
+            Controls.AddRange(new Control[] { lstConditions, label, cboJoin, btnAdd, btnDelete });
+            AddButtons("Build an If Statement for " + obj.Name, new EventHandler(btnOk_Click));
             BindConditions();
         }
 
@@ -102,19 +87,15 @@ namespace ZonesAuthor.templatebuilder
             BindConditions();
         }
 
-        protected override void OnFormClosing(FormClosingEventArgs e)
+        /// <summary>
+        /// An if needs at least one condition: without one the dialog stays open.
+        /// </summary>
+        private void btnOk_Click(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK)
-            {
-                // An if needs at least one condition.
-                if (evaluates.Count == 0)
-                {
-                    e.Cancel = true;
-                    return;
-                }
-                arrEvaluates.arrEvaluateEx = evaluates;
-            }
-            base.OnFormClosing(e);
+            if (evaluates.Count == 0)
+                return;
+            arrEvaluates.arrEvaluateEx = evaluates;
+            DialogResult = DialogResult.OK;
         }
     }
 }

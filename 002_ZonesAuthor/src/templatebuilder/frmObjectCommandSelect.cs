@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using ZonesAuthor.scenariobuilder;
 using ZonesFramework;
 
 namespace ZonesAuthor.templatebuilder
@@ -12,7 +11,7 @@ namespace ZonesAuthor.templatebuilder
     /// selectedZObject, the command selectedZCommand and its text selectedCommand. Given an
     /// action, its source and its command (Target, the command's Id) are chosen first.
     /// </summary>
-    public class frmObjectCommandSelect : Form
+    public class frmObjectCommandSelect : frmOkCancel
     {
         public ZObject selectedZObject;
         public ZCommand selectedZCommand;
@@ -36,7 +35,7 @@ namespace ZonesAuthor.templatebuilder
             cboCommands.Width = 296;
             pnl.Controls.Add(cboObjects);
             pnl.Controls.Add(cboCommands);
-            frmGetString.LayOut(this, "Pick an Item or Character, then its Command", pnl);
+            AddInput("Pick an Item or Character, then its Command", pnl, new EventHandler(btnOk_Click));
 
             cboObjects.SelectedIndexChanged += new EventHandler(cboObjects_SelectedIndexChanged);
             foreach (ZObject zo in CartridgeData.Instance.Cartridge.Items)
@@ -68,21 +67,17 @@ namespace ZonesAuthor.templatebuilder
                 cboCommands.SelectedIndex = 0;
         }
 
-        protected override void OnFormClosing(FormClosingEventArgs e)
+        /// <summary>
+        /// Without a command there is nothing to show or hide: the dialog stays open.
+        /// </summary>
+        private void btnOk_Click(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK)
-            {
-                // Without a command there is nothing to show or hide: the dialog stays open.
-                if (cboCommands.SelectedItem == null)
-                {
-                    e.Cancel = true;
-                    return;
-                }
-                selectedZObject = (ZObject)cboObjects.SelectedItem;
-                selectedZCommand = (ZCommand)cboCommands.SelectedItem;
-                selectedCommand = selectedZCommand.Text;
-            }
-            base.OnFormClosing(e);
+            if (cboCommands.SelectedItem == null)
+                return;
+            selectedZObject = (ZObject)cboObjects.SelectedItem;
+            selectedZCommand = (ZCommand)cboCommands.SelectedItem;
+            selectedCommand = selectedZCommand.Text;
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ZonesAuthor.scenariobuilder;
 
 namespace ZonesAuthor.templatebuilder
 {
@@ -8,7 +7,7 @@ namespace ZonesAuthor.templatebuilder
     /// Asks for a value of one kind: "truefalse" gives TrueFalse, "number" gives Value. The
     /// value given, if any, is shown first.
     /// </summary>
-    public class frmValueDialog : Form
+    public class frmValueDialog : frmOkCancel
     {
         public bool TrueFalse { get; private set; }
         public decimal Value { get; private set; }
@@ -26,7 +25,7 @@ namespace ZonesAuthor.templatebuilder
                 cboTrueFalse.DropDownStyle = ComboBoxStyle.DropDownList;
                 cboTrueFalse.Items.AddRange(new object[] { true, false });
                 cboTrueFalse.SelectedIndex = value != null && value.ToLower() == "false" ? 1 : 0;
-                frmGetString.LayOut(this, "Pick True or False", cboTrueFalse);
+                AddInput("Pick True or False", cboTrueFalse, new EventHandler(btnOk_Click));
             }
             else
             {
@@ -35,18 +34,15 @@ namespace ZonesAuthor.templatebuilder
                 numValue.Maximum = int.MaxValue;
                 if (decimal.TryParse(value, out number))
                     numValue.Value = number;
-                frmGetString.LayOut(this, "Enter a Number", numValue);
+                AddInput("Enter a Number", numValue, new EventHandler(btnOk_Click));
             }
         }
 
-        protected override void OnFormClosing(FormClosingEventArgs e)
+        private void btnOk_Click(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK)
-            {
-                TrueFalse = cboTrueFalse.SelectedIndex == 0;
-                Value = numValue.Value;
-            }
-            base.OnFormClosing(e);
+            TrueFalse = cboTrueFalse.SelectedIndex == 0;
+            Value = numValue.Value;
+            DialogResult = DialogResult.OK;
         }
     }
 }
