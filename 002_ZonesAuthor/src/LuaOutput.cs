@@ -883,7 +883,7 @@ namespace ZonesAuthor {
 		private void WriteZObjectAttributes(string zObjectName, ZObject zObject) {
 			WriteLine(zObjectName + ".Id=\"" + zObject.Id + "\"");
 			WriteLine(zObjectName + ".Name=\"" + zObject.Name + "\"");
-			WriteLine(zObjectName + ".Description=[[" + zObject.Description + "]]");
+			WriteLine(zObjectName + ".Description=" + GetLongString(zObject.Description));
 			WriteLine(zObjectName + ".Visible=" + zObject.Visible.ToString().ToLower());
 
 			if (zObject is ZMedia) {
@@ -913,7 +913,7 @@ namespace ZonesAuthor {
 				mediaName = "zmedia" + GetLuaName(media.Name);
 				WriteLine(mediaName + " = Wherigo.ZMedia(cart" + GetLuaName(cartridge.Name) + ")");
 				WriteLine(mediaName + ".Name=\"" + media.Name + "\"");
-				WriteLine(mediaName + ".Description=\"" + media.Description + "\"");
+				WriteLine(mediaName + ".Description=" + GetLongString(media.Description));
 				WriteLine(mediaName + ".AltText=\"" + GetLuaEncodedString(media.AltText) + "\"");
 				WriteLine(mediaName + ".Id=\"" + media.Id + "\"");
 				WriteLine(mediaName + ".Resources = {");
@@ -1126,6 +1126,16 @@ namespace ZonesAuthor {
 			for (int n = 0; n < chars.Length; n++)
 				retstring = retstring + chars[n];
 			return retstring;
+		}
+		/// <summary>
+		/// s between the Lua long brackets of the lowest level that s does not close: "[[walk]]",
+		/// or "[=[[Wizard Created Zone]]=]" for a text that ends in ']'.
+		/// </summary>
+		public static string GetLongString(string s) {
+			string level = "";
+			while ((s + "]").Contains("]" + level + "]"))
+				level += "=";
+			return "[" + level + "[" + s + "]" + level + "]";
 		}
 		public static bool IsValidLuaString(string s) {
 			if (s == null) return true;

@@ -27,6 +27,11 @@ namespace ZonesAuthor
         private ToolStripMenuItem mnuProperties;
         private ToolStripMenuItem mnuObjects;
         private ToolStripMenuItem mnuXRef;
+        private ToolStripMenuItem mnuMap;
+        private ToolStripMenuItem mnuWizards;
+        private ToolStripMenuItem mnuWizardSimple;
+        private ToolStripMenuItem mnuWizardMoreComplex;
+        private ToolStripMenuItem mnuWizardGeocaching;
 
         protected override void Dispose(bool disposing)
         {
@@ -117,6 +122,15 @@ namespace ZonesAuthor
 
             this.mnuEmulator = new ToolStripMenuItem("&Emulator", null, this.mnuEmulator_Click);
             this.menuStrip1.Items.Add(this.mnuEmulator);
+
+            this.mnuMap = new ToolStripMenuItem("&Map...", null, this.mnuMap_Click);
+            this.mnuCartridge.DropDownItems.Add(this.mnuMap);
+            this.mnuWizards = new ToolStripMenuItem("&Wizards");
+            this.mnuWizardSimple = new ToolStripMenuItem("&Simple Cartridge...", null, this.mnuWizardSimple_Click);
+            this.mnuWizardMoreComplex = new ToolStripMenuItem("&More Complex Cartridge...", null, this.mnuWizardMoreComplex_Click);
+            this.mnuWizardGeocaching = new ToolStripMenuItem("&Geocaching Cartridge...", null, this.mnuWizardGeocaching_Click);
+            this.mnuWizards.DropDownItems.AddRange(new ToolStripItem[] { this.mnuWizardSimple, this.mnuWizardMoreComplex, this.mnuWizardGeocaching });
+            this.menuStrip1.Items.Add(this.mnuWizards);
 
             this.openFileDialog1.Filter = "Cartridge files (*.lua)|*.lua|All files (*.*)|*.*";
             this.openFileDialog1.Title = "Open a Cartridge";

@@ -246,5 +246,41 @@ namespace ZonesAuthor
         {
             new frmXRef().ShowDialog(this);
         }
+
+        private void mnuMap_Click(object sender, EventArgs e)
+        {
+            new map.frmMap().ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The simple wizard makes the open cartridge without a file.
+        /// </summary>
+        private void mnuWizardSimple_Click(object sender, EventArgs e)
+        {
+            new wizards.frmBuildCartridge_Simple().ShowDialog(this);
+            this.SetTitle();
+        }
+
+        /// <summary>
+        /// The more complex wizard makes the open cartridge and saves it through SaveAs.
+        /// </summary>
+        private void mnuWizardMoreComplex_Click(object sender, EventArgs e)
+        {
+            new wizards.Complex.frmBuildCartridge_MoreComplex(this).ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The geocaching wizard's Save makes its cartridge the open one and writes it.
+        /// </summary>
+        private void mnuWizardGeocaching_Click(object sender, EventArgs e)
+        {
+            wizards.Geocaching.frmGeoCartridge geo = new wizards.Geocaching.frmGeoCartridge();
+            geo.ShowDialog(this);
+            if (geo.FileSaved)
+            {
+                this.BindRecentFiles();
+                this.SetTitle();
+            }
+        }
     }
 }

@@ -26,6 +26,7 @@ namespace ZonesAuthor.ZObjects
 		private System.Windows.Forms.Button btnAddPoint;
 		private System.Windows.Forms.Button btnEditPoint;
 		private System.Windows.Forms.Button btnDeletePoint;
+		private System.Windows.Forms.Button btnMapPoints;
 		private System.Windows.Forms.Button btnViewShape;
 		private System.Windows.Forms.GroupBox grpInformation;
 		private System.Windows.Forms.CheckBox chkActive;
@@ -136,8 +137,7 @@ namespace ZonesAuthor.ZObjects
 		}
 
 		/// <summary>
-		/// Adds a point typed in. The map's quick-zone marks (frmMap(true).quickZonePoints) are
-		/// the other source of points, with the map (the map's issue).
+		/// Adds a point typed in; btnMapPoints adds the points marked on the map.
 		/// </summary>
 		private void btnAddPoint_Click(object sender, EventArgs e)
 		{
@@ -145,6 +145,20 @@ namespace ZonesAuthor.ZObjects
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 			{
 				points.Add(dialog.zonePoint);
+				BindPoints();
+			}
+		}
+
+		/// <summary>
+		/// The map in quick-zone mode hands out its marks (three or more) in quickZonePoints.
+		/// </summary>
+		private void btnMapPoints_Click(object sender, EventArgs e)
+		{
+			map.frmMap frm = new map.frmMap(true);
+			if (frm.ShowDialog(this) == DialogResult.OK)
+			{
+				foreach (Utils.LatLonPoint p in frm.quickZonePoints)
+					points.Add(new ZonePoint(p.lat, p.lon, 0));
 				BindPoints();
 			}
 		}
@@ -249,6 +263,7 @@ namespace ZonesAuthor.ZObjects
 			this.btnAddPoint = new System.Windows.Forms.Button();
 			this.btnEditPoint = new System.Windows.Forms.Button();
 			this.btnDeletePoint = new System.Windows.Forms.Button();
+			this.btnMapPoints = new System.Windows.Forms.Button();
 			this.btnViewShape = new System.Windows.Forms.Button();
 			this.grpInformation = new System.Windows.Forms.GroupBox();
 			this.chkActive = new System.Windows.Forms.CheckBox();
@@ -284,6 +299,11 @@ namespace ZonesAuthor.ZObjects
 			this.btnDeletePoint.Size = new System.Drawing.Size(80, 23);
 			this.btnDeletePoint.Text = "Delete";
 			this.btnDeletePoint.Click += new System.EventHandler(this.btnDeletePoint_Click);
+			this.btnMapPoints.Location = new System.Drawing.Point(208, 107);
+			this.btnMapPoints.Name = "btnMapPoints";
+			this.btnMapPoints.Size = new System.Drawing.Size(80, 23);
+			this.btnMapPoints.Text = "Map...";
+			this.btnMapPoints.Click += new System.EventHandler(this.btnMapPoints_Click);
 			this.btnViewShape.Location = new System.Drawing.Point(208, 157);
 			this.btnViewShape.Size = new System.Drawing.Size(80, 23);
 			this.btnViewShape.Text = "Shape...";
@@ -292,6 +312,7 @@ namespace ZonesAuthor.ZObjects
 			this.grpPoints.Controls.Add(this.btnAddPoint);
 			this.grpPoints.Controls.Add(this.btnEditPoint);
 			this.grpPoints.Controls.Add(this.btnDeletePoint);
+			this.grpPoints.Controls.Add(this.btnMapPoints);
 			this.grpPoints.Controls.Add(this.btnViewShape);
 			this.grpPoints.Location = new System.Drawing.Point(16, 284);
 			this.grpPoints.Size = new System.Drawing.Size(298, 190);

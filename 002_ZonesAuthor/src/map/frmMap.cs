@@ -237,7 +237,7 @@ namespace ZonesAuthor.map
 
 				// The tile cache directory must exist before any tile file is opened or saved.
 				isolatedStoreFile = IsolatedStorageFile.GetUserStoreForAssembly();
-				isolatedStoreFile.CreateDirectory(@"\ZonesAuthor\cache");
+				isolatedStoreFile.CreateDirectory(Path.Combine("ZonesAuthor", "cache"));
 
 				position = GetCenterPositionCartridge();
 				
@@ -434,7 +434,6 @@ namespace ZonesAuthor.map
 				this.chkDeviceGrid.Size = new System.Drawing.Size(88, 24);
 				this.chkDeviceGrid.TabIndex = 46;
 				this.chkDeviceGrid.Text = "Device Grid";
-				this.chkDeviceGrid.Visible = false;
 				this.chkDeviceGrid.CheckedChanged += new System.EventHandler(this.chkDeviceGrid_CheckedChanged);
 				// 
 				// btnSavePicture
@@ -445,7 +444,6 @@ namespace ZonesAuthor.map
 				this.btnSavePicture.Size = new System.Drawing.Size(75, 23);
 				this.btnSavePicture.TabIndex = 45;
 				this.btnSavePicture.Text = "Save Map...";
-				this.btnSavePicture.Visible = false;
 				this.btnSavePicture.Click += new System.EventHandler(this.btnSavePicture_Click);
 				// 
 				// btnMarkMode
@@ -468,7 +466,6 @@ namespace ZonesAuthor.map
 				// 
 				// btnOk
 				// 
-				this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 				this.btnOk.Location = new System.Drawing.Point(133, 13);
 				this.btnOk.Name = "btnOk";
 				this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -846,6 +843,12 @@ namespace ZonesAuthor.map
 				pnlZoneInfo.Location = new Point(pnlTools.Width / 2 - pnlZoneInfo.Width/2, btnClear.Top - pnlZoneInfo.Height - 4);
 				btnShowHidden.Location = new Point(pnlBottom.Width - btnShowHidden.Width - 4, pnlBottom.Height / 2 - btnShowHidden.Height / 2);
 				btnHideAll.Location = new Point(btnShowHidden.Left - btnHideAll.Width - 2, btnShowHidden.Top);
+				// Mono scales the form as it first shows, which raises Resize before the timer's
+				// Init has set the map up.
+				if(zoneShapes == null) 
+				{
+					return;
+				}
 				bmpOff = new Bitmap(picMap.Width, picMap.Height);
 				gxOff = Graphics.FromImage(bmpOff);
 				bmpOffBack = new Bitmap(picMap.Width, picMap.Height);
@@ -1412,7 +1415,7 @@ namespace ZonesAuthor.map
 						MessageBox.Show(e.ToString(), "TerraService Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 					}
 					
-					string keyFile = @"\ZonesAuthor\cache\" + key + ".jpg";
+					string keyFile = Path.Combine("ZonesAuthor", "cache", key + ".jpg");
 					try 
 					{
 						// OpenOrCreate does not truncate an existing file. Tiles are saved here
@@ -1474,7 +1477,7 @@ namespace ZonesAuthor.map
 				weakImageHash.Remove((object)key);
 			}
 
-			string keyFile = @"\ZonesAuthor\cache\" + key + ".jpg";
+			string keyFile = Path.Combine("ZonesAuthor", "cache", key + ".jpg");
 			try 
 			{
 				cacheStream = new IsolatedStorageFileStream(keyFile, FileMode.Open, isolatedStoreFile);
@@ -2005,7 +2008,7 @@ namespace ZonesAuthor.map
 						g.DrawImage(bmpOffBack, new Rectangle(0,0,240,240), dr.rect.X, dr.rect.Y, 240, 240, GraphicsUnit.Pixel);
 						string utmSuffix = GetUtmFromLatLon(dr);
 						string scaleSuffix = System.Convert.ToString((int)(TerraServer.Scale)cboTerraScale.SelectedItem);
-						string filename = path + "\\tile~" + scaleSuffix + "~" + utmSuffix + "~.jpg";
+						string filename = Path.Combine(path, "tile~" + scaleSuffix + "~" + utmSuffix + "~.jpg");
 						bmp.Save(filename, ImageFormat.Jpeg);
 						i++;
 					}
@@ -2048,9 +2051,8 @@ namespace ZonesAuthor.map
 		}
 
 		/// <summary>
-		/// Setting DialogResult to None cancels the close that the OK button would otherwise cause.
-		/// This keeps the form open when fewer than three marks exist, or while a zone is being
-		/// made.
+		/// Ok closes the map only when it ends by setting OK. The form stays open when fewer than
+		/// three marks exist, or while a zone is being made.
 		/// </summary>
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
@@ -2085,9 +2087,11 @@ namespace ZonesAuthor.map
 					{
 						this.DialogResult = DialogResult.None;
 						btnMakeZone_Click(this, System.EventArgs.Empty);
+						return;
 					}
 				}
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void cboTerraScale_SelectedIndexChanged(object sender, System.EventArgs e)

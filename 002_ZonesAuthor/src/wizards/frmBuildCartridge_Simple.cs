@@ -346,7 +346,6 @@ namespace ZonesAuthor.wizards
 			// 
 			// btnBuild
 			// 
-			this.btnBuild.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnBuild.Location = new System.Drawing.Point(272, 608);
 			this.btnBuild.Name = "btnBuild";
 			this.btnBuild.TabIndex = 23;
@@ -498,10 +497,10 @@ namespace ZonesAuthor.wizards
 		private void btnBuild_Click(object sender, System.EventArgs e)
 		{
 
-			// Build carries DialogResult.OK and closes the form by itself, so on No the result is
-			// reset to None to keep the dialog open.
+			// Build closes the dialog only when the build is confirmed; on No it stays open.
 			if (MessageBox.Show("Build new Cartridge?\r\n\r\nThis will replace the current cartridge if one is open.", "Confirm Build", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 			{
+				CartridgeData.Instance.Clear();
 				CartridgeData.Instance.Cartridge = new Cartridge(this.txtCartridgeName.Text, this.txtCartridgeDesc.Text);
 				CartridgeData.Instance.Cartridge.Activity = Activities.TourGuide;
 				CartridgeData.Instance.Cartridge.StartingLocation = this.cartridgeLatLon;
@@ -596,6 +595,7 @@ namespace ZonesAuthor.wizards
 				condE.ActionList.Add(aiE2);
 
 				z1.Conditions.Add(condE);
+				DialogResult = System.Windows.Forms.DialogResult.OK;
 			}
 			else
 			{

@@ -252,7 +252,6 @@ namespace ZonesAuthor.wizards.Complex
 			// 
 			// btnBuild
 			// 
-			this.btnBuild.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnBuild.Location = new System.Drawing.Point(312, 512);
 			this.btnBuild.Name = "btnBuild";
 			this.btnBuild.Size = new System.Drawing.Size(75, 23);
@@ -675,6 +674,7 @@ namespace ZonesAuthor.wizards.Complex
 			if (dr == DialogResult.Yes)
 			{				
 				// Create new cartridge
+				CartridgeData.Instance.Clear();
 				CartridgeData.Instance.Cartridge = new ZonesFramework.Cartridge(
 								txtCartridgeName.Text, 
 								@"[Wizard Created Cartridge]");
@@ -806,8 +806,7 @@ namespace ZonesAuthor.wizards.Complex
 			}
 			else
 			{
-				// btnBuild has DialogResult OK, so any click would close the form. None keeps it
-				// open when the build is declined.
+				// Build closes the form only once the build is confirmed; declined, it stays open.
 				this.DialogResult = DialogResult.None;
 			}			
 		}

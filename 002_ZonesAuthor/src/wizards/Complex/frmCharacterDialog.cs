@@ -158,6 +158,7 @@ namespace ZonesAuthor.wizards.Complex
 			// one is made only when none was given.
 			if(null == this.character)
 				this.character = new ZonesFramework.Character();
+			this.character.Name = this.txtCharName.Text;
 
 			this.character.Name = this.txtCharName.Text;
 

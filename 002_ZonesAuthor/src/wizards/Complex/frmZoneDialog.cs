@@ -185,7 +185,6 @@ namespace ZonesAuthor.wizards.Complex
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(104, 192);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.TabIndex = 4;
@@ -377,6 +376,30 @@ namespace ZonesAuthor.wizards.Complex
 					ok = SetPointSolrifen();
 					break;
 			}
+			if(!ok)
+			{
+				return ok;
+			}
+
+			try
+			{
+				buffer = Convert.ToDouble(txtBuffer.Text);
+				// Zero is accepted and only negative values are rejected. The label gives the unit
+				// as feet.
+				if(buffer < 0)
+				{
+					ok = false;
+					MessageBox.Show("Buffer must be >= 0");
+					return ok;
+				}
+
+			}
+			catch
+			{
+				ok = false;
+				MessageBox.Show("Invalid Buffer");
+				return ok;
+			}
 
 			return ok;
 		}
@@ -426,26 +449,6 @@ namespace ZonesAuthor.wizards.Complex
 			{
 				ok = false;
 				MessageBox.Show("Invalid Altitude");
-				return ok;
-			}
-
-			try
-			{
-				buffer = Convert.ToDouble(txtBuffer.Text);
-				// Zero is accepted and only negative values are rejected. The label gives the unit
-				// as feet.
-				if(buffer < 0)
-				{
-					ok = false;
-					MessageBox.Show("Buffer must be >= 0");
-					return ok;
-				}
-
-			}
-			catch
-			{
-				ok = false;
-				MessageBox.Show("Invalid Buffer");
 				return ok;
 			}
 

@@ -114,7 +114,9 @@ namespace ZonesAuthor.wizards.Geocaching
 		}
 		void BindSelectedCaches()
 		{
-			lstCaches.DataSource = selectedWpts;
+			// Mono's ListBox refuses a DataSource while its SelectionMode is None.
+			lstCaches.Items.Clear();
+			lstCaches.Items.AddRange(selectedWpts.ToArray());
 			lblCacheCount.Text = lstCaches.Items.Count.ToString() + " caches";
 		}
 
@@ -785,8 +787,35 @@ namespace ZonesAuthor.wizards.Geocaching
 			return newZPC;
 		}
 	
+	/// <summary>
+	/// Makes the built cartridge the builder's open cartridge and writes it where the user chooses,
+	/// with the images it shows copied beside it (label6), then closes.
+	/// </summary>
 	void btnSave_Click(object sender, EventArgs e)
 	{
+		if (saveFileDialog1.ShowDialog(this) != DialogResult.OK)
+		{
+			return;
+		}
+		cartridge.FileName = saveFileDialog1.FileName;
+		CartridgeData.Instance.Clear();
+		CartridgeData.Instance.Cartridge = cartridge;
+		new LuaOutput(cartridge).WriteData();
+		ZIReg.WriteMRUFile(cartridge.FileName);
+		string dir = Path.GetDirectoryName(cartridge.FileName);
+		if (dir != Application.StartupPath)
+		{
+			foreach (ZMedia m in cartridge.Media)
+			{
+				foreach (ZMediaObject o in (ArrayList)(m.ZMediaObjects))
+				{
+					File.Copy(Path.Combine(Application.StartupPath, o.Filename), Path.Combine(dir, o.Filename), true);
+				}
+			}
+			DeleteTempBmps();
+		}
+		FileSaved = true;
+		this.DialogResult = DialogResult.OK;
 	}
 
 	void button2_Click(object sender, EventArgs e)
@@ -1151,8 +1180,8 @@ namespace ZonesAuthor.wizards.Geocaching
 		// 
 		// saveFileDialog1
 		// 
-		this.saveFileDialog1.DefaultExt = "xml";
-		this.saveFileDialog1.Filter = "Cartridge Files|*.xml";
+		this.saveFileDialog1.DefaultExt = "lua";
+		this.saveFileDialog1.Filter = "Cartridge Files|*.lua";
 		this.saveFileDialog1.Title = "Save your New Cartridge";
 		// 
 		// progressBar1
