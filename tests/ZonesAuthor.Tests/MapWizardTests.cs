@@ -53,7 +53,10 @@ public class MapWizardTests : IDisposable
     static Cartridge Cart { get { return CartridgeData.Instance.Cartridge; } }
     static readonly double FeetPerDegree = new StormSource.Gps.Position(47.6, -122.3).DistanceTo(new StormSource.Gps.Position(47.6, -121.3)).ToFeet().Value;
 
-    /// <summary>The next form to come on top (by class name) gets act; the map is acted on once it has drawn.</summary>
+    /// <summary>
+    /// The next form to come on top (by class name) gets act; the map is acted on once it has drawn. Steps run in the
+    /// order queued: a step for a form that comes back after a nested dialog is queued by the step before it.
+    /// </summary>
     void On(string form, Action<Form> act) { steps.Enqueue(Tuple.Create(form, act)); }
     void Answer(DialogResult result) { On("MessageBoxForm", box => box.DialogResult = result); }
     void FileDialog(string file) { On("DialogForm", d => { d.ActiveControl.Text = file; ((Button)d.AcceptButton).PerformClick(); }); }
@@ -72,6 +75,12 @@ public class MapWizardTests : IDisposable
             timer.Tick += (s, e) =>
             {
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
+                if (top != null && top.GetType().Name == "MessageBoxForm" && (steps.Count == 0 || steps.Peek().Item1 != "MessageBoxForm"))
+                {
+                    failure = failure ?? new Exception("Unexpected message: " + top.Text);
+                    steps.Clear();
+                    Application.OpenForms.Cast<Form>().Where(f => f != main).Reverse().ToList().ForEach(f => f.Close());
+                }
                 if (steps.Count == 0 || top == null || !top.Visible || top.GetType().Name != steps.Peek().Item1
                     || top is ZonesAuthor.map.frmMap && (F<PictureBox>(top, "picMap").Image == null || F<Label>(top, "lblMarking").Visible != F<bool>(top, "bQuickZoneMode")))
                     return;
@@ -256,7 +265,6 @@ public class MapWizardTests : IDisposable
     public void ZoneEditorTakesItsPointsFromTheMapMarks()
     {
         OpenWalk();
-        bool stayedOpen = false;
         string[] points = null;
         On("frmZObjectList", l =>
         {
@@ -277,14 +285,11 @@ public class MapWizardTests : IDisposable
             MapClick(m, 100, 100);
             MapClick(m, 200, 100);
             Answer(DialogResult.OK);
-            Click(m, "btnOk");
-            stayedOpen = m.Visible;
-            MapClick(m, 150, 200);
+            On("frmMap", again => { MapClick(again, 150, 200); Click(again, "btnOk"); });
             Click(m, "btnOk");
         });
         Menu("Objects");
 
-        Assert.True(stayedOpen);
         Assert.Equal(3, points.Length);
         Assert.Equal(3, Cart.Zones.Cast<Zone>().Single(z => z.Name == "Bench").ZonePointCollection.Count);
     }
@@ -292,7 +297,6 @@ public class MapWizardTests : IDisposable
     [Fact]
     public void SimpleWizardMakesACartridgeWithAZoneItemCharacterAndMessage()
     {
-        bool stayedOpen = false;
         On("frmBuildCartridge_Simple", w =>
         {
             F<TextBox>(w, "txtCartridgeName").Text = "Park Walk";
@@ -304,16 +308,13 @@ public class MapWizardTests : IDisposable
             On("frmPointDialogEx", p => { Point(p, "Dec", "47.601", "122.301"); Click(p, "btnOk"); });
             Click(w, "btnZoneLatLon");
             Answer(DialogResult.No);
-            Click(w, "btnBuild");
-            stayedOpen = w.Visible;
-            Answer(DialogResult.Yes);
+            On("frmBuildCartridge_Simple", again => { Answer(DialogResult.Yes); Click(again, "btnBuild"); });
             Click(w, "btnBuild");
         });
         Menu("Simple Cartridge");
 
         Zone zone = (Zone)Cart.Zones[0];
         ActionItem message = ((Condition)zone.Conditions[0]).ActionList.Cast<ActionItem>().First();
-        Assert.True(stayedOpen);
         Assert.Equal(new object[] { "Park Walk", 47.6, -122.3, 4, "MessageBox", "You've entered the Fountain zone!", "Zones Author - Park Walk" },
             new object[] { Cart.Name, Cart.StartingLocation.Latitude, Cart.StartingLocation.Longitude, zone.ZonePointCollection.Count, message.EventName, message.Parameter, main.Text });
         Assert.Equal(new[] { Cart.Characters[0].Id, Cart.Items[0].Id }, zone.Inventory.Cast<Guid>());
@@ -361,7 +362,7 @@ public class MapWizardTests : IDisposable
         Assert.Equal(new[] { Cart.Characters[0].Id }, square.Inventory.Cast<Guid>());
         Assert.Equal(new[] { Cart.Items[1].Id }, Cart.Characters[0].Inventory.Cast<Guid>());
         Assert.True(File.Exists(Path.Combine(dir, "coin.png")));
-        main.OpenCartridge(file);
+        Menu("1 " + file);
         Assert.Equal(new[] { "Square", "Market", "Coin", "Map", "Keeper", "Coin image" }, ObjectList());
         Assert.Contains("Container=zoneMarket", File.ReadAllText(file));
     }
@@ -393,7 +394,7 @@ public class MapWizardTests : IDisposable
         Assert.Equal(new[] { "cartridge_banner.png", "chochki.png", "hunt.lua", "lackeycoin.png", "multi.png", "signal.png", "task.png", "traditional.png" },
             Directory.GetFiles(dir).Select(Path.GetFileName).Where(f => f != "caches.gpx").OrderBy(f => f));
         Assert.Equal("Zones Author - Cache Hunt - " + file, main.Text);
-        main.OpenCartridge(file);
+        Menu("1 " + file);
         string[] objects = ObjectList();
         foreach (string cache in new[] { "Needle Cache", "Market Multi" })
             Assert.Subset(new HashSet<string>(objects), new HashSet<string> { cache, cache + " - Container", "Find Cache: " + cache });
