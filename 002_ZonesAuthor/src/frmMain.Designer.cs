@@ -38,6 +38,8 @@ namespace ZonesAuthor
         private ToolStripMenuItem mnuDialogBuilder;
         private ToolStripMenuItem mnuCopyEvents;
         private ToolStripMenuItem mnuFunctionList;
+        private ToolStripMenuItem mnuMessageBoxCallbacks;
+        private ToolStripMenuItem mnuLuaParseErrors;
 
         protected override void Dispose(bool disposing)
         {
@@ -78,6 +80,9 @@ namespace ZonesAuthor
             this.menuStrip1.Items.Add(this.mnuEvents);
             this.mnuEvents.DropDownItems.AddRange(new ToolStripItem[] {
                 this.mnuTriggerBuilder, this.mnuScenarioBuilder, this.mnuDialogBuilder, this.mnuCopyEvents, this.mnuFunctionList });
+            this.mnuMessageBoxCallbacks = new ToolStripMenuItem("&Message Box Callbacks...", null, new System.EventHandler(this.mnuMessageBoxCallbacks_Click));
+            this.mnuLuaParseErrors = new ToolStripMenuItem("Lua &Parse Errors...", null, new System.EventHandler(this.mnuLuaParseErrors_Click));
+            this.mnuEvents.DropDownItems.AddRange(new ToolStripItem[] { this.mnuMessageBoxCallbacks, this.mnuLuaParseErrors });
             this.menuStrip1.Location = new Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new Size(800, 24);

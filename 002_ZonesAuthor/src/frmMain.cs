@@ -61,6 +61,8 @@ namespace ZonesAuthor
                 cart.FileName = fileName;
                 CartridgeData.Instance.Cartridge = cart;
                 ZIReg.WriteMRUFile(fileName);
+                if (template20.wigCartEvents.ErrorObjects.Count > 0)
+                    new template20.frmLuaParseErrors().ShowDialog(this);
             }
             catch (Exception ex)
             {
@@ -279,6 +281,19 @@ namespace ZonesAuthor
                 this.functionList.Show(this);
             }
             this.functionList.Activate();
+        }
+
+        private void mnuMessageBoxCallbacks_Click(object sender, EventArgs e)
+        {
+            new template20.frmMessageBoxCallbacksMap().ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The events of the open cartridge whose Lua did not parse; opening one also lists them.
+        /// </summary>
+        private void mnuLuaParseErrors_Click(object sender, EventArgs e)
+        {
+            new template20.frmLuaParseErrors().ShowDialog(this);
         }
 
         private void mnuExit_Click(object sender, EventArgs e)

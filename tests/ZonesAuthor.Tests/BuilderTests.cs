@@ -45,7 +45,7 @@ public class BuilderTests : IDisposable
         if (failure != null) throw failure;
     }
 
-    static T F<T>(object o, string name)
+    internal static T F<T>(object o, string name)
     {
         for (Type t = o.GetType(); t != null; t = t.BaseType)
         {
@@ -55,12 +55,12 @@ public class BuilderTests : IDisposable
         throw new MissingFieldException(o.GetType().Name, name);
     }
 
-    static void Click(object form, string button) { F<Button>(form, button).PerformClick(); }
+    internal static void Click(object form, string button) { F<Button>(form, button).PerformClick(); }
 
-    static void Select(ListView lv, string text) { lv.Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true; }
+    internal static void Select(ListView lv, string text) { lv.Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true; }
 
     /// <summary>Clicks a link of a sentence box the way RichTextBoxEx reports it: shown text, '#', the link.</summary>
-    static void Link(object form, string box, string link)
+    internal static void Link(object form, string box, string link)
     {
         typeof(RichTextBox).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(F<RichTextBox>(form, box), new object[] { new LinkClickedEventArgs("x#" + link + "#") });

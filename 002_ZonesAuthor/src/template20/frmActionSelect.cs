@@ -611,6 +611,7 @@ namespace ZonesAuthor.template20
                                     }
                                     else if (zArr[0] == "value")
                                     {
+                                        gbNumericValue.Tag = parmidx;
                                         gbNumericValue.Visible = true;
                                         numericUpDown1.Value = 0;
                                         numericUpDown1.Focus();
@@ -908,8 +909,8 @@ namespace ZonesAuthor.template20
         {
             gbNumericValue.Visible = false;
             int parmidx = Convert.ToInt32(gbNumericValue.Tag.ToString());
-            // The target parameter comes from gbNumericValue.Tag, which is set on the variable
-            // path of the link handler.
+            // The target parameter comes from gbNumericValue.Tag, which the value link sets when
+            // it shows the panel.
             wigAction.Parms[parmidx - 1].Value = numericUpDown1.Value.ToString();
             SetSentenceRtf((wigTAction)rtAction.Tag);
         }

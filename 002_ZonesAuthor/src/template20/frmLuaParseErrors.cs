@@ -104,10 +104,10 @@ namespace ZonesAuthor.template20
 			wigErrorObject w = (wigErrorObject)lvErrors.Items[lvErrors.SelectedIndices[0]].Tag;
 			// Only the first selected row is used. Event types other than object and callback
 			// events open nothing.
-			if(w.WigErrEvent.EventType==wigCartEvents.EventTypes.ZObjectEvent)
+			if(w.WigErrEvent.EventType==wigCartEvents.EventTypes.WigEvent)
 			{
 				// If no object matches the recorded Lua name, no editor opens.
-				ZObject z = this.LookupZObjectByLuaName(w.WigErrEvent.ObjectName);
+				ZObject z = CartridgeData.GetZObjectByLuaName(w.WigErrEvent.ObjectName, CartridgeData.Instance.Cartridge);
 				if(z==null)
 					return;
 				wigTEvent we = new wigTEvent();
@@ -139,19 +139,6 @@ namespace ZonesAuthor.template20
 				frmEventView fs = new frmEventView(null,we,w.WigErrEvent);
 				fs.ShowDialog(this);
 			}
-		}
-		private ZObject LookupZObjectByLuaName(string luaname)
-		{
-			IDictionaryEnumerator e = CartridgeData.Instance.Cartridge.ZObjectTable.GetEnumerator();
-			while(e.MoveNext())
-			{
-				ZObject z = (ZObject)e.Value;
-				// The name is built the same way as the stored ObjectName. The first match in
-				// table order wins, and null means no match.
-				if(LuaOutput.TranslateToLuaName(z) + LuaOutput.GetLuaName(z.Name)==luaname)
-					return z;
-			}
-			return null;
 		}
 	}
 }

@@ -2748,17 +2748,17 @@ namespace ZonesAuthor.template20
 			string[] statements = line.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
 			wigParm wigParm2 = new wigParm();
-			// Expects "zone.ZoneState == ZoneState.X"; "==" gives Is, any other operator gives Is
-			// Not. The state parm is stored before the zone.
+			// Expects "zone.ZoneState == ZoneState.X"; "==" gives is, any other operator gives is
+			// not, as the condition dialog names them. The state parm is stored before the zone.
 			wigParm2.Value = statements[1];
 
 			if (wigParm2.Value == "==")
 			{
-				wigParm2.Value = "Is";
+				wigParm2.Value = "is";
 			}
 			else
 			{
-				wigParm2.Value = "Is Not";
+				wigParm2.Value = "is not";
 			}
 
 			wigParm wigParm1 = new wigParm();

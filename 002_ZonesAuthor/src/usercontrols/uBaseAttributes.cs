@@ -181,8 +181,7 @@ namespace ZonesAuthor.usercontrols
 		/// <summary>
 		/// Lists the events an object of this type has (the template's events of its type, then
 		/// "On" and the Lua name of each of its commands) with the number of condition groups
-		/// its script holds. The event designer opens from this list (the event designer's
-		/// issue).
+		/// its script holds. A double click opens the event designer on the event of the row.
 		/// </summary>
 		public void BuildEventList()
 		{
@@ -205,7 +204,43 @@ namespace ZonesAuthor.usercontrols
 		{
 			ListViewItem item = new ListViewItem(new string[] { name, statement,
 				CartridgeData.Instance.WigCartEvents.ObjectScriptConditionsCount(zObject, name).ToString() });
+			wigTEvent te = new wigTEvent();
+			te.Name = name;
+			te.Statement = statement;
+			item.Tag = te;
 			lvEvents.Items.Add(item);
+		}
+
+		/// <summary>
+		/// The event designer on the object's event of the row: a new event joins the cartridge's
+		/// events once it has a condition group and leaves them when it has none. An event whose
+		/// Lua did not parse opens in the script view.
+		/// </summary>
+		private void lvEvents_DoubleClick(object sender, EventArgs e)
+		{
+			if (lvEvents.SelectedItems.Count == 0)
+				return;
+			wigTEvent te = (wigTEvent)lvEvents.SelectedItems[0].Tag;
+			wigCartEvents cartEvents = CartridgeData.Instance.WigCartEvents;
+			wigEvent ev = cartEvents.GetEventForZObjectEventName(zObject, te.Name);
+			if (ev != null && ev.LuaScript != null)
+			{
+				new frmLuaScriptView(zObject, te, ev).ShowDialog(FindForm());
+				return;
+			}
+			if (ev == null)
+			{
+				ev = new wigEvent();
+				ev.Name = te.Name;
+				ev.ObjectName = LuaOutput.TranslateToLuaName(zObject) + LuaOutput.GetLuaName(zObject.Name);
+			}
+			if (new frmEventView(zObject, te, ev).ShowDialog(FindForm()) != DialogResult.OK)
+				return;
+			if (ev.WigConditions.Count == 0)
+				cartEvents.WigEvents.Remove(ev);
+			else if (!cartEvents.WigEvents.Contains(ev))
+				cartEvents.WigEvents.Add(ev);
+			BuildEventList();
 		}
 
 		/// <summary>
@@ -344,6 +379,7 @@ namespace ZonesAuthor.usercontrols
 			this.lvEvents.MultiSelect = false;
 			this.lvEvents.Name = "lvEvents";
 			this.lvEvents.View = System.Windows.Forms.View.Details;
+			this.lvEvents.DoubleClick += new System.EventHandler(this.lvEvents_DoubleClick);
 			this.tabEvents.Controls.Add(this.lvEvents);
 			this.tabEvents.Text = "Events";
 			this.tabControl1.Controls.Add(this.tabEvents);
