@@ -140,5 +140,18 @@ namespace ZonesAuthor.template20
 				fs.ShowDialog(this);
 			}
 		}
+		private ZObject LookupZObjectByLuaName(string luaname)
+		{
+			IDictionaryEnumerator e = CartridgeData.Instance.Cartridge.ZObjectTable.GetEnumerator();
+			while(e.MoveNext())
+			{
+				ZObject z = (ZObject)e.Value;
+				// The name is built the same way as the stored ObjectName. The first match in
+				// table order wins, and null means no match.
+				if(LuaOutput.TranslateToLuaName(z) + LuaOutput.GetLuaName(z.Name)==luaname)
+					return z;
+			}
+			return null;
+		}
 	}
 }
