@@ -22,9 +22,10 @@ public class EventDesignerTests : IDisposable
     readonly string file;
     readonly MRUFile[] recentFiles;
     readonly Timer watchdog = new Timer { Interval = 200 };
+    readonly string workingDirectory = Environment.CurrentDirectory;
     Exception failure;
 
-    /// <summary>The sample cartridge with a sound, its photo a picture file, and without events, saved and opened in the main window; once a step
+    /// <summary>The sample cartridge with a sound and without events, saved beside its photo and opened in the main window; once a step
     /// fails, every dialog closes so that the test ends.</summary>
     public EventDesignerTests()
     {
@@ -38,8 +39,7 @@ public class EventDesignerTests : IDisposable
         file = Path.Combine(dir, "walk.lua");
         Cartridge sample = RoundTripTests.Sample(file);
         CartridgeData.Instance.WigCartEvents.WigEvents.Clear();
-        sample.Media[0].ZMediaObjects[0].Filename = Path.Combine(dir, "square.jpg");
-        new System.Drawing.Bitmap(240, 100).Save(sample.Media[0].ZMediaObjects[0].Filename, System.Drawing.Imaging.ImageFormat.Jpeg);
+        new System.Drawing.Bitmap(240, 100).Save(Path.Combine(dir, "square.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
         var bell = new ZMedia("Bell");
         bell.ZMediaObjects.Add(new ZMediaObject { MediaType = Enums.MediaTypes.wav, Filename = "bell.wav" });
         sample.Media.Add(bell);
@@ -53,6 +53,7 @@ public class EventDesignerTests : IDisposable
     {
         watchdog.Dispose();
         main.Close();
+        Environment.CurrentDirectory = workingDirectory;
         Directory.Delete(dir, true);
         RuleTests.RestoreRecentFiles(recentFiles);
     }
