@@ -3,7 +3,7 @@
 set -e
 PKGS="mono-devel libmono-system-windows-forms4.0-cil libmono-system-io-compression4.0-cil
   libmono-system-io-compression-filesystem4.0-cil libmono-system-runtime-serialization-formatters-soap4.0-cil
-  xvfb xauth gcc make liblua5.1-0-dev libgdiplus imagemagick"
+  xvfb xauth xdotool gcc make liblua5.1-0-dev libgdiplus imagemagick"
 missing=""
 for p in $PKGS; do dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"; done
 if [ -n "$missing" ]; then

@@ -672,7 +672,7 @@ namespace ZonesAuthor {
 			WriteLine(luaname + "." + prefix + "Id=\"" + icd.objId + "\"");
 			WriteLine(luaname + "." + prefix + "Content=[[" + GetLuaEncodedString(icd.objContent) + "]]");
 			WriteLine(luaname + "." + prefix + "Name=\"" + GetLuaName(icd.objName) + "\"");
-			WriteLine(luaname + "." + prefix + "Description=[[" + GetLuaName(icd.objDescription) + "]]");
+			WriteLine(luaname + "." + prefix + "Description=[[" + GetLuaEncodedString(icd.objDescription) + "]]");
 			if (icd.objMediaId != Guid.Empty) {
 				ZonesFramework.ZMedia zmedia = cartridge.Media[icd.objMediaId];
 				WriteLine(luaname + "." + prefix + "Media=zmedia" + GetLuaName(zmedia.Name));

@@ -155,6 +155,8 @@ public class BuilderTests : IDisposable
         F<TabControl>(builder, "tabControl1").SelectedIndex = 1;
         Sentence("Make an object invisible", d => { PickObject("Character", "Guide"); Link(d, "rtSentence", "0,zone, item, character, task"); });
         Click(builder, "btnNewAction");
+        F<ListView>(builder, "lstActionsFalse").Items[0].Selected = true; Next(d => Click(d, "button1")); Click(builder, "btnModifyAction");
+        F<ListView>(builder, "lstConditions").Items[0].Selected = true; Next(d => Click(d, "button1")); Click(builder, "btnModifyCondition");
 
         Condition trigger = key.Conditions.Cast<Condition>().Single();
         Assert.Equal("OnExamine", trigger.Name);

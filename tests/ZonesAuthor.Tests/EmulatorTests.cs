@@ -91,13 +91,13 @@ return cartDemo";
         h.Pump();
     }
 
-    /// <summary>Runs act on the next dialog of that type once it shows.</summary>
-    static void When<T>(Action<T> act) where T : Form
+    /// <summary>Runs act on the next dialog of that type (and class name) once it shows.</summary>
+    static void When<T>(Action<T> act, string name = null) where T : Form
     {
         Timer t = new Timer { Interval = 100 };
         t.Tick += delegate
         {
-            T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+            T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (name == null || x.GetType().Name == name));
             if (f == null) return;
             t.Stop();
             act(f);
@@ -116,6 +116,10 @@ return cartDemo";
             Assert.Equal("Demo", Shows(h, "uCartridgeDetails1", "lblLine1"));
             Assert.Contains("A test cartridge", h.Text(h.Get<Control>("uCartridgeDetails1"), "lblSummary"));
             Assert.Equal("Demo", h.Get<ToolStripStatusLabel>("toolStripStatusLabel2").Text);
+            h.Press("Play");
+            When<Form>(d => { d.ActiveControl.Text = Path.Combine(h.Folder, "Demo.gwc"); ((Button)d.AcceptButton).PerformClick(); }, "DialogForm");
+            h.Get<Button>("btnLoadCart").PerformClick();
+            Assert.Equal(new[] { true, false }, new[] { h.Get<Control>("uCartridgeDetails1").Visible, h.Get<Control>("uWigGame1").Visible });
         });
     }
 
@@ -165,6 +169,8 @@ return cartDemo";
                 new[] { "lblCat4", "lblCat1", "lblCat3", "lblCat2" }.Select(l => h.Text(game, l)));
             Assert.Equal("In the park", Status(h, "uWigGame1"));
             Assert.Equal("Lat: 51.5005, Lon: -0.0995", h.Get<ToolStripStatusLabel>("toolStripStatusLabel1").Text);
+            Key(h, Enter);
+            Assert.Equal("Locations(6)", Shows(h, "uObjectList1", "lblHeading"));
         });
     }
 

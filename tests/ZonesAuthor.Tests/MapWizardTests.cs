@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -126,6 +127,22 @@ public class MapWizardTests : IDisposable
         Call(F<PictureBox>(map, "picMap"), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
     }
 
+    /// <summary>Drags one list row onto another with the pointer, as a user does (xdotool), while the program runs.</summary>
+    static void Drag(ListViewItem from, ListViewItem to)
+    {
+        Point a = from.ListView.PointToScreen(from.Bounds.Location + new Size(8, 4)), b = to.ListView.PointToScreen(to.Bounds.Location + new Size(8, 4));
+        Process xdotool = Process.Start("xdotool", $"mousemove {a.X} {a.Y} mousedown 1 mousemove {a.X + 9} {a.Y} sleep 0.3 mousemove {b.X} {b.Y} sleep 0.3 mousemove {b.X + 2} {b.Y} sleep 0.3 mouseup 1");
+        // A drag that does not end holds the test inside its loop: Escape ends it, and the drop is missing.
+        var timeout = new Timer { Interval = 10000 };
+        timeout.Tick += delegate { Process.Start("xdotool", "key Escape"); };
+        timeout.Start();
+        while (!xdotool.HasExited)
+            Application.DoEvents();
+        for (DateTime end = DateTime.Now.AddSeconds(0.5); DateTime.Now < end; )
+            Application.DoEvents();
+        timeout.Dispose();
+    }
+
     static Zone Square(string name, double lat, double lon)
     {
         var zone = new Zone(name);
@@ -242,6 +259,10 @@ public class MapWizardTests : IDisposable
             On("frmHideShowZone", h => { CheckedListBox l = F<CheckedListBox>(h, "lstZones"); toShow = l.Items.Cast<Zone>().Select(z => z.Name).ToArray(); l.SetItemChecked(0, true); Click(h, "btnOk"); });
             Click(m, "btnShow");
             Assert.Equal(2, F<ArrayList>(m, "zoneShapes").Count);
+            Cursor.Position = F<PictureBox>(m, "picMap").PointToScreen(At(m, 47.6, -122.297));
+            Call(F<ContextMenu>(m, "contextMenu1"), "OnPopup", EventArgs.Empty);
+            F<MenuItem>(m, "menuHideZone").PerformClick();
+            Assert.Equal(new[] { "Park" }, F<ArrayList>(m, "zoneShapes").Cast<object>().Select(s => F<Zone>(s, "zone").Name));
 
             F<CheckBox>(m, "chkDeviceGrid").Checked = true;
             MapClick(m, 10, 10);
@@ -344,13 +365,8 @@ public class MapWizardTests : IDisposable
             Click(w, "btnAddItem");
             On("frmItemDialog", i => { F<TextBox>(i, "txtItemName").Text = "Map"; Click(i, "btnOk"); });
             Click(w, "btnAddItem");
-            foreach (var drop in new[] { Tuple.Create(0, "character", 0, "lvZones"), Tuple.Create(1, "item", 0, "lvZones"), Tuple.Create(0, "item", 1, "lvCharacters") })
-            {
-                F<ListView>(w, drop.Item4).Items[drop.Item1].Selected = true;
-                w.GetType().GetField("dragger", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(w, drop.Item2);
-                w.GetType().GetField("selectedIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(w, drop.Item3);
-                Call(w, drop.Item4 + "_DragDrop", null, null);
-            }
+            foreach (var drop in new[] { Tuple.Create("lvCharacters", 0, "lvZones", 0), Tuple.Create("lvItems", 0, "lvZones", 1), Tuple.Create("lvItems", 1, "lvCharacters", 0) })
+                Drag(F<ListView>(w, drop.Item1).Items[drop.Item2], F<ListView>(w, drop.Item3).Items[drop.Item4]);
             Answer(DialogResult.Yes);
             FileDialog(file);
             Click(w, "btnBuild");

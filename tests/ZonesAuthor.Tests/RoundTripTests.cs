@@ -96,6 +96,7 @@ public class RoundTripTests : IDisposable
     {
         string file = Path.Combine(dir, "walk.lua");
         Cartridge saved = Sample(file);
+        saved.IntroData = new IntroCreditData { objDescription = "Welcome to the walk" };
         string events = Describe(CartridgeData.Instance.WigCartEvents);
         new LuaOutput(saved).WriteData();
         string text = File.ReadAllText(file);
@@ -126,6 +127,7 @@ public class RoundTripTests : IDisposable
         Assert.Equal("square.jpg", opened.Media[0].ZMediaObjects[0].Filename);
         Assert.Equal("Unlock", ((ZCommand)opened.Items[0].ZCommands[0]).Text);
         Assert.Equal(47.6, opened.StartingLocation.Latitude);
+        Assert.Equal("Welcome to the walk", opened.IntroData.objDescription);
 
         opened.FileName = file;
         new LuaOutput(opened).WriteData();

@@ -1454,6 +1454,7 @@ namespace ZonesAuthor.emulator
                 ysi.bearingdegrees = zd.CurrentBearingInDegrees;
                 ysi.zonestate = zd.ZoneState.ToString();
                 ysi.type = "Zone";
+                ysi.desc = ZonesEngineDll.GetZObjectDescription(activeZones[i]);
 
                 if (!IsYouSeeContains(ysi.idx))
                 {
@@ -1727,6 +1728,7 @@ namespace ZonesAuthor.emulator
 
                     ZonesEngineDll.ZObjectDetails o = ZonesEngineDll.GetZObjectDetails(z.ZoneId);
                     ysi.iconObjIdx = o.IconObjectIdx;
+                    ysi.desc = ZonesEngineDll.GetZObjectDescription(z.ZoneId);
 
                     // Entries are unique by index. Zones are added before objects, so an object
                     // whose index is already listed is skipped.
@@ -2415,6 +2417,7 @@ namespace ZonesAuthor.emulator
                     toolStripStatusLabel2.Text = ZonesEngineDll.GetZObjectName(cartIdx);
                     menuSyncCartridge.Enabled = true;
                     uCartridgeList1.Visible = false;
+                    uWigGame1.Visible = false;
                     LoadCartridge();
                 }
             }

@@ -777,6 +777,7 @@ namespace ZonesAuthor.map
 				this.contextMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																							 this.menuHideZone,
 																							 this.menuCenter});
+				this.contextMenu1.Popup += new System.EventHandler(this.contextMenu1_Popup);
 				// 
 				// menuHideZone
 				// 
@@ -1775,7 +1776,20 @@ namespace ZonesAuthor.map
 		}
 
 		/// <summary>
-		/// hideZone is set by the last MouseUp and is null when the click was not on a zone.
+		/// Mono opens the menu before the right button's release reaches picMap_MouseUp, so the
+		/// point and zone that Hide and Center act on are taken here, where the menu opens.
+		/// </summary>
+		private void contextMenu1_Popup(object sender, System.EventArgs e)
+		{
+			Point pt = picMap.PointToClient(Control.MousePosition);
+			if(markMode || deviceGrid)
+				mousePoint = pt;
+			else
+				picMap_MouseUp(picMap, new MouseEventArgs(MouseButtons.Right, 1, pt.X, pt.Y, 0));
+		}
+
+		/// <summary>
+		/// hideZone is set where the menu opens and is null when the click was not on a zone.
 		/// </summary>
 		private void menuHideZone_Click(object sender, System.EventArgs e)
 		{

@@ -426,9 +426,15 @@ namespace ZonesAuthor.templatebuilder
                 // The edited row replaces the old one at the same index, so its position in the
                 // list does not change.
                 if (tabControl1.SelectedTab == tabActionTrue)
-                    lstActionsTrue.Items[idx] = lvi;
+                {
+                    lstActionsTrue.Items.RemoveAt(idx);
+                    lstActionsTrue.Items.Insert(idx, lvi);
+                }
                 else
-                    lstActionsFalse.Items[idx] = lvi;
+                {
+                    lstActionsFalse.Items.RemoveAt(idx);
+                    lstActionsFalse.Items.Insert(idx, lvi);
+                }
             }
         }
 
@@ -464,7 +470,8 @@ namespace ZonesAuthor.templatebuilder
                 lvi.SubItems.Add(frmCondition.evaluateSentenceData);
                 lvi.Checked = true;
                 // The row is replaced in place at idx, so the order of conditions does not change.
-                lstConditions.Items[idx] = lvi;
+                lstConditions.Items.RemoveAt(idx);
+                lstConditions.Items.Insert(idx, lvi);
             }
         }
 

@@ -14,6 +14,9 @@ namespace ZonesAuthor.wizards.Complex
 		ZonesFramework.ZonePoint cartridgeLatLon;
 		private bool lvCharacters_mdown;
 		private bool lvItems_mdown;
+		// Set when a press has started its drag: on Mono a move during the running drag would
+		// start a second one, and the drop would never arrive.
+		private bool dragStarted;
 		private System.Windows.Forms.Button btnCartridgeLatLon;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label label1;
@@ -1148,6 +1151,7 @@ namespace ZonesAuthor.wizards.Complex
 
 		private void lvCharacters_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			dragStarted = false;
 			if (lvCharacters.GetItemAt(e.X, e.Y) != null)
 			{
 				selectedIndex = lvCharacters.GetItemAt(e.X, e.Y).Index;
@@ -1160,7 +1164,7 @@ namespace ZonesAuthor.wizards.Complex
 
 		private void lvCharacters_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{				
-			if (!lvCharacters_mdown)
+			if (!lvCharacters_mdown || dragStarted)
 				return;
 			
 			// A right-button press never starts a drag.
@@ -1168,6 +1172,7 @@ namespace ZonesAuthor.wizards.Complex
 				return;
 				
 			dragger = "character";
+			dragStarted = true;
 			// The payload is an empty string only so that drop targets see DataFormats.Text. What
 			// was dragged travels in dragger and selectedIndex.
 			lvCharacters.DoDragDrop("", DragDropEffects.Copy|DragDropEffects.Move);					
@@ -1261,6 +1266,7 @@ namespace ZonesAuthor.wizards.Complex
 
 		private void lvItems_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			dragStarted = false;
 			lvItems_mdown = true;
 			if (lvItems.GetItemAt(e.X, e.Y) != null)
 			{
@@ -1270,13 +1276,14 @@ namespace ZonesAuthor.wizards.Complex
 
 		private void lvItems_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			if (!lvItems_mdown)
+			if (!lvItems_mdown || dragStarted)
 				return;
 			
 			if (e.Button == System.Windows.Forms.MouseButtons.Right)
 				return;
 
 			dragger = "item";
+			dragStarted = true;
 			lvItems.DoDragDrop("", DragDropEffects.Copy|DragDropEffects.Move);			
 		}
 
