@@ -349,8 +349,10 @@ public class MapWizardTests : IDisposable
         string file = Path.Combine(dir, "town.lua"), picture = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "pictures")).FullName, "coin.png");
         using (var bmp = new Bitmap(8, 8))
             bmp.Save(picture);
+        Form wizard = null;
         On("frmBuildCartridge_MoreComplex", w =>
         {
+            wizard = w;
             F<TextBox>(w, "txtCartridgeName").Text = "Town Tour";
             On("frmPointDialogEx", p => { Point(p, "Dmm", "47", "36", "122", "18"); Click(p, "btnOk"); });
             Click(w, "btnCartridgeLatLon");
@@ -372,6 +374,8 @@ public class MapWizardTests : IDisposable
             Click(w, "btnBuild");
         });
         Menu("More Complex Cartridge");
+        // Mono's drag keeps its source: disposed now, the wizard is not finalized after the fonts when the tests unload.
+        wizard.Dispose();
 
         Zone square = (Zone)Cart.Zones[0];
         Assert.InRange((square.ZonePointCollection[1].Longitude - square.ZonePointCollection[0].Longitude) * FeetPerDegree, 137, 146);
