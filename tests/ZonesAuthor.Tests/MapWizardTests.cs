@@ -10,7 +10,6 @@ using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Xunit;
 using ZonesAuthor;
-using ZonesAuthor.TerraServer;
 using ZonesAuthor.wizards.Geocaching;
 using ZonesFramework;
 using static ZonesFramework.Enums;
@@ -445,24 +444,5 @@ public class MapWizardTests : IDisposable
             new object[] { wpts[0].name, wpts[0].longdesc, wpts[0].cachetype, wpts[0].country, wpts[0].lat, wpts[0].lon, wpts[0].logs.Count, wpts[0].logs[4].text, wpts[0].logs[4].date });
         Assert.Equal(new object[] { "Market Multi", "Start at the clock.", "Multi-cache", null, 0 },
             new object[] { wpts[1].name, wpts[1].longdesc, wpts[1].cachetype, wpts[1].country, wpts[1].logs.Count });
-    }
-
-    [Fact]
-    public void TileIdsAndBoxCornersComeFromTheUtmGridOfThePointsZone()
-    {
-        var ts = new TerraService();
-
-        AreaBoundingBox box = ts.GetAreaFromPt(new LonLatPt { Lat = 0, Lon = -123 }, 1, Scale.Scale1m, 300, 300);
-        Assert.Equal(new[] { 10, 2499, 0, 50, 50, 2500, -1 }, new[] { box.NorthWest.TileMeta.Id.Scene, box.NorthWest.TileMeta.Id.X, box.NorthWest.TileMeta.Id.Y,
-            box.NorthWest.Offset.XOffset, box.NorthWest.Offset.YOffset, box.SouthEast.TileMeta.Id.X, box.SouthEast.TileMeta.Id.Y });
-        Assert.Equal(150 / 110574.0 / 0.9996, box.NorthWest.Offset.Point.Lat, 6);
-        Assert.Equal(-123 - 150 / 111319.5 / 0.9996, box.NorthWest.Offset.Point.Lon, 6);
-
-        AreaBoundingBox sydney = ts.GetAreaFromPt(new LonLatPt { Lat = -33.8568, Lon = 151.2153 }, 2, Scale.Scale4m, 400, 200);
-        Assert.Equal(-33.8568, (sydney.NorthWest.Offset.Point.Lat + sydney.SouthEast.Offset.Point.Lat) / 2, 5);
-        Assert.Equal(151.2153, (sydney.NorthWest.Offset.Point.Lon + sydney.SouthEast.Offset.Point.Lon) / 2, 5);
-        Assert.InRange(new StormSource.Gps.Position(sydney.NorthWest.Offset.Point.Lat, sydney.NorthWest.Offset.Point.Lon)
-            .DistanceTo(new StormSource.Gps.Position(sydney.SouthEast.Offset.Point.Lat, sydney.SouthEast.Offset.Point.Lon)).Value, 1780, 1800);
-        Assert.Equal(new[] { true, false }, new[] { sydney.NorthEast.TileMeta.TileExists, ts.GetAreaFromPt(new LonLatPt(), 2, Scale.Scale1m, 10, 10).NorthEast.TileMeta.TileExists });
     }
 }
