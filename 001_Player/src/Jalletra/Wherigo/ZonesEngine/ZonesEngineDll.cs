@@ -1267,10 +1267,9 @@ namespace Jalletra.Wherigo.ZonesEngine
             // the engine actually holds.
             if (PrivateRegisterCallback(eEvent, fn) != FALSE)
             {
-                // Hashtable.Add throws on a duplicate key. Registering the same event a second
-                // time without deregistering first throws here, even though the native
-                // registration has already succeeded.
-                _registeredDelegates.Add(eEvent, fn);
+                // Registering the same event a second time replaces the stored delegate, so the
+                // table keeps the one the engine now holds.
+                _registeredDelegates[eEvent] = fn;
                 return true;
             }
             return false;
@@ -2140,26 +2139,22 @@ namespace Jalletra.Wherigo.ZonesEngine
             string[] array = new string[count];
 
             int arrayIndex = 0;
-            StringBuilder builder = new StringBuilder();
+            int start = 0;
+            int pos = -1;
             foreach (byte c in sz)
             {
-                if(c != 0)
-                {
-                    // Each byte is cast directly to a char. This is correct only for single-byte
-                    // characters, so multi-byte UTF-8 sequences come through as separate
-                    // characters.
-                    builder.Append((char) c);
-                }
-                else
+                pos++;
+                // Each string is decoded as UTF-8 from the bytes between terminators.
+                if(c == 0)
                 {
                     // Zero bytes beyond count are ignored, so trailing padding never overruns the
                     // array. If there are fewer terminators than count, the remaining entries stay
                     // null.
                     if(arrayIndex < count)
                     {
-                        array[arrayIndex++] = builder.ToString();
+                        array[arrayIndex++] = Encoding.UTF8.GetString(sz, start, pos - start);
                     }
-                    builder = new StringBuilder();
+                    start = pos + 1;
                 }
             }
 
