@@ -529,8 +529,8 @@ namespace Player.Controls
 				heading = ((i - 90) % 360) + Heading;
 				
 				// Calculate it's location on the compass
-				int x = Convert.ToInt32(centerX - offset - (W * Math.Cos( ToRadians(heading))));
-				int y = Convert.ToInt32(centerY - offset + (H * Math.Sin( ToRadians(heading))));
+				int x = Convert.ToInt32(Dial.X + centerX - offset - (W * Math.Cos( ToRadians(heading))));
+				int y = Convert.ToInt32(Dial.Y + centerY - offset + (H * Math.Sin( ToRadians(heading))));
 
 				// display our direction
 				int deg = 360 - i;
@@ -562,8 +562,8 @@ namespace Player.Controls
 			double rotation;
 			
 
-			centerX = Dial.Width / 2;
-			centerY = Dial.Height / 2;
+			centerX = Dial.X + Dial.Width / 2;
+			centerY = Dial.Y + Dial.Height / 2;
 			radius = Dial.Height / 2;
 			rotation = 0.0;
 
