@@ -304,6 +304,10 @@ namespace Player.Controls
                 cartObjectLines[k].cartHd = chd;
                 k++;
             }
+
+            // The highlight follows the selected cartridge to the row that now shows it.
+            int pos = cartHeaders.IndexOf(SelectedCartHeader);
+            this.idx = pos >= 0 ? cartHeaders.Count - 1 - pos : m_idx;
         }
 
         /// <summary>
