@@ -290,9 +290,9 @@ namespace Player.Controls
 
         private void DrawScale()
         {
-            // At range 500 with width 240, feetPerPixelX is about 2.083, so the label reads about
-            // 83.3 ft.
-            double fivepoints = (double)(feetPerPixelX * 40);
+            // At range 500 with width 240, feetPerPixelX is about 2.083, and GetPoint halves the
+            // scale, so the 36 px bar reads about 150 ft.
+            double fivepoints = (double)(feetPerPixelX * 2 * 36);
 
             gxOff.DrawLine(pen, 4, pbMap.Height - 10, 40, pbMap.Height - 10);
             gxOff.DrawLine(pen, 4, pbMap.Height - 15, 4, pbMap.Height - 10);
