@@ -211,12 +211,12 @@ namespace Player.Controls
                     return;
                 }
                 // At most three names are shown, because the loop stops once cnt exceeds 2. Only
-                // incomplete tasks are listed and counted, so the preview can show fewer lines
+                // active, visible, incomplete tasks are listed and counted, so the preview can show fewer lines
                 // than there are tasks.
                 foreach (WigUtils.ZTask to in value)
                 {
                     if (cnt > 2) break;
-                    if (!to.iscomplete)
+                    if (to.isactive && to.isvisible && !to.iscomplete)
                     {
                         lblTaskItems.Text += to.name + "\r\n";
                         cnt++;
