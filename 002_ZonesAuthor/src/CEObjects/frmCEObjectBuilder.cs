@@ -409,15 +409,21 @@ namespace ZonesAuthor.CEObjects
 			{
 				// Links are saved between '%' delimiters, so splitting on '%' puts each link in
 				// its own part. "Hi %[Zone.Park] Name#Zone.<id>.Name% !" splits into "Hi ", the
-				// link, and " !". A part with brackets but no '#' is not appended.
+				// link, and " !". A part with brackets but no '#' is appended as plain text, and a
+				// '%' between two plain parts is put back.
 				string pattern=ceObject.Content;
 				string[] parts=pattern.Split(Convert.ToChar("%"));
+				bool sepBefore=false;
 				foreach(string part in parts)
-					if(!part.Contains("[") && !part.Contains("]"))
-						txtContent.AppendText(part);
+					if((!part.Contains("[") && !part.Contains("]")) || !part.Contains("#"))
+					{
+						txtContent.AppendText(sepBefore ? "%"+part : part);
+						sepBefore=true;
+					}
 					else if(part.Contains("#"))
 					{
 						string[] property=part.Split(Convert.ToChar("#"));
+						sepBefore=false;
 						// Split removed the '%' characters, so they are put back to keep the saved
 						// form unchanged when saved again.
 						string link="%"+property[0];
