@@ -330,8 +330,8 @@ namespace ZonesAuthor.ZObjects
 			}
 			catch{}
 
-			// Only new objects are checked, by lowercased type name such as "zvariable".
-			if (adding && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
+			// New objects and renamed objects are checked, by lowercased type name such as "zvariable".
+			if ((adding || uBaseAttributes1.ObjName != oldname) && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
 			{
 				MessageBox.Show("Duplicate name found for this object type.", "Duplicate Name", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
 				uBaseAttributes1.SetFocus("txtName");
