@@ -156,7 +156,7 @@ namespace ZonesAuthor.ZObjects
 
 		private void DrawShape() 
 		{
-			gxOff.FillRectangle(this.brushWhite,new Rectangle(picShape.Location,picShape.Size));
+			gxOff.FillRectangle(this.brushWhite,new Rectangle(new Point(0,0),picShape.Size));
 
 			Point[] points = new Point[0];
 			int i = 0;
