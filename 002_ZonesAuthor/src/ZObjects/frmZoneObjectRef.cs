@@ -147,6 +147,8 @@ namespace ZonesAuthor.ZObjects
 			{
 				gxOff.DrawString(zObject.Name,font,brushBlue,objCoord);
 			}
+			if(zMedia!=null && zMedia!=pbNoImage.Image)
+				zMedia.Dispose();
 			if(objSelected)
 			{
 				gxOff.DrawRectangle(penBlue,objRect);
