@@ -109,10 +109,10 @@ namespace ZonesAuthor.ZObjects
             }
             else
             {
-                double lat = Convert.ToDouble(this.txtLat.Text);
+                double lat = ParseOrNaN(this.txtLat.Text);
                 // Only the upper bound is tested here; a value such as "-5" passes this test and
                 // is caught by the minus-sign check below.
-                if(lat > 90)
+                if(double.IsNaN(lat) || lat > 90)
                 {
                     requiredfields += "Please enter a value between 0-90.\r\n";
                     controls.Add(this.txtLat);
@@ -127,9 +127,9 @@ namespace ZonesAuthor.ZObjects
             }
             else
             {
-                double lon = Convert.ToDouble(this.txtLon.Text);
+                double lon = ParseOrNaN(this.txtLon.Text);
 
-                if(lon > 180)
+                if(double.IsNaN(lon) || lon > 180)
                 {
                     requiredfields += "Please enter a value between 0-180.\r\n";
                     controls.Add(this.txtLon);
@@ -160,11 +160,11 @@ namespace ZonesAuthor.ZObjects
             }
             else
             {
-                double latmin = Convert.ToDouble(this.txtLatMin.Text);
+                double latmin = ParseOrNaN(this.txtLatMin.Text);
 
                 // Minutes must fall in 0-59 inclusive, while seconds allow 0-60. Fractions pass,
                 // so 59.9 minutes or 60.0 seconds are accepted.
-                if(latmin < 0 || latmin > 59)
+                if(double.IsNaN(latmin) || latmin < 0 || latmin > 59)
                 {
                     requiredfields += "Please enter a value between 0-59.\r\n";
                     controls.Add(this.txtLatMin);
@@ -179,9 +179,9 @@ namespace ZonesAuthor.ZObjects
             }
             else
             {
-                double lonmin = Convert.ToDouble(this.txtLonMin.Text);
+                double lonmin = ParseOrNaN(this.txtLonMin.Text);
 
-                if(lonmin < 0 || lonmin > 59)
+                if(double.IsNaN(lonmin) || lonmin < 0 || lonmin > 59)
                 {
                     requiredfields += "Please enter a value between 0-59.\r\n";
                     controls.Add(this.txtLonMin);
@@ -197,9 +197,9 @@ namespace ZonesAuthor.ZObjects
             }
             else
             {
-                double latsec = Convert.ToDouble(this.txtLatSec.Text);
+                double latsec = ParseOrNaN(this.txtLatSec.Text);
 
-                if(latsec < 0 || latsec > 60)
+                if(double.IsNaN(latsec) || latsec < 0 || latsec > 60)
                 {
                     requiredfields += "Please enter a value between 0-60.\r\n";
                     controls.Add(this.txtLatSec);
@@ -214,9 +214,9 @@ namespace ZonesAuthor.ZObjects
             }
             else
             {
-                double lonsec = Convert.ToDouble(this.txtLonSec.Text);
+                double lonsec = ParseOrNaN(this.txtLonSec.Text);
 
-                if(lonsec < 0 || lonsec > 60)
+                if(double.IsNaN(lonsec) || lonsec < 0 || lonsec > 60)
                 {
                     requiredfields += "Please enter a value between 0-60.\r\n";
                     controls.Add(this.txtLonSec);
@@ -234,6 +234,12 @@ namespace ZonesAuthor.ZObjects
             }
 
             return valid;
+        }
+
+        private static double ParseOrNaN(string text)
+        {
+            double value;
+            return double.TryParse(text, out value) ? value : double.NaN;
         }
 
         #endregion
