@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ZonesAuthor.usercontrols;
 using ZonesAuthor.ZObjects;
@@ -18,6 +19,7 @@ namespace ZonesAuthor.admin
     {
         private ZObject selectedObject = null;
         private ArrayList arrWhereUsed = null;
+        private ZObject searchedObject = null;
 
         private IContainer components = null;
         private uObjectIdPicker uObjectIdPicker1;
@@ -44,8 +46,8 @@ namespace ZonesAuthor.admin
         }
 
         /// <summary>
-        /// The picked object is held here and is only searched when Go is pressed. Delete also uses
-        /// whatever is picked now.
+        /// The picked object is held here and is only searched when Go is pressed. Delete uses the
+        /// object of the last search.
         /// </summary>
         void uObjectIdPicker1_ObjectSelected(object sender, EventArgs e)
         {
@@ -60,7 +62,8 @@ namespace ZonesAuthor.admin
                 // Lets the wait cursor paint before the search runs on the UI thread.
                 Application.DoEvents();
 
-                arrWhereUsed = CartridgeData.WhereUsed(selectedObject, CartridgeData.Instance.Cartridge);
+                searchedObject = selectedObject;
+                arrWhereUsed = CartridgeData.WhereUsed(searchedObject, CartridgeData.Instance.Cartridge);
 
                 Bind();
 
@@ -233,7 +236,7 @@ namespace ZonesAuthor.admin
             }
             CartridgeData.WhereUsedInfo wui = (CartridgeData.WhereUsedInfo)listView1.Items[listView1.SelectedIndices[0]].Tag;
 
-            string s = "You are about to delete the selected object [" + selectedObject.GetType().Name + "] " + selectedObject.Name + " reference.";
+            string s = "You are about to delete the selected object [" + searchedObject.GetType().Name + "] " + searchedObject.Name + " reference.";
             s += "\r\n From Object: [" + wui.Obj.GetType().Name + "] " + wui.Obj.Name;
             s += "\r\nType: " + wui.Reference;
             s += "\r\n\r\nAre you sure you want to delete this object reference?";
@@ -243,10 +246,10 @@ namespace ZonesAuthor.admin
             {
                 try
                 {
-                    DeleteReferenceObject(wui, selectedObject);
+                    DeleteReferenceObject(wui, searchedObject);
                     // The search is re-run instead of removing the row locally, so the list shows
                     // what is actually left.
-                    arrWhereUsed = CartridgeData.WhereUsed(selectedObject, CartridgeData.Instance.Cartridge);
+                    arrWhereUsed = CartridgeData.WhereUsed(searchedObject, CartridgeData.Instance.Cartridge);
                     Bind();
                 }
                 catch (Exception ex)
@@ -258,7 +261,7 @@ namespace ZonesAuthor.admin
 
         private void DeleteMultipleObjects()
         {
-            if (MessageBox.Show("You are about to delete the selected objects from your referenced object [" + selectedObject.GetType().Name + "] " + selectedObject.Name +
+            if (MessageBox.Show("You are about to delete the selected objects from your referenced object [" + searchedObject.GetType().Name + "] " + searchedObject.Name +
                 "\r\n\r\nAre you sure you want to do this?",
                 "Delete Selected Objects", MessageBoxButtons.YesNo,
                 MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
@@ -271,12 +274,12 @@ namespace ZonesAuthor.admin
                     foreach (ListViewItem li in listView1.SelectedItems)
                     {
                         wui = (CartridgeData.WhereUsedInfo)li.Tag;
-                        DeleteReferenceObject(wui, selectedObject);
+                        DeleteReferenceObject(wui, searchedObject);
                     }
 
                 }
                 catch { }
-                arrWhereUsed = CartridgeData.WhereUsed(selectedObject, CartridgeData.Instance.Cartridge);
+                arrWhereUsed = CartridgeData.WhereUsed(searchedObject, CartridgeData.Instance.Cartridge);
                 Bind();
             }
         }
@@ -317,9 +320,10 @@ namespace ZonesAuthor.admin
                                 string c = "";
                                 foreach (string s in a)
                                 {
-                                    // The "if" test is a case-insensitive substring match, so any
-                                    // line containing those letters takes this branch.
-                                    if (s.ToLower().Contains("if"))
+                                    // Only a line that begins with an "if" or "elseif" keyword
+                                    // takes this branch.
+                                    Match m = Regex.Match(s, @"^\s*(elseif|if)\b", RegexOptions.IgnoreCase);
+                                    if (m.Success)
                                     {
                                         if (s.Contains(b))
                                         {
@@ -328,7 +332,7 @@ namespace ZonesAuthor.admin
                                             // block and matching "end" stay balanced. Example: "if
                                             // <b>.Active then", "<b>.Visible = false", "end"
                                             // become "if (true) then\nend\n".
-                                            c += "if (true) then\n";
+                                            c += m.Groups[1].Value.ToLower() + " (true) then\n";
                                         }
                                         else
                                         {
