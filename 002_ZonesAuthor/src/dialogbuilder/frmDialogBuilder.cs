@@ -581,6 +581,7 @@ namespace ZonesAuthor.dialogbuilder
         private void btnDone_Click(object sender, EventArgs e)
         {
             int idx = cboEvents.SelectedIndex;
+            if (idx == -1) return;
             // The Id recorded for this event picks the existing condition. A null result leads to
             // a new condition below.
             Condition c = SelectedObject.Conditions[conditionIdTree[idx]];
@@ -646,9 +647,9 @@ namespace ZonesAuthor.dialogbuilder
                 // is cast to ZVariable.
                 ZObject o = CartridgeData.Instance.Cartridge.LookupZObject(
                     ((ZInput)this.SelectedObject).InputVariableId);
-                if( ((ZVariable)o).Type == VariableTypes.Number )
+                if( o != null && ((ZVariable)o).Type == VariableTypes.Number )
                     sb.Append("    " + GetLuaName(o.Name) + " = tonumber(input)\r\n");
-                else
+                else if( o != null )
                     sb.Append("    " + GetLuaName(o.Name) + " = input\r\n");
             }
             else if (selectedTemplate.InternalKey != null)
