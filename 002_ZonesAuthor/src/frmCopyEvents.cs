@@ -49,6 +49,7 @@ namespace ZonesAuthor
 			cboFromObjects.DataSource = null;
 			cboToObjects.DataSource = null;
 			cboToObjects.Tag = null;
+			btnCopy.Enabled = false;
 			ArrayList newlist = new ArrayList();
 
 			switch(strObject)
@@ -118,6 +119,7 @@ namespace ZonesAuthor
 		private void cboToObjects_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			lblToCount.Text = "";
+			btnCopy.Enabled = false;
 			// The index is -1 while the list is unbound or empty.
 			if (cboToObjects.SelectedIndex == -1)
 				return;
