@@ -1350,6 +1350,7 @@ namespace ZonesAuthor.map
 					MessageBox.Show("There was an error using TerraServer " + ex.Message, "TerraServer DrawTerraMap Error");
 					DrawZones();
 					DrawObjects();
+					SetTerraMap(bmpOff);
 				}
 				finally 
 				{
@@ -1493,7 +1494,7 @@ namespace ZonesAuthor.map
 			{
 				try 
 				{
-					image = Image.FromStream(cacheStream);
+					image = new Bitmap(Image.FromStream(cacheStream));
 					saveKey(key, image);
 					cacheStream.Close();
 				}
