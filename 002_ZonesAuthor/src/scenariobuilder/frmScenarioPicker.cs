@@ -171,7 +171,7 @@ namespace ZonesAuthor.scenariobuilder
 				{
 					// An empty filter lists every scenario. Otherwise the Verb is matched ignoring
 					// case.
-					if(filter != "")
+					if(filter != null && filter != "")
 					{
 						if(scenario.Verb.ToLower() == filter.ToLower())
 						{
