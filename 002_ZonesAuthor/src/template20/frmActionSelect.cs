@@ -249,7 +249,7 @@ namespace ZonesAuthor.template20
             {
                 sValue = "[No Text]";
             }
-            rtAction.InsertLink(sValue, parmidx.ToString() + "," + tParm.Types.Trim() + "#" , charPos);
+            rtAction.InsertLink(sValue, parmidx.ToString() + "," + tParm.Types.Trim().ToLower() + "#" , charPos);
             return true;
         }
 
@@ -675,13 +675,13 @@ namespace ZonesAuthor.template20
         }
 
         /// <summary>
-        /// The exact word "variable" means pick a variable object. Any other word containing
+        /// The exact words "variable" and "zvariable" mean pick a variable object. Any other word containing
         /// variable, value, property or command is edited in a panel instead. These checks run
         /// before the object-word list, so "zobject.property" goes to the property panel.
         /// </summary>
         private bool LinkContainsZObject(string p)
         {
-            if (p == "variable") return true;
+            if (p == "variable" || p == "zvariable") return true;
 
             if (p.Contains("variable") || p.Contains("value") || p.Contains("property") || p.Contains("command"))
                 return false;
