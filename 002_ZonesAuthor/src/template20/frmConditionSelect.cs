@@ -386,8 +386,15 @@ namespace ZonesAuthor.template20
                             // "LuaName.Property", the format that btnObjectPropOk_Click writes.
                             // The property's CLR type then picks the editor.
                             string[] strArray2 = this.wigCondition.Parms[0].Value.Split(".".ToCharArray());
-                            PropertyInfo property = this.GetTypeFromObject(CartridgeData.GetZObjectByLuaName(strArray2[0], CartridgeData.Instance.Cartridge)).GetProperty(strArray2[1]);
+                            ZObject propOwner = strArray2.Length > 1 ? CartridgeData.GetZObjectByLuaName(strArray2[0], CartridgeData.Instance.Cartridge) : null;
+                            Type propOwnerType = propOwner != null ? this.GetTypeFromObject(propOwner) : null;
+                            PropertyInfo property = propOwnerType != null ? propOwnerType.GetProperty(strArray2[1]) : null;
                             this.cboPropEnum.Items.Clear();
+                            if (property == null)
+                            {
+                                this.txtValue.Visible = true;
+                                return;
+                            }
                             if (property.PropertyType.IsEnum)
                             {
                                 // The public static fields of an enum type are its members, so the
