@@ -518,6 +518,10 @@ namespace ZonesAuthor.template20
 				{
 					this.selectedParm.OptionalData = "zmedia="+"zmedia"+LuaOutput.GetLuaName(form.actionItem.Source.Name);
 				}
+				else
+				{
+					this.selectedParm.OptionalData = null;
+				}
 
 				BindWigAction();
 			}
