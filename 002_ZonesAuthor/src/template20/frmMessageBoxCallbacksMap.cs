@@ -52,7 +52,7 @@ namespace ZonesAuthor.template20
             {
                 if (x.wigEvent.ObjectName == null)
                 {
-                    return 0;
+                    return y.wigEvent.ObjectName == null ? 0 : -1;
                 }
                 return x.wigEvent.ObjectName.CompareTo(y.wigEvent.ObjectName);
             }
@@ -70,6 +70,7 @@ namespace ZonesAuthor.template20
         private Label label3;
 
         private List<MessageBoxData> messageBoxDataList;
+        private List<wigEvent> callbackPath = new List<wigEvent>();
 
         public frmMessageBoxCallbacksMap()
         {
@@ -176,6 +177,7 @@ namespace ZonesAuthor.template20
             lblCallbackHeading.Text = "Event: " + mbd.wigEvent.ObjectName + ":" + mbd.wigEvent.Name;
 
             tvCallbacks.BeginUpdate();
+            callbackPath.Clear();
             int scriptlines = 0;
             // Every MessageBox in the condition becomes a root node, not just the one at
             // scriptline. Each root node's Tag is the event, for the double-click handler.
@@ -233,6 +235,11 @@ namespace ZonesAuthor.template20
                     // be opened.
                     treeNode.Nodes.Add(e.Name + ":" + e.Callbackkey.ToString());
                     treeNode.Nodes[treeNode.Nodes.Count - 1].Tag = e;
+                    if (callbackPath.Contains(e))
+                    {
+                        continue;
+                    }
+                    callbackPath.Add(e);
                     foreach (wigConditions cond in e.WigConditions)
                     {
                         foreach (object line in cond.ScriptLines)
@@ -245,6 +252,7 @@ namespace ZonesAuthor.template20
                             }
                         }
                     }
+                    callbackPath.Remove(e);
                 }
             }
         }
