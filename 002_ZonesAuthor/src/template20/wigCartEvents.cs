@@ -54,13 +54,13 @@ namespace ZonesAuthor.template20
 							{
 								if (parm.Value != null)
 								{
-									parm.Value = parm.Value.Replace(oldluaname, newluaname);
+									parm.Value = ReplaceLuaName(parm.Value, oldluaname, newluaname);
 								}
 								if (parm.OptionalData != null)
 								{
 									if (parm.OptionalData.IndexOf(oldluaname) > -1)
 									{
-										parm.OptionalData = parm.OptionalData.Replace(oldluaname, newluaname);
+										parm.OptionalData = ReplaceLuaName(parm.OptionalData, oldluaname, newluaname);
 									}
 								}
 							}
@@ -71,13 +71,13 @@ namespace ZonesAuthor.template20
 							{
 								if (parm.Value != null)
 								{
-									parm.Value = parm.Value.Replace(oldluaname, newluaname);
+									parm.Value = ReplaceLuaName(parm.Value, oldluaname, newluaname);
 								}
 								if (parm.OptionalData != null)
 								{
 									if (parm.OptionalData.IndexOf(oldluaname) > -1)
 									{
-										parm.OptionalData = parm.OptionalData.Replace(oldluaname, newluaname);
+										parm.OptionalData = ReplaceLuaName(parm.OptionalData, oldluaname, newluaname);
 									}
 								}
 							}
@@ -86,6 +86,11 @@ namespace ZonesAuthor.template20
 					
 				}
 			}
+		}
+
+		private static string ReplaceLuaName(string text, string oldluaname, string newluaname)
+		{
+			return Regex.Replace(text, "(?<![A-Za-z0-9_])" + Regex.Escape(oldluaname) + "(?![A-Za-z0-9_])", newluaname.Replace("$", "$$"));
 		}
 
 		public List<wigEvent> GetEventsForObject(string zobjectLuaName)
@@ -460,8 +465,8 @@ namespace ZonesAuthor.template20
 
 		public static void ReadEventsBlock(string luaData)
 		{
-			// The markers are found without the "--" prefix, and every "--" is then removed, so
-			// the Lua comment prefixes disappear. Any "--" inside stored text disappears too.
+			// The markers are found without the "--" prefix, and the "--" at the start of each
+			// line is then removed, so the Lua comment prefixes disappear.
 			if (!luaData.Contains(BUILDEREVENTS)) return;
 			int start = luaData.IndexOf(BUILDEREVENTS);
 			int end = luaData.IndexOf(ENDBUILDEREVENTS);
@@ -472,7 +477,7 @@ namespace ZonesAuthor.template20
 			string xml = luaData.Substring(start, end - start);
 			xml = xml.Replace(BUILDEREVENTS, "");
 			xml = xml.Replace(ENDBUILDEREVENTS, "");
-			xml = xml.Replace("--", "");
+			xml = Regex.Replace(xml, "^--", "", RegexOptions.Multiline);
 
 			XmlDocument xDoc = new XmlDocument();
 			xDoc.XmlResolver = null;
@@ -604,7 +609,14 @@ namespace ZonesAuthor.template20
 							}
 							else if (attr.Name == "zmedia")
 							{							
-								wigParm.OptionalData = "zmedia=" + attr.Value;
+								if (wigParm.OptionalData != null)
+								{
+									wigParm.OptionalData = "zmedia=" + attr.Value + "," + wigParm.OptionalData;
+								}
+								else
+								{
+									wigParm.OptionalData = "zmedia=" + attr.Value;
+								}
 							}
 							else if (attr.Name == "callbackeventkey")
 							{
@@ -845,6 +857,13 @@ namespace ZonesAuthor.template20
 				for (i = 0; i < templines.Length; i++)
 				{
 					line = templines[i].Trim();
+
+					// A closing-brace line inside a multi-line block still counts down the block.
+					if (extendedLine && codedepth > 1 && line.StartsWith("}"))
+					{
+						codedepth--;
+						continue;
+					}
 
 					if (!line.StartsWith("--") && !line.StartsWith("}"))
 					{
@@ -1196,6 +1215,8 @@ namespace ZonesAuthor.template20
 			}
 			catch (Exception)
 			{
+				if (result == null) return result;
+
 				wigErrorObject wigErrorObject = new wigErrorObject();
 				wigErrorObject.Errorline = "Parse Error: " + result.ObjectName + ":" + result.Name + ":" + line;
 
@@ -1269,7 +1290,7 @@ namespace ZonesAuthor.template20
 		{
 			// Matches the call name, the first argument and the comma before the opening quote, so
 			// the quoted string can be located just after the match.
-			Regex regexNoCaseEquals = new Regex("Wherigo.NoCaseEquals[a-zA-Z0-9_]*,\\\"", RegexOptions.IgnoreCase |
+			Regex regexNoCaseEquals = new Regex("Wherigo.NoCaseEquals[a-zA-Z0-9_.]*,\\\"", RegexOptions.IgnoreCase |
 			                                    RegexOptions.IgnorePatternWhitespace | RegexOptions.Compiled | RegexOptions.CultureInvariant);
 			//example zitem.CorrectState == ZTaskState.?? and Wherigo.NoCaseEquals(zone11.OnEnter,"chia1 tag 1 init")  then
 			//Wherigo.NoCaseEquals zone11.OnEnter chia1 tag 1 init
@@ -1638,8 +1659,8 @@ namespace ZonesAuthor.template20
 			//Cart.CartridgeComplete = true
 			//zItem.ZoneState = ZZoneState.Present;
 			actionNames.Add(":MoveTo");
-			actionNames.Add(".Visible");
 			actionNames.Add(".Commands");
+			actionNames.Add(".Visible");
 			actionNames.Add(":RequestSync");
 			actionNames.Add(".CartridgeComplete");
 			actionNames.Add(".ZoneState");
