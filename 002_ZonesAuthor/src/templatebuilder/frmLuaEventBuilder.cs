@@ -139,7 +139,7 @@ namespace ZonesAuthor.templatebuilder
                 if (td.TType == Template.templateType.Triggers && td.EType == selectedElementType)
                 {
                     // Keys are compared case-insensitively.
-                    if (selectedTemplate.Key.ToLower() == td.Key.ToLower())
+                    if (selectedTemplate != null && selectedTemplate.Key.ToLower() == td.Key.ToLower())
                     {
                         mainNode = tvStatements.Nodes.Add(td.TemplateText);
                         mainNode.Tag = td;
@@ -196,7 +196,7 @@ namespace ZonesAuthor.templatebuilder
                             td.LinkPropertyOnly.Add(false);
                         }
 
-                        if (selectedTemplate.Key.ToLower() == td.Key.ToLower())
+                        if (selectedTemplate != null && selectedTemplate.Key.ToLower() == td.Key.ToLower())
                         {
                             mainNode = tvStatements.Nodes.Add(td.TemplateText);
                             mainNode.NodeFont = new Font(tvStatements.Font.FontFamily, tvStatements.Font.Size, FontStyle.Regular);
@@ -247,7 +247,7 @@ namespace ZonesAuthor.templatebuilder
                             td.LinkPropertyOnly.Add(false);
                         }
 
-                        if (selectedTemplate.Key.ToLower() == td.Key.ToLower())
+                        if (selectedTemplate != null && selectedTemplate.Key.ToLower() == td.Key.ToLower())
                         {
                             mainNode = tvStatements.Nodes.Add(td.TemplateText);
                             mainNode.NodeFont = new Font(tvStatements.Font.FontFamily, tvStatements.Font.Size, FontStyle.Regular);
@@ -1044,7 +1044,7 @@ namespace ZonesAuthor.templatebuilder
                     ActionItem ai = frm.actionItem;
 
                     // Update object
-                    if (root.Tag.GetType().Name.ToLower() == "arraylist")
+                    if (selectedNode.Parent != root)
                     {
                         #region Evaluate
                         Condition c = selectedObject.Conditions[conditionIdTree[root.Index]];
@@ -1162,16 +1162,16 @@ namespace ZonesAuthor.templatebuilder
 
             TreeNode root = GetRoot(selectedNode);
 
-            // The else is detached first. Its child nodes stay attached to it and can still be
-            // walked below.
+            // The else's children are removed from the condition while it is still attached,
+            // and the else is detached afterwards.
             if (selectedNode.Name.ToLower() == "else")
             {
-                root.Nodes.Remove(selectedNode);
-
                 foreach (TreeNode t_node in selectedNode.Nodes)
                 {
                     RemoveChildElements(t_node);
                 }
+
+                root.Nodes.Remove(selectedNode);
 
                 ResetTree();
                 return;
@@ -1253,9 +1253,8 @@ namespace ZonesAuthor.templatebuilder
                 ArrayList arRemove = new ArrayList();
                 foreach (ActionItem act in (ArrayList)cc.ActionList)
                 {
-                    // Deleting an if also drops every action hung directly on the condition
-                    // (ParentId == cc.Id), not only the actions inside that if.
-                    if (act.ParentId == ((EvaluateExList)n.Tag).Id || act.ParentId == cc.Id)
+                    // Deleting an if drops only the actions inside that if.
+                    if (act.ParentId == ((EvaluateExList)n.Tag).Id)
                     {
                         arRemove.Add(act);
                     }
@@ -1480,6 +1479,7 @@ namespace ZonesAuthor.templatebuilder
             while (ict.MoveNext())
             {
                 TreeNode t = (TreeNode)ict.Current;
+                if (t.Tag == null) { t.Tag = t.Name; }
                 string root = t.Tag.GetType().Name.ToLower();
 
                 // Four spaces per tree level. A node directly under the event root (Level 1) gets
@@ -2062,7 +2062,7 @@ namespace ZonesAuthor.templatebuilder
                     if (a.Target != null && a.Target is ZMessageBox)
                     {
                         ret = ret + ", Callback=cart" + GetLuaName(CartridgeData.Instance.Cartridge.Name) + "." + constMsgBoxFn + ".";
-                        ret = ret + ((ZMessageBox)a.Target).Name;
+                        ret = ret + GetLuaName(((ZMessageBox)a.Target).Name);
                     }
 
                     ret = ret + "}";
