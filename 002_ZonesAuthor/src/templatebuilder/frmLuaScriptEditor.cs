@@ -133,7 +133,8 @@ namespace ZonesAuthor.templatebuilder
             {
                 // The combo is bound to CallBackList, so its SelectedIndex addresses the same
                 // entry in that list.
-                CartridgeData.Instance.CallBackList[this.cboCallbacks.SelectedIndex].script = this.syntaxRichTextBox.Text;
+                if (this.cboCallbacks.SelectedIndex != -1)
+                    CartridgeData.Instance.CallBackList[this.cboCallbacks.SelectedIndex].script = this.syntaxRichTextBox.Text;
                 this.DialogResult = DialogResult.OK;
             }
         }
