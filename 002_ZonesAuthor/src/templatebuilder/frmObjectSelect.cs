@@ -117,6 +117,7 @@ namespace ZonesAuthor.templatebuilder
             string selectType = (string)this.cboObjects.SelectedItem;
             this.lvObjects.Items.Clear();
             this.imageList1.Images.Clear();
+            this.selectedObject = null;
             lvObjects.Show();
             // The create button is shown again only for types that can be created here. Its Tag
             // holds the type name that btnCreate_Click switches on.
@@ -248,7 +249,8 @@ namespace ZonesAuthor.templatebuilder
             ZonesFramework.ZMediaObject mediaObject = null;
             if (zo is ZMedia)
             {
-                mediaObject = ((ZonesFramework.ZMedia)zo).ZMediaObjects[0];
+                if (((ZonesFramework.ZMedia)zo).ZMediaObjects.Count > 0)
+                    mediaObject = ((ZonesFramework.ZMedia)zo).ZMediaObjects[0];
             }
             else
             {
