@@ -99,10 +99,10 @@ namespace ZonesAuthor.templatebuilder
                     // System variables use the ZVariable property set.
                     arT = Enum.GetValues(typeof(ZVariable.Properties));
                     break;
-                case "Media":
+                case "ZMedia":
                     arT = Enum.GetValues(typeof(ZMedia.Properties));
                     break;
-                case "Gps":
+                case "ZGps":
                     arT = Enum.GetValues(typeof(ZGps.Properties));
                     break;
                 case "ZInput":
@@ -178,7 +178,13 @@ namespace ZonesAuthor.templatebuilder
             // The event also fires when the selection is cleared; the last chosen property is kept
             // then.
             if (this.lvProperties.SelectedItems.Count == 0) return;
-            this.selectedObject = this.lvProperties.SelectedItems[0].Tag.ToString();
+            string chosen = this.lvProperties.SelectedItems[0].Tag.ToString();
+            if (chosen != this.selectedObject)
+            {
+                this.temp = null;
+                propertyData = string.Empty;
+            }
+            this.selectedObject = chosen;
             SetPropertyGrid();
 
         }
