@@ -214,10 +214,10 @@ namespace ZonesAuthor.templatebuilder
                 case "SystemVariable":
                     derivedProperties = Enum.GetValues(typeof(ZVariable.Properties));
                     break;
-                case "Media":
+                case "ZMedia":
                     derivedProperties = Enum.GetValues(typeof(ZMedia.Properties));
                     break;
-                case "Gps":
+                case "ZGps":
                     derivedProperties = Enum.GetValues(typeof(ZGps.Properties));
                     break;
                 case "ZInput":
