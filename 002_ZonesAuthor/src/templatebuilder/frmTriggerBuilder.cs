@@ -155,9 +155,11 @@ namespace ZonesAuthor.templatebuilder
                     selectedElementType = Template.elementType.Character;
                     break;
                 case "Timer":
+                case "ZTimer":
                     selectedElementType = Template.elementType.Timer;
                     break;
                 case "Variable":
+                case "ZVariable":
                     selectedElementType = Template.elementType.Variable;
                     break;
                 case "ZInput":
@@ -400,9 +402,9 @@ namespace ZonesAuthor.templatebuilder
             {
                 if (lstActionsTrue.SelectedItems.Count == 0)
                     return;
-                // The action is looked up by row index, so this relies on rows matching ActionList
-                // order one to one.
-                condition = selectedTrigger.ActionList[lstActionsTrue.SelectedIndices[0]];
+                // The action is taken from the row's Tag, as for conditions, since actions without a
+                // template have no row.
+                condition = (ActionItem)lstActionsTrue.SelectedItems[0].Tag;
                 lvi = lstActionsTrue.SelectedItems[0];
                 idx = lstActionsTrue.SelectedIndices[0];
             }
@@ -410,7 +412,7 @@ namespace ZonesAuthor.templatebuilder
             {
                 if (lstActionsFalse.SelectedItems.Count == 0)
                     return;
-                condition = selectedTrigger.ActionListFalse[lstActionsFalse.SelectedIndices[0]];
+                condition = (ActionItem)lstActionsFalse.SelectedItems[0].Tag;
                 lvi = lstActionsFalse.SelectedItems[0];
                 idx = lstActionsFalse.SelectedIndices[0];
             }
@@ -498,9 +500,9 @@ namespace ZonesAuthor.templatebuilder
                 if (MessageBox.Show("Delete " + lstActionsTrue.SelectedItems[0].Text + "?", "Delete Action", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                     return;
 
-                // The action is removed from the list by index before its row is removed; once the
-                // row is gone, SelectedIndices no longer names it.
-                selectedTrigger.ActionList.RemoveAt(lstActionsTrue.SelectedIndices[0]);
+                // The action is removed by the row's Tag before its row is removed; once the row is
+                // gone, SelectedItems no longer names it.
+                selectedTrigger.ActionList.Remove((ActionItem)lstActionsTrue.SelectedItems[0].Tag);
                 lstActionsTrue.Items.Remove(lstActionsTrue.SelectedItems[0]);
             }
             else
@@ -511,7 +513,7 @@ namespace ZonesAuthor.templatebuilder
                 if (MessageBox.Show("Delete " + lstActionsFalse.SelectedItems[0].Text + "?", "Delete Action", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                     return;
 
-                selectedTrigger.ActionListFalse.RemoveAt(lstActionsFalse.SelectedIndices[0]);
+                selectedTrigger.ActionListFalse.Remove((ActionItem)lstActionsFalse.SelectedItems[0].Tag);
                 lstActionsFalse.Items.Remove(lstActionsFalse.SelectedItems[0]);
             }
         }
@@ -969,14 +971,14 @@ namespace ZonesAuthor.templatebuilder
             ListViewItem lviLower = lv.Items[idx - 1];
             Condition cUpper = selectedObject.Conditions[idx];
             Condition cLower = selectedObject.Conditions[idx - 1];
-            lv.Items.RemoveAt(idx);
-            lv.Items.RemoveAt(idx - 1);
-            lv.Items.Insert(idx - 1, lviUpper);
-            lv.Items.Insert(idx, lviLower);
             selectedObject.Conditions.RemoveAt(idx);
             selectedObject.Conditions.RemoveAt(idx - 1);
             selectedObject.Conditions.Insert(idx - 1, cUpper);
             selectedObject.Conditions.Insert(idx, cLower);
+            lv.Items.RemoveAt(idx);
+            lv.Items.RemoveAt(idx - 1);
+            lv.Items.Insert(idx - 1, lviUpper);
+            lv.Items.Insert(idx, lviLower);
             lv.Focus();
             lv.EndUpdate();
         }
@@ -1054,18 +1056,20 @@ namespace ZonesAuthor.templatebuilder
                         Condition cCondition = (Condition)CartridgeData.Instance.ObjectClipboard[0];
                         TemplateData templateData = (TemplateData)CartridgeData.Instance.ObjectClipboard[1];
                         // Pasting is allowed when the template's element type name equals the
-                        // object's runtime type name. "Input" is matched separately because its
-                        // object type is named ZInput.
-                        if (templateData.EType.ToString() == selectedObject.GetType().Name)
+                        // object's runtime type name, with or without a "Z" prefix.
+                        if (templateData.EType.ToString() == selectedObject.GetType().Name ||
+                                "Z" + templateData.EType.ToString() == selectedObject.GetType().Name)
                         {
                             // New Condition, ActionItem and Evaluate objects are built so the
                             // pasted trigger owns its own lists. Fields are copied one by one, so
                             // any field not named here keeps its default.
                             Condition trigger = new Condition();
                             trigger.Name = cCondition.Name;
-                            // Target is taken from the copied trigger; it is not set to
-                            // selectedObject.
-                            trigger.Target = cCondition.Target;
+                            trigger.Custom = cCondition.Custom;
+                            trigger.CustomId = cCondition.CustomId;
+                            // Target is set to selectedObject, the object that receives the
+                            // pasted trigger.
+                            trigger.Target = selectedObject;
                             foreach (ZonesFramework.ActionItem action in cCondition.ActionList)
                             {
                                 ActionItem actionItem = new ActionItem();
