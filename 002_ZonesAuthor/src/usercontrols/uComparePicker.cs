@@ -40,6 +40,8 @@ namespace ZonesAuthor.usercontrols
 			uPropertyPicker1.ObjectSelected+= new System.EventHandler(uPropertyPicker1_ObjectSelected);
 
 			uEnumListOp.EnumSelected+= new System.EventHandler(uEnumListOp_EnumSelected);
+			numValue.ValueChanged+= new System.EventHandler(numValue_ValueChanged);
+			chkTrueFalse.CheckStateChanged+= new System.EventHandler(chkTrueFalse_CheckStateChanged);
 			// Equal is the initial selection, matching the Op given to evaluate below.
 			uEnumListOp.SetList(Enum.GetValues(typeof(Operators)),(Operators)Operators.Equal);
 
@@ -283,6 +285,16 @@ namespace ZonesAuthor.usercontrols
 			this.evaluate.Parameter =this.txtValue.Text;
 		}
 
+		private void numValue_ValueChanged(object sender, EventArgs e)
+		{
+			this.evaluate.Parameter = this.numValue.Value.ToString();
+		}
+
+		private void chkTrueFalse_CheckStateChanged(object sender, EventArgs e)
+		{
+			this.evaluate.Parameter = this.chkTrueFalse.Checked.ToString().ToLower();
+		}
+
 		private void chkVisible_CheckStateChanged(object sender, EventArgs e)
 		{
 			// The checkbox state is stored lower-cased, giving "true" or "false" rather than
@@ -445,10 +457,10 @@ namespace ZonesAuthor.usercontrols
 			}
 
 			// Visible is checked after the type switch, so it wins over any enum list set there;
-			// the operator list is hidden for it, and it is shown again only in the non-enum
-			// branch.
+			// the operator list is hidden for it, and it is shown again in the other branches.
 			if(uPropertyPicker1.PropertyName=="Visible")
 			{
+				this.evaluate.Source = uPropertyPicker1.SelectedObject.Id.ToString()+"."+uPropertyPicker1.PropertyName;
 				uEnumPropertyList.Hide();
 				txtValue.Hide();
 				chkVisible.Show();
@@ -459,12 +471,12 @@ namespace ZonesAuthor.usercontrols
 				uEnumPropertyList.Show();
 				txtValue.Hide();
 				chkVisible.Hide();
+				uEnumListOp.Show();
 			}
 			else
 			{
-				// Only non-enum, non-Visible properties set Source here; enum properties set it
-				// once a value is picked in uEnumPropertyList, and Visible leaves it as set on
-				// object selection.
+				// Non-enum properties set Source here, as Visible does above; enum properties set it
+				// once a value is picked in uEnumPropertyList.
 				this.evaluate.Source = uPropertyPicker1.SelectedObject.Id.ToString()+"."+uPropertyPicker1.PropertyName;
 				uEnumPropertyList.Hide();
 				txtValue.Show();
