@@ -954,6 +954,7 @@ namespace ZonesAuthor.wizards.Complex
 					if (itm != null)
 					{			
 						lvInventory.SelectedItems.Clear();
+						itm.Selected = true;
 						itm.Focused = true;
 					}
 				}
@@ -1106,6 +1107,11 @@ namespace ZonesAuthor.wizards.Complex
 			lvItems_mdown = false;
 
 			// The target zone is the row that lvZones_DragOver selected under the cursor.
+			if (lvZones.SelectedIndices.Count == 0)
+			{
+				dragger = "";
+				return;
+			}
 			ZoneListItem zli = (ZoneListItem)zoneList[lvZones.SelectedIndices[0]];
 
 			if (dragger == "character")
@@ -1238,7 +1244,7 @@ namespace ZonesAuthor.wizards.Complex
 			lvCharacters_mdown = false;
 			lvItems_mdown = false;
 			// A character's inventory accepts only items, and any other drag is ignored.
-			if (dragger == "item")
+			if (dragger == "item" && lvCharacters.SelectedIndices.Count > 0)
 			{
 				lbMsg.Items.Insert(0, "Want to add " 
 					+ dragger + " "
@@ -1267,9 +1273,9 @@ namespace ZonesAuthor.wizards.Complex
 		private void lvItems_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			dragStarted = false;
-			lvItems_mdown = true;
 			if (lvItems.GetItemAt(e.X, e.Y) != null)
 			{
+				lvItems_mdown = true;
 				selectedIndex = lvItems.GetItemAt(e.X, e.Y).Index;
 			}
 		}
@@ -1364,7 +1370,7 @@ namespace ZonesAuthor.wizards.Complex
 				lbMsg.Items.Insert(0, "Want to add " 
 					+ dragger + " "
 					+ selectedIndex + " to zone " 
-					+ lvZones.SelectedIndices[0]);	
+					+ displayedIndex);	
 			}
 			else if ( currentType == "c")			// Add to character
 			{
