@@ -500,6 +500,12 @@ namespace ZonesAuthor.wizards
 			// Build closes the dialog only when the build is confirmed; on No it stays open.
 			if (MessageBox.Show("Build new Cartridge?\r\n\r\nThis will replace the current cartridge if one is open.", "Confirm Build", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 			{
+				if (this.zoneLatLon == null)
+				{
+					MessageBox.Show("Please set the Zone Starting Coordinates before building.", "Confirm Build", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					DialogResult = System.Windows.Forms.DialogResult.None;
+					return;
+				}
 				CartridgeData.Instance.Clear();
 				CartridgeData.Instance.Cartridge = new Cartridge(this.txtCartridgeName.Text, this.txtCartridgeDesc.Text);
 				CartridgeData.Instance.Cartridge.Activity = Activities.TourGuide;
