@@ -77,11 +77,13 @@ namespace ZonesFramework
 
 			if (!m_HashTable.ContainsKey(key)) return;
 
+			Object stored = m_HashTable[key];
+
 			// remove from hashtable
 			m_HashTable.Remove(key);
 
 			// remove from collection
-			base.Remove(obj);
+			base.Remove(stored);
 		}
 
 		public CEObject this[System.Guid key]
