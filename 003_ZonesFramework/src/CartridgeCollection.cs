@@ -109,6 +109,12 @@ namespace ZonesFramework
 			m_HashTable.Clear();
 			base.Clear();
 		}
+
+		public override void RemoveAt(int index)
+		{
+			m_HashTable.Remove(((Cartridge)base[index]).Id);
+			base.RemoveAt(index);
+		}
 		
 		public bool ContainsKey(System.Guid key)
 		{
