@@ -613,9 +613,9 @@ namespace ZonesAuthor.ZObjects
                 return false;
             }
 
-			// Duplicates are checked only when adding. The type key is the lower-cased class name,
+			// Duplicates are checked when adding or renaming. The type key is the lower-cased class name,
 			// e.g. "character".
-			if (adding && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
+			if ((adding || uBaseAttributes1.ObjName != oldname) && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
 			{
 				MessageBox.Show("Duplicate name found for this object type.", "Duplicate Name", 
 					MessageBoxButtons.OK, MessageBoxIcon.Error,

@@ -509,9 +509,9 @@ namespace ZonesAuthor.ZObjects
                 return false;
             }
 
-            if (adding)
+            if (adding || uBaseAttributes1.ObjName != oldname)
             {
-                // Duplicates are checked only when adding, within names of the same lower-cased
+                // Duplicates are checked when adding or renaming, within names of the same lower-cased
                 // type name.
                 if (CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
                 {

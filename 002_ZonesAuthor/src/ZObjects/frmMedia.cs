@@ -106,7 +106,7 @@ namespace ZonesAuthor.ZObjects
 			string error = null;
 			if (uBaseAttributes1.ObjName.Length == 0)
 				error = "Name Required.";
-			else if (adding && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
+			else if ((adding || uBaseAttributes1.ObjName != oldname) && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
 				error = "Duplicate name found for this object type.";
 			else if (files.Count == 0)
 				error = "Add at least one file.";

@@ -238,9 +238,9 @@ namespace ZonesAuthor.ZObjects
                 return false;
             }
 
-            // Duplicates are checked only when adding, against the lowercased type name ("Task"
+            // Duplicates are checked when adding or renaming, against the lowercased type name ("Task"
             // becomes "task").
-            if (adding && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
+            if ((adding || uBaseAttributes1.ObjName != oldname) && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
             {
                 MessageBox.Show("Duplicate name found for this object type.",
                     "Duplicate Name", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);

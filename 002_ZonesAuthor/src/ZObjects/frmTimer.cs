@@ -310,8 +310,8 @@ namespace ZonesAuthor.ZObjects
 				MessageBox.Show("Name Required.","Required Fields",MessageBoxButtons.OK,MessageBoxIcon.Stop,MessageBoxDefaultButton.Button1);
 				return false;
 			}
-			// Only new timers are checked, by lowercased type name such as "ztimer".
-			if (adding && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
+			// New and renamed timers are checked, by lowercased type name such as "ztimer".
+			if ((adding || uBaseAttributes1.ObjName != oldname) && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
 			{
 				MessageBox.Show("Duplicate name found for this object type.", "Duplicate Name", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
 				uBaseAttributes1.SetFocus("txtName");

@@ -228,7 +228,7 @@ namespace ZonesAuthor.ZObjects
 			double range;
 			if (uBaseAttributes1.ObjName.Length == 0)
 				errors += "Name is required.\r\n";
-			else if (adding && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
+			else if ((adding || uBaseAttributes1.ObjName != oldname) && CartridgeData.IsDuplicate(uBaseAttributes1.ObjName, zObject.GetType().Name.ToLower(), CartridgeData.Instance.Cartridge))
 			{
 				MessageBox.Show("Duplicate name found for this object type.", "Duplicate Name", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 				uBaseAttributes1.SetFocus("txtName");
