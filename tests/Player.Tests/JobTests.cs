@@ -30,6 +30,9 @@ public class JobTests
             Assert.Equal(new[] { "Near", "34.6 mi. N | TourGuide" }, top.Controls.OfType<Label>().Select(l => l.Text).Reverse());
             list.idx = 0;
             Assert.Equal("Near", list.SelectedCartHeader.cartName);
+            h.MoveTo(53.0, -0.1);
+            Control lit = rows.Controls.Cast<Control>().Single(c => c.BackColor == System.Drawing.Color.DodgerBlue);
+            Assert.Equal(new[] { "Near", "Near" }, new[] { lit.Controls.OfType<Label>().Last().Text, list.SelectedCartHeader.cartName });
 
             h.Cart("Third", lat: 60);
             h.Call("menuReloadCartList_Click", null, null);

@@ -360,8 +360,12 @@ public class EditorTests : IDisposable
         InList("Key", "delete");
         When<frmItem>(f => { Base(f).ObjName = "Key"; Click(f, "btnOk"); });
         InList("Items", "add");
+        List<string> renamed = null;
+        When<frmItem>(f => { Base(f).ObjName = "Lamp"; renamed = Answer(DialogResult.OK); Click(f, "btnOk"); f.Close(); });
+        InList("Key", "open");
 
         Assert.Equal(new[] { "Duplicate Name" }, refused);
+        Assert.Equal(new[] { "Duplicate Name" }, renamed);
         Assert.Equal(new[] { "Lamp", "Key" }, Cart.Items.Cast<ZObject>().Select(i => i.Name));
     }
 
@@ -375,8 +379,11 @@ public class EditorTests : IDisposable
         OpenCartridge(cart);
         var move = new wigAction { Name = "MoveTo" };
         move.Parms.Add(new wigParm { Value = "zitemKey" });
+        var show = new wigAction { Name = "Visible" };
+        show.Parms.Add(new wigParm { Value = "zitemKeyRing" });
         var group = new wigConditions();
         group.ScriptLines.Add(move);
+        group.ScriptLines.Add(show);
         var enter = new wigEvent { Name = "OnClick", ObjectName = "zitemKey" };
         enter.WigConditions.Add(group);
         CartridgeData.Instance.WigCartEvents.WigEvents.Add(enter);
@@ -387,7 +394,7 @@ public class EditorTests : IDisposable
         When<frmItem>(f => { Base(f).ObjName = "Key2"; Click(f, "btnOk"); });
         InList("Key", "open");
 
-        Assert.Equal(new[] { "zitemKey2", "zitemKey2" }, new[] { move.Parms[0].Value, enter.ObjectName });
+        Assert.Equal(new[] { "zitemKey2", "zitemKey2", "zitemKeyRing" }, new[] { move.Parms[0].Value, enter.ObjectName, show.Parms[0].Value });
     }
 
     [Fact]
@@ -423,6 +430,8 @@ public class EditorTests : IDisposable
         var clock = new ZTimer("Clock") { IconId = photo.Id };
         var zone = new Zone("Park");
         zone.Inventory.Add(key.Id);
+        var enter = new Condition("OnEnter") { LuaScript = "if zonePark.Active then\nzitemGift.Media = zmediaPhoto\nelseif zmediaPhoto ~= nil then\nzitemGift.Visible = true\nend\n" };
+        zone.Conditions.Add(enter);
         cart.Media.Add(photo); cart.Items.Add(key); cart.Timers.Add(clock); cart.Zones.Add(zone);
         OpenCartridge(cart);
         string[] rows = null;
@@ -441,14 +450,18 @@ public class EditorTests : IDisposable
             lv.Items.Cast<ListViewItem>().First(i => i.Text.Contains("Key")).Selected = true;
             Answer(DialogResult.Yes);
             Click(x, "btnDelete");
+            lv.Items.Cast<ListViewItem>().First(i => i.Text.Contains("Park")).Selected = true;
+            Answer(DialogResult.Yes);
+            Click(x, "btnDelete");
             x.Close();
         });
         Menu("Cross Reference");
 
-        Assert.Equal(new[] { "[Item] Key media", "[ZTimer] Clock media" }, rows);
+        Assert.Equal(new[] { "[Item] Key media", "[Zone] Park event.OnEnter", "[ZTimer] Clock media" }, rows);
         Assert.True(timerOpened);
         Assert.Equal(Guid.Empty, key.MediaId);
         Assert.Equal(photo.Id, clock.IconId);
+        Assert.Equal("if zonePark.Active then\nelseif (true) then\nzitemGift.Visible = true\nend\n", enter.LuaScript);
     }
 
     [Theory]

@@ -325,10 +325,16 @@ public class MapWizardTests : IDisposable
             F<TextBox>(w, "txtCharacterName").Text = "Guide";
             On("frmPointDialogEx", p => { Point(p, "Dec", "47.6", "122.3"); Click(p, "btnOk"); });
             Click(w, "btnCartridgeLatLon");
-            On("frmPointDialogEx", p => { Point(p, "Dec", "47.601", "122.301"); Click(p, "btnOk"); });
-            Click(w, "btnZoneLatLon");
-            Answer(DialogResult.No);
-            On("frmBuildCartridge_Simple", again => { Answer(DialogResult.Yes); Click(again, "btnBuild"); });
+            Answer(DialogResult.Yes);
+            Answer(DialogResult.OK);
+            On("frmBuildCartridge_Simple", zoneless =>
+            {
+                On("frmPointDialogEx", p => { Point(p, "Dec", "47.601", "122.301"); Click(p, "btnOk"); });
+                Click(zoneless, "btnZoneLatLon");
+                Answer(DialogResult.No);
+                On("frmBuildCartridge_Simple", again => { Answer(DialogResult.Yes); Click(again, "btnBuild"); });
+                Click(zoneless, "btnBuild");
+            });
             Click(w, "btnBuild");
         });
         Menu("Simple Cartridge");
