@@ -91,15 +91,15 @@ namespace ZonesAuthor {
 			 * Counts the opening ifs and the 'end' lines of each group
 			 * and writes an 'end' when they do not match.
 			 */
-			int ifwiih = 0;
+			int ifs = 0;
 			int ends = 0;
 			foreach (wigConditions wc in we.WigConditions) {
 				foreach (object stmtLine in wc.ScriptLines) {
 					if (stmtLine is wigCondition) {
-						if (((wigCondition)stmtLine).Join == null) ifwiih++;
+						if (((wigCondition)stmtLine).Join == null) ifs++;
 					} else if (stmtLine is string && stmtLine.ToString() == "end") ends++;
 				}
-				if (ifwiih != ends) WriteLine("end");
+				if (ifs != ends) WriteLine("end");
 			}
 		}
 		private int GetLastCallBackKey() {
