@@ -351,21 +351,21 @@ namespace ZonesAuthor.template20
 					writer.WriteAttributeString("description", wigConditions.Description);
 					writer.WriteAttributeString("comment", wigConditions.Comment);
 
-					foreach (Object wigicolType in wigConditions.ScriptLines)
+					foreach (Object scriptLine in wigConditions.ScriptLines)
 					{
 						
-						if (wigicolType is wigCondition)
+						if (scriptLine is wigCondition)
 						{
 							writer.WriteStartElement("condition");
-							writer.WriteAttributeString("name", ((wigCondition)wigicolType).Name);
+							writer.WriteAttributeString("name", ((wigCondition)scriptLine).Name);
 
-							if (((wigCondition)wigicolType).Join != null)
+							if (((wigCondition)scriptLine).Join != null)
 							{
-								writer.WriteAttributeString("join", ((wigCondition)wigicolType).Join);
+								writer.WriteAttributeString("join", ((wigCondition)scriptLine).Join);
 							}
 							
 							int nParm = 1;
-							foreach (wigParm parm in ((wigCondition)wigicolType).Parms)
+							foreach (wigParm parm in ((wigCondition)scriptLine).Parms)
 							{
 								writer.WriteStartElement("parm" + nParm.ToString());
 								writer.WriteAttributeString("value", parm.Value);
@@ -375,20 +375,20 @@ namespace ZonesAuthor.template20
 
 							writer.WriteEndElement();
 						}
-						else if (wigicolType is wigAction)
+						else if (scriptLine is wigAction)
 						{
 							writer.WriteStartElement("action");
-							writer.WriteAttributeString("name", ((wigAction)wigicolType).Name);
+							writer.WriteAttributeString("name", ((wigAction)scriptLine).Name);
 
 							// Dialog and MessageBox text goes into CDATA; media, callback and
 							// button data go into attributes. Other actions keep their values in a
 							// value attribute.
-							if (((wigAction)wigicolType).Name == "Dialog" || ((wigAction)wigicolType).Name == "MessageBox")
+							if (((wigAction)scriptLine).Name == "Dialog" || ((wigAction)scriptLine).Name == "MessageBox")
 							{
 								//plain dialog or message box
 								int nParm = 1;
 
-								foreach (wigParm parm in ((wigAction)wigicolType).Parms)
+								foreach (wigParm parm in ((wigAction)scriptLine).Parms)
 								{
 									writer.WriteStartElement("parm" + nParm.ToString());
 
@@ -431,7 +431,7 @@ namespace ZonesAuthor.template20
 							{
 
 								int nParm = 1;
-								foreach (wigParm parm in ((wigAction)wigicolType).Parms)
+								foreach (wigParm parm in ((wigAction)scriptLine).Parms)
 								{
 									writer.WriteStartElement("parm" + nParm.ToString());
 									writer.WriteAttributeString("value", parm.Value);
@@ -444,11 +444,11 @@ namespace ZonesAuthor.template20
 								
 							writer.WriteEndElement();
 						}
-						else if (wigicolType is string)
+						else if (scriptLine is string)
 						{		
 							// Control lines stored as strings, "else" and "end", become empty
 							// elements named after themselves.
-							writer.WriteStartElement(wigicolType.ToString());
+							writer.WriteStartElement(scriptLine.ToString());
 							writer.WriteEndElement();
 						}
 					}
