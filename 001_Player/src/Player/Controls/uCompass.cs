@@ -498,7 +498,7 @@ namespace Player.Controls
       Point r1;
       Point r2;
       Point r3;
-      Point[] rme;
+      Point[] oppositePts;
 
 
       if( this.bTo )
@@ -533,16 +533,16 @@ namespace Player.Controls
       r2 = new Point( p3_x, p3_y );
       r3 = new Point( p4_x, p4_y );
 
-      rme = new Point[3] { r1, r2, r3 };
+      oppositePts = new Point[3] { r1, r2, r3 };
 
       
       // pts, the triangle toward the heading direction, is drawn with the blue pen and brush, and
-      // rme, the opposite triangle, with the red ones.
+      // oppositePts, the opposite triangle, with the red ones.
       gxOff.DrawPolygon( southPen, pts );
       gxOff.FillPolygon( southBrush, pts );
 
-      gxOff.DrawPolygon( northPen, rme );
-      gxOff.FillPolygon( northBrush, rme );
+      gxOff.DrawPolygon( northPen, oppositePts );
+      gxOff.FillPolygon( northBrush, oppositePts );
 
       //Clean up
       northBrush.Dispose();
