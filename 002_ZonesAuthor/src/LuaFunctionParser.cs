@@ -237,8 +237,8 @@ namespace ZonesAuthor
         }
 
         /// <summary>
-        /// Splitting on '-' assumes the callback body has no '-'. sentences[1] must exist, because
-        /// a header followed by nothing throws here.
+        /// The key is read from the header between the '-' marks; the body is everything after
+        /// the header.
         /// </summary>
         private void ParseCallbackScripts()
         {
@@ -264,7 +264,7 @@ namespace ZonesAuthor
                 if (sentences.Length > 0)
                 {
                     string key = sentences[0].Replace("#", "");
-                    string value = sentences[1];
+                    string value = data.Substring(m.Value.Length);
 
                     // clean up " # --"
                     int pos = value.IndexOf(")");
@@ -332,9 +332,10 @@ namespace ZonesAuthor
         {
             // get the function name from the function header
             string d = "";
-            int pos = functionblock.IndexOf("\r");
+            // The header line ends at the first "\r" after the line end the block starts with.
+            int pos = functionblock.IndexOf("\r", functionblock.StartsWith("\r\n") ? 2 : 0);
             if (pos > 0)
-                d = functionblock.Substring(0, functionblock.IndexOf("\r"));
+                d = functionblock.Substring(0, pos);
             else
                 d = functionblock;
 

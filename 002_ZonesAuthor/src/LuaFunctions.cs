@@ -92,10 +92,10 @@ namespace ZonesAuthor
             LuaFunctionParser parser = new LuaFunctionParser(str, cart, "cart");
             // now try to parse for any regenerated functions
             int start = str.IndexOf("-- #Author Functions Go Here# --");
-            // IndexOf returns -1 when the author-functions marker is absent, making the length -2
-            // and Substring throw; when the marker is present, the character just before it is
-            // dropped along with everything after.
-            str = str.Substring(0, start - 1);
+            // When the author-functions marker is present, the character just before it is dropped
+            // along with everything after; a script without it is parsed whole.
+            if (start > 0)
+                str = str.Substring(0, start - 1);
             // now parse LUA functions
             template20.wigCartEvents.ParseLuaFunctions(str);
 
@@ -132,8 +132,8 @@ namespace ZonesAuthor
             cart.Author = ZonesEngineDll.LuaGetString("cart.Author");
             cart.BuilderVersion = ZonesEngineDll.LuaGetString("cart.BuilderVersion");
             
-            // Dates are parsed with the en-US format regardless of the machine's culture, so files
-            // read the same on every system.
+            // Dates and the version number are parsed with the en-US format regardless of the
+            // machine's culture, so files read the same on every system.
             cart.CreateDate = Convert.ToDateTime(ZonesEngineDll.LuaGetString("cart.CreateDate"), culture.DateTimeFormat);
             cart.PublishDate = Convert.ToDateTime(ZonesEngineDll.LuaGetString("cart.PublishDate"), culture.DateTimeFormat);
             cart.UpdateDate = Convert.ToDateTime(ZonesEngineDll.LuaGetString("cart.UpdateDate"), culture.DateTimeFormat);
@@ -141,7 +141,7 @@ namespace ZonesAuthor
             cart.TargetDevice = (ZonesFramework.Enums.TargetDevices)Enum.Parse(typeof(ZonesFramework.Enums.TargetDevices),
                                  ZonesEngineDll.LuaGetString("cart.TargetDevice"));
 
-            cart.TargetDeviceVersion = Convert.ToDouble(ZonesEngineDll.LuaGetString("cart.TargetDeviceVersion"));
+            cart.TargetDeviceVersion = Convert.ToDouble(ZonesEngineDll.LuaGetString("cart.TargetDeviceVersion"), culture);
             cart.StateId = Convert.ToInt32(ZonesEngineDll.LuaGetString("cart.StateId"));
             cart.CountryId = Convert.ToInt32(ZonesEngineDll.LuaGetString("cart.CountryId"));
             cart.Complete = ZonesEngineDll.LuaGetBoolean("cart.Complete");

@@ -655,7 +655,7 @@ namespace ZonesAuthor {
 			WriteLine(luaname + ".UpdateDate=\"" + Utils.FormatDate(cartridge.UpdateDate.ToString()) + "\"");
 			WriteLine(luaname + ".LastPlayedDate=\"" + Utils.FormatDate(cartridge.LastPlayedDate.ToString()) + "\"");
 			WriteLine(luaname + ".TargetDevice=\"" + cartridge.TargetDevice + "\"");
-			WriteLine(luaname + ".TargetDeviceVersion=\"" + cartridge.TargetDeviceVersion + "\"");
+			WriteLine(luaname + ".TargetDeviceVersion=\"" + Utils.FormatNumber(cartridge.TargetDeviceVersion.ToString()) + "\"");
 			WriteLine(luaname + ".StateId=\"" + cartridge.StateId + "\"");
 			WriteLine(luaname + ".CountryId=\"" + cartridge.CountryId + "\"");
 			WriteLine(luaname + ".Complete=" + cartridge.Complete.ToString().ToLower());

@@ -142,10 +142,9 @@ namespace ZonesAuthor
             LatLonSolrifen llSolrifen = new LatLonSolrifen();
 
             StormSource.Gps.Position p = new StormSource.Gps.Position(latitude, longitude);
-            // Degrees are taken from the decimal string before the period. Under a culture whose
-            // separator is a comma, no period is found and the whole string, fraction included, is
-            // kept.
-            string degreeString = Convert.ToString(latitude);
+            // Degrees are taken from the invariant decimal string before the period, whatever the
+            // culture's separator.
+            string degreeString = Convert.ToString(latitude, System.Globalization.CultureInfo.InvariantCulture);
             if (degreeString.IndexOf(".", 0) > -1)
             {
                 llSolrifen.latitude = degreeString.Substring(0, degreeString.IndexOf(".", 0));
@@ -157,7 +156,7 @@ namespace ZonesAuthor
             // The sign is dropped here; hemisphere is carried by latDir instead.
             llSolrifen.latitude = llSolrifen.latitude.Replace("-", "");
 
-            degreeString = Convert.ToString(longitude);
+            degreeString = Convert.ToString(longitude, System.Globalization.CultureInfo.InvariantCulture);
             if (degreeString.IndexOf(".", 0) > -1)
             {
                 llSolrifen.longitude = degreeString.Substring(0, degreeString.IndexOf(".", 0));
@@ -210,7 +209,7 @@ namespace ZonesAuthor
             LatLonDmm llDmm = new LatLonDmm();
 
             StormSource.Gps.Position p = new StormSource.Gps.Position(latitude, longitude);
-            string degreeString = Convert.ToString(latitude);
+            string degreeString = Convert.ToString(latitude, System.Globalization.CultureInfo.InvariantCulture);
 
             if (degreeString.IndexOf(".", 0) > -1)
             {
@@ -222,7 +221,7 @@ namespace ZonesAuthor
             }
             llDmm.latitude = llDmm.latitude.Replace("-", "");
 
-            degreeString = Convert.ToString(longitude);
+            degreeString = Convert.ToString(longitude, System.Globalization.CultureInfo.InvariantCulture);
             if (degreeString.IndexOf(".", 0) > -1)
             {
                 llDmm.longitude = degreeString.Substring(0, degreeString.IndexOf(".", 0));
@@ -536,8 +535,8 @@ namespace ZonesAuthor
             //Get center lat & Lon and round it off to the 5th decimal place
             c.lat = (maxLat + minLat) / 2;
             c.lon = (maxLon + minLon) / 2;
-            c.lat = Convert.ToDouble((c.lat).ToString("##.#####"));
-            c.lon = Convert.ToDouble((c.lon).ToString("###.#####"));
+            c.lat = Convert.ToDouble((c.lat).ToString("#0.#####"));
+            c.lon = Convert.ToDouble((c.lon).ToString("##0.#####"));
 
             return (c);
         }
@@ -570,10 +569,9 @@ namespace ZonesAuthor
             double Radlat2 = Math.PI * lat2 / 180;
             double theta = lon1 - lon2;
             double Radtheta = Math.PI * theta / 180;
-            // Spherical law of cosines; rounding can push this just past 1, and Acos then returns
-            // NaN.
+            // Spherical law of cosines; rounding can push this just past 1, so it is held at 1.
             double dist = Math.Sin(Radlat1) * Math.Sin(Radlat2) + Math.Cos(Radlat1) * Math.Cos(Radlat2) * Math.Cos(Radtheta);
-            dist = Math.Acos(dist);
+            dist = Math.Acos(Math.Min(dist, 1));
             dist = dist * 180 / Math.PI;
             // Degrees × 60 gives nautical miles, × 1.1515 gives statute miles, and the next step
             // converts back with 0.8684.

@@ -45,9 +45,36 @@ namespace ZonesFramework
                 System.IO.FileShare.Read);
 
             BinaryFormatter BF = new BinaryFormatter();
+            BF.Binder = new CartridgeBinder();
             Cartridge cart = (Cartridge)BF.Deserialize(FS);
             FS.Close();
             return cart;
+        }
+
+        /// <summary>
+        /// Lets a .bz file make only the types a saved cartridge holds: the framework's own, the
+        /// plain values, ArrayList, Hashtable, and lists and arrays of these.
+        /// </summary>
+        private sealed class CartridgeBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsCartridgeType(type))
+                    throw new System.Runtime.Serialization.SerializationException("A cartridge does not hold " + typeName);
+                return type;
+            }
+
+            private static bool IsCartridgeType(Type type)
+            {
+                if (type.IsArray)
+                    return IsCartridgeType(type.GetElementType());
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+                    return IsCartridgeType(type.GetGenericArguments()[0]);
+                return type.Assembly == typeof(Data).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string)
+                    || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid)
+                    || type == typeof(System.Collections.ArrayList) || type == typeof(System.Collections.Hashtable);
+            }
         }
 		//===================================================================================
 

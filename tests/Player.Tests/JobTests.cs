@@ -37,6 +37,13 @@ public class JobTests
             h.Cart("Third", lat: 60);
             h.Call("menuReloadCartList_Click", null, null);
             Assert.Equal(3, rows.Controls.Count);
+
+            // Resizing the window leaves the tab pane its width.
+            TabControl tabs = h.Get<TabControl>("tabControl1");
+            int width = tabs.Width;
+            h.Window.Width += 20; h.Pump();
+            h.Window.Width -= 20; h.Pump();
+            Assert.Equal(width, tabs.Width);
         });
     }
 

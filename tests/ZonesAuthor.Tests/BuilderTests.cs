@@ -149,7 +149,12 @@ public class BuilderTests : IDisposable
                 TypeDescriptor.GetProperties(F<object>(p, "bag"))["Data"].SetValue(null, "5"); Click(p, "button1"); });
             Link(d, "rtSentence", "1,propertyoperandvalue"); });
         Click(builder, "btnNewCondition");
-        Sentence("Show a status text", d => { Next(t => { F<TextBox>(t, "txtMessage").Text = "Welcome"; t.AcceptButton.PerformClick(); });
+        Sentence("Show a status text", d => {
+            Select(F<ListView>(d, "lstSentenceGroups"), "Show a screen");
+            Next(c => c.AcceptButton.PerformClick());
+            Link(d, "rtSentence", "0,screen");
+            Select(F<ListView>(d, "lstSentenceGroups"), "Show a status text");
+            Next(t => { F<TextBox>(t, "txtMessage").Text = "Welcome"; t.AcceptButton.PerformClick(); });
             Link(d, "rtSentence", "0,text"); });
         Click(builder, "btnNewAction");
         F<TabControl>(builder, "tabControl1").SelectedIndex = 1;
@@ -168,6 +173,13 @@ public class BuilderTests : IDisposable
         Assert.Equal("Welcome", trigger.ActionList.Cast<ActionItem>().Single().Parameter);
         ActionItem hide = trigger.ActionListFalse.Cast<ActionItem>().Single();
         Assert.Equal(new object[] { "Visible", "false", "Guide" }, new object[] { hide.EventName, hide.Parameter, hide.Source.Name });
+        Sentence("If [Custom Command] Unlock occurs", d => { });
+        Click(builder, "btnNewCondition");
+        Assert.Equal(key.ZCommands.Cast<ZCommand>().Single(c => c.Text == "Unlock").Id, trigger.EvaluateList[2].CustomId);
+        var triggerRow = F<ListView>(builder, "lstTriggers").Items[0];
+        triggerRow.Selected = false;
+        triggerRow.Selected = true;
+        Assert.Equal("When [Custom Command] Unlock occurs", F<ListView>(builder, "lstConditions").Items[2].Text);
 
         var triggers = F<ListView>(builder, "lstTriggers");
         triggers.Focus();
@@ -180,7 +192,7 @@ public class BuilderTests : IDisposable
 
         Condition pasted = lamp.Conditions.Cast<Condition>().Single();
         Assert.NotSame(trigger, pasted);
-        Assert.Equal(new[] { 2, 1, 1 }, new[] { pasted.EvaluateList.Count, pasted.ActionList.Count, pasted.ActionListFalse.Count });
+        Assert.Equal(new[] { 3, 1, 1 }, new[] { pasted.EvaluateList.Count, pasted.ActionList.Count, pasted.ActionListFalse.Count });
         Assert.Equal("When an item is examined", triggers.Items.Cast<ListViewItem>().Single().Text);
         builder.Close();
         Application.DoEvents();
@@ -215,6 +227,17 @@ public class BuilderTests : IDisposable
         Assert.Same(cart.Media[0], show.Source);
         Assert.Equal(new[] { "button1 Keep", "button2 Drop" }, show.ParmVars.Cast<ActionItem.ActionItemParmVar>().Select(v => v.type + " " + v.displayValue));
         Assert.Contains("with the picture [ZMedia]Photo", F<ListView>(builder, "lstActionsTrue").Items[0].Text);
+
+        // Edited again, Ok refused for a button without a label, then Cancel: the action is as it was.
+        var again = new ZonesAuthor.conditionbuilder.frmMessageBoxBuilder(show);
+        again.Show();
+        F<RichTextBox>(again, "txtMessage").Text = "Changed";
+        F<TextBox>(again, "txtButtonTwo").Text = "";
+        Next(box => box.Close());
+        Click(again, "btnOk");
+        again.Close();
+        Assert.Equal("You hold %[Item.Key] Name#Item." + key.Id + ".Name%", show.Parameter);
+        Assert.Equal(new[] { "button1 Keep", "button2 Drop" }, show.ParmVars.Cast<ActionItem.ActionItemParmVar>().Select(v => v.type + " " + v.displayValue));
     }
 
     [Fact]

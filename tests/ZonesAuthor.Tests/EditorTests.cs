@@ -287,6 +287,8 @@ public class EditorTests : IDisposable
         Assert.Contains(guide.Id, zone.Inventory.Cast<Guid>());
         Assert.InRange(guide.ObjectLocation.Latitude, 47.599, 47.601);
         Assert.InRange(guide.ObjectLocation.Longitude, -122.301, -122.299);
+        // The picked place is kept as shown, to five decimals, after Yes put the guide in the zone.
+        Assert.Equal(Math.Round(guide.ObjectLocation.Latitude, 5), guide.ObjectLocation.Latitude);
     }
 
     [Fact]

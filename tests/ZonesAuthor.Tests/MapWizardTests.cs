@@ -409,6 +409,9 @@ public class MapWizardTests : IDisposable
             });
             Click(g, "btnImportCache");
             F<TextBox>(g, "txtCartridgeName").Text = "Cache Hunt";
+            // A second Create while the build runs is not taken.
+            bool again = false;
+            F<Label>(g, "lblProgress").TextChanged += (s, e) => { if (!again) { again = true; Click(g, "btnCreateCartridge"); } };
             Click(g, "btnCreateCartridge");
             FileDialog(file);
             Click(g, "btnSave");

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.Win32;
 using Xunit;
 using ZonesAuthor;
@@ -87,5 +89,47 @@ public class RuleTests
         {
             Directory.Delete(dir, true);
         }
+    }
+
+    [Fact]
+    public void OpenReadsAScriptWithoutTheAuthorFunctionsMarkerAndItsVersionUnderACommaCulture()
+    {
+        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Cartridge cart = RoundTripTests.Sample(Path.Combine(dir, "walk.lua"));
+            cart.TargetDeviceVersion = 2.5;
+            new LuaOutput(cart).WriteData();
+            File.WriteAllLines(cart.FileName, File.ReadAllLines(cart.FileName).Where(line => !line.Contains("Author Functions")));
+
+            Assert.Equal(2.5, LuaFunctions.ReadLuaCartridge(cart.FileName).TargetDeviceVersion);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
+    public void CoordinatesShowTheirDegreesUnderACommaCultureAndAZoneAcrossTheMeridianCentresOnIt()
+    {
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Utils.LatLonDmm dmm = Utils.GetLatLonDmm(47.6017, -122.3);
+            Utils.LatLonSolrifen dms = Utils.GetLatLonSolrifen(47.6017, -122.3);
+            Assert.Equal(new[] { "47", "122", "47", "122" }, new[] { dmm.latitude, dmm.longitude, dms.latitude, dms.longitude });
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        Utils.LatLonPoint center = Utils.GetGeographicCenter(new[] { new Utils.LatLonPoint { lat = 51.5, lon = -0.001 }, new Utils.LatLonPoint { lat = 51.6, lon = 0.001 } });
+        Assert.Equal(new[] { 51.55, 0.0 }, new[] { center.lat, center.lon });
     }
 }

@@ -102,6 +102,12 @@ public class JobTests : IDisposable
         Assert.Equal(Enums.Operators.Contains, map.Conditions[condition.Id].EvaluateList[0].Op);
         Assert.Same(map, map.Conditions[0].ActionList[0].Source);
         Assert.Equal("a.png", back.Media[media.Id].ZMediaObjects[0].Filename);
+
+        // A .bz holding anything but what a cartridge holds is refused before it is made.
+        string other = Path.Combine(dir, "Other.bz");
+        using (FileStream fs = File.Create(other))
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, new System.Text.StringBuilder("not a cartridge"));
+        Assert.Throws<System.Runtime.Serialization.SerializationException>(() => Data.OpenSerial(other));
     }
 
     [Fact]

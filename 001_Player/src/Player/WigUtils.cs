@@ -29,6 +29,11 @@ namespace Player
 		private const int SND_FILENAME = 0x00020000;
 		private const int SND_MEMORY = 0x0004;
 		private const int SND_ASYNC = 0x00000001;
+
+		/// <summary>
+		/// Keeps the sound playing asynchronously pinned until the next sound or stop replaces it.
+		/// </summary>
+		private static GCHandle playingSound;
 		#endregion
 
 		/// <summary>
@@ -439,7 +444,10 @@ namespace Player
 
 		public static void PlaySound(byte[] data)
 		{
+			GCHandle previous = playingSound;
+			playingSound = GCHandle.Alloc(data, GCHandleType.Pinned);
 			PlaySound(data, IntPtr.Zero, SND_MEMORY | SND_ASYNC);
+			if (previous.IsAllocated) previous.Free();
 		}
 
 		/// <summary>
@@ -448,6 +456,7 @@ namespace Player
 		public static void StopFMODSound(int channel)
 		{
 			PlaySound(null, IntPtr.Zero, 0);
+			if (playingSound.IsAllocated) playingSound.Free();
 		}
 
 		public static void PlayBeep(uint freq, uint dur)

@@ -1195,8 +1195,9 @@ namespace Player
             this.pbHome.BringToFront();
 
             this.pnlGoogleMap.Location = new Point(0, 0);
-            // The map panel takes the width the tab control leaves in the client area.
-            pnlGoogleMap.Width = this.ClientRectangle.Width - tabControl1.Width;
+            // The map panel takes the width the tab control and the 1 px gap before it leave in
+            // the client area, so the tab control keeps its width.
+            pnlGoogleMap.Width = this.ClientRectangle.Width - tabControl1.Width - 1;
             pnlGoogleMap.Height = this.ClientRectangle.Height;
 
             // The buttons are placed from the skin's bottom edge. With the designer's 523 px skin

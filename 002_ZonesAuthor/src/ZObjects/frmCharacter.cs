@@ -729,9 +729,6 @@ namespace ZonesAuthor.ZObjects
 					pt.Latitude = Convert.ToDouble(pt.Latitude.ToString("##.#####"));
 					pt.Longitude = Convert.ToDouble(pt.Longitude.ToString("###.#####"));
 
-					lblZObjectLocation.Tag = pt;
-					bLocationSet = true;
-					lblZObjectLocation.Text = BindObjectLocation();
 					lblInZone.Text = fzo.InZone.Name;
 
 					if (!fzo.InZone.Inventory.Contains(zObject.Id))
@@ -745,6 +742,11 @@ namespace ZonesAuthor.ZObjects
 							BindData(); 
 						}
 					}
+
+					// Set after BindData, which reloads the stored location.
+					lblZObjectLocation.Tag = pt;
+					bLocationSet = true;
+					lblZObjectLocation.Text = BindObjectLocation();
 				}
 			}
 		}

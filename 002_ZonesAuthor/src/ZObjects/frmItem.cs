@@ -612,10 +612,6 @@ namespace ZonesAuthor.ZObjects
                     latLon.Latitude = Convert.ToDouble(latLon.Latitude.ToString("##.#####"));
                     latLon.Longitude = Convert.ToDouble(latLon.Longitude.ToString("###.#####"));
 
-                    lblZObjectLocation.Tag = latLon;
-                    bLocationSet = true;
-                    lblZObjectLocation.Text = BindObjectLocation();
-
                     // Placing the item inside a zone does not add it to that zone's inventory.
                     // That only happens if the user answers Yes.
                     if (!zoneRef.InZone.Inventory.Contains(zObject.Id))
@@ -631,6 +627,10 @@ namespace ZonesAuthor.ZObjects
                         }
                     }
 
+                    // Set after BindData, which reloads the stored location.
+                    lblZObjectLocation.Tag = latLon;
+                    bLocationSet = true;
+                    lblZObjectLocation.Text = BindObjectLocation();
                     lblInZone.Text = "In " + zoneRef.InZone.Name;
                 }
             }

@@ -547,19 +547,6 @@ namespace ZonesAuthor.conditionbuilder
 			if (actionItem == null)
 				actionItem = new ZonesFramework.ActionItem();
 
-			actionItem.EventName = "MessageBox";
-
-			// Index 0 is always the "<None>" entry; every other item is a ZMedia.
-			if (cboMedia.SelectedIndex != 0)
-				actionItem.Source = (ZonesFramework.ZObject)cboMedia.SelectedItem;
-			else
-				actionItem.Source = null;
-
-			actionItem.Parameter = txtMessage.Text;
-
-			//clear all the button labels
-			actionItem.ParmVars.Clear();
-
 			if(chkButtonOne.Checked)
 			{
 				if(txtButtonOne.Text.Length == 0)
@@ -583,7 +570,21 @@ namespace ZonesAuthor.conditionbuilder
 				}
 			}
 
-			
+			// The action item is written only once the labels are checked, so a refused Ok
+			// followed by Cancel leaves it as it was.
+			actionItem.EventName = "MessageBox";
+
+			// Index 0 is always the "<None>" entry; every other item is a ZMedia.
+			if (cboMedia.SelectedIndex != 0)
+				actionItem.Source = (ZonesFramework.ZObject)cboMedia.SelectedItem;
+			else
+				actionItem.Source = null;
+
+			actionItem.Parameter = txtMessage.Text;
+
+			//clear all the button labels
+			actionItem.ParmVars.Clear();
+
 			if(chkButtonOne.Checked)
 			{
 				ActionItem.ActionItemParmVar ai = new ActionItem.ActionItemParmVar();

@@ -384,7 +384,8 @@ namespace ZonesAuthor.templatebuilder
         }
 
         /// <summary>
-        /// Key is the command text, which is how an edited evaluate is matched back. InternalKey
+        /// Key is the command text, which is how an edited evaluate is matched back, and CustomId
+        /// the command's id, which the saved evaluate refers to. InternalKey
         /// "Command" or "CommandWith" marks the template as custom for BindResult and
         /// SetEvaluateData.
         /// </summary>
@@ -392,6 +393,7 @@ namespace ZonesAuthor.templatebuilder
         {
             TemplateData td2 = new TemplateData();
             td2.Key = zc.Text;
+            td2.CustomId = zc.Id;
             if (!zc.CmdWith)
             {
                 td2.InternalKey = "Command";
@@ -796,6 +798,8 @@ namespace ZonesAuthor.templatebuilder
                 {
                     this.evaluate.Custom = true;
                     this.evaluate.CustomId = this.selectedTemplateData.CustomId;
+                    // The command is found again through the object it belongs to.
+                    this.evaluate.Source = this.source.Id;
                 }
 
                 SetEvaluateData();
@@ -1096,7 +1100,7 @@ namespace ZonesAuthor.templatebuilder
             if (actionItem == null)
                 scrsel = new frmScreenSelect();
             else
-                scrsel = new frmScreenSelect(actionItem.Target.ToString());
+                scrsel = new frmScreenSelect(Convert.ToString(actionItem.Target));
 
             if (scrsel.ShowDialog(this) == DialogResult.OK)
             {
@@ -1189,7 +1193,7 @@ namespace ZonesAuthor.templatebuilder
             if (actionItem == null)
                 getText = new frmGetText(maxLength);
             else
-                getText = new frmGetText(actionItem.Parameter.ToString(), maxLength);
+                getText = new frmGetText(Convert.ToString(actionItem.Parameter), maxLength);
 
             if (getText.ShowDialog(this) == DialogResult.OK)
             {
@@ -1210,7 +1214,7 @@ namespace ZonesAuthor.templatebuilder
             if (actionItem == null)
                 getText = new frmGetText();
             else
-                getText = new frmGetText(actionItem.Parameter.ToString());
+                getText = new frmGetText(Convert.ToString(actionItem.Parameter));
 
             if (getText.ShowDialog(this) == DialogResult.OK)
             {

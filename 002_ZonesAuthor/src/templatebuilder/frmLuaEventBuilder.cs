@@ -2686,6 +2686,13 @@ namespace ZonesAuthor.templatebuilder
         /// </summary>
         private void btOk_Click(object sender, EventArgs e)
         {
+            // With no node of the tree selected there is no tree to write, so the stored script
+            // stays.
+            if (selectedNode.TreeView == null)
+            {
+                DialogResult = DialogResult.OK;
+                return;
+            }
             int x = GetRoot(selectedNode).Index;
 
             TreeNode root = GetRoot(selectedNode);

@@ -122,7 +122,10 @@ namespace ZonesAuthor.wizards.Geocaching
 
 		void btnCreateCartridge_Click(object sender, EventArgs e)
 		{
+			// The build lets events through (SetProgress), so Create is off until it ends.
+			btnCreateCartridge.Enabled = false;
 			CreateNewCartridge();
+			btnCreateCartridge.Enabled = true;
 		}
 
 		void txtCartridgeName_TextChanged(object sender, EventArgs e)
