@@ -462,6 +462,9 @@ namespace ZonesAuthor {
 				case "ChangeMedia":
 					act = wigAction.Parms[0].Value + ".Media = " + wigAction.Parms[1].Value;
 					break;
+				case "ZoneState":
+					act = wigAction.Parms[0].Value + ".ZoneState = " + wigAction.Parms[1].Value;
+					break;
 				case "ChangeIcon":
 					act = wigAction.Parms[0].Value + ".Icon = " + wigAction.Parms[1].Value;
 					break;

@@ -72,7 +72,7 @@ public class RoundTripTests : IDisposable
             Event("OnEnter", "zoneHome", Cond("Compare", null, "Score", "Equal", "0"), Act("ShowStatusText", "Welcome home"),
                 Act("MoveTo", "zitemKey", "Player"), Act("TimerStart", "ztimerClock"), "else", Act("Increment", "Score", "1"), "end"),
             Event("OnGetInput", "zinputQuestion", Act("TaskComplete", "ztaskFindthekey", "true")),
-            Event("OnUnlock", "zitemKey", Act("Visible", "zcharacterGuide", "false")),
+            Event("OnUnlock", "zitemKey", Act("Visible", "zcharacterGuide", "false"), Act("ZoneState", "zoneHome", "Inactive")),
             Event("OnClick", "zcharacterGuide", Act("MessageBox", "Hello", null)),
             Event("OnMessageCallback", null, Cond("ButtonClicked", null, "Button1"), Act("ShowStatusText", "Yes"), "end") });
         var box = (wigAction)CartridgeData.Instance.WigCartEvents.WigEvents[3].WigConditions[0].ScriptLines[0];

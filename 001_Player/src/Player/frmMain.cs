@@ -633,10 +633,10 @@ namespace Player
                 // throws here and ends in the catch below.
                 XmlNodeList list = xml.GetElementsByTagName("Latitude");
                 llp = new WigUtils.LatLonPoint();
-                llp.DegreesLatitude = Convert.ToDouble(list[0].InnerText);
+                llp.DegreesLatitude = Convert.ToDouble(list[0].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
                 list = xml.GetElementsByTagName("Longitude");
-                llp.DegreesLongitude = Convert.ToDouble(list[0].InnerText);
+                llp.DegreesLongitude = Convert.ToDouble(list[0].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
                 string precision = string.Empty;
                 string warning = string.Empty;

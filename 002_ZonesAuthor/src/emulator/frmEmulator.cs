@@ -2031,10 +2031,10 @@ namespace ZonesAuthor.emulator
                 llp = new Utils.LatLonPoint();
                 // The first Latitude and Longitude elements are used. If either is missing, the
                 // indexer returns null and the outer catch reports the error.
-                llp.lat = Convert.ToDouble(nodeList[0].InnerText);
+                llp.lat = Convert.ToDouble(nodeList[0].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
                 nodeList = xDoc.GetElementsByTagName("Longitude");
-                llp.lon = Convert.ToDouble(nodeList[0].InnerText);
+                llp.lon = Convert.ToDouble(nodeList[0].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
                 nodeList = xDoc.GetElementsByTagName("Result");
                 string precision = string.Empty;

@@ -1877,6 +1877,7 @@ namespace ZonesAuthor.template20
 						wigAction.Parms.Add(wigParm2);
 						return;
 					
+					case "ZoneState":
 					case "ChangeMedia":
 					
 						wigParm = new wigParm();
